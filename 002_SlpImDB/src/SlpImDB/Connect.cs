@@ -1,0 +1,271 @@
+using System;
+using System.Reflection;
+using Extensibility;
+using Microsoft.Office.Core;
+using Microsoft.Office.Interop.Word;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+namespace SlpImDB
+{
+    [ProgId("SlpImDB_Word.Connect")]
+    [Guid("93095B8F-B03B-448F-858D-0685D906EEA4")]
+    public partial class Connect:IDTExtensibility2
+    {
+        public enum OfficeVersion
+        {
+            None,
+            NotSupportedVersion,
+            Office2007,
+            Office2010,
+            Office2013
+        }
+        private CommandBarButton MyButton;
+        private object applicationObject;
+        private object addInInstance;
+        [DllImport("Slp6log.dll", EntryPoint = "SlpOutputLog_WORD_INFO", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+        static extern bool SlpOutputLog_WORD_INFO([MarshalAs(UnmanagedType.LPWStr)]string softwareID);
+        [DllImport("Slp6log.dll", EntryPoint = "SlpOutputLog_ERR_RegCheck", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+        extern static bool SlpOutputLog_ERR_RegCheck(SoftwareID softwareID, [MarshalAs(UnmanagedType.LPWStr)]string errMessageID, [MarshalAs(UnmanagedType.LPWStr)]string subMessage, [MarshalAs(UnmanagedType.LPWStr)]string file, int lineNo, int errorCode, bool bIsSystem, bool bIsFATAL, bool bIsLast);
+        [System.Runtime.InteropServices.DllImport("user32.dll", EntryPoint = "PostMessage", SetLastError = true)]
+        private static extern bool PostMessage(HandleRef hWnd, UInt32 Msg, IntPtr wParam, IntPtr lParam);
+        [DllImport("user32.dll", EntryPoint = "FindWindow")]
+        private static extern IntPtr FindWindow([MarshalAs(UnmanagedType.LPWStr)]string lpClassName, [MarshalAs(UnmanagedType.LPWStr)]string lpWindowName);
+        /// <summary>
+        /// WM_USER (0x0400) is the first message number that Windows leaves for application-defined
+        /// messages.
+        /// </summary>
+        static UInt32 WM_USER = 0x0400;
+
+        public Connect()
+        {
+        }
+        public void OnConnection(object application, Extensibility.ext_ConnectMode connectMode, object addInInst, ref System.Array custom)
+        {
+            applicationObject = application;
+            addInInstance = addInInst;
+            GetAppVer();
+            SlpOutputLog_WORD_INFO("kInfoMessageAdWordConnect");
+            // The host calls OnStartupComplete only for add-ins loaded at startup, so a later load
+            // triggers it from here.
+            if (connectMode != Extensibility.ext_ConnectMode.ext_cm_Startup)
+            {
+                this.OnStartupComplete(ref custom);
+            }
+        }
+        public void OnDisconnection(Extensibility.ext_DisconnectMode disconnectMode,ref System.Array custom)
+        {
+            // On host shutdown the host calls OnBeginShutdown itself; for any other unload it is
+            // called here so the button is still removed.
+            if (disconnectMode != Extensibility.ext_DisconnectMode.ext_dm_HostShutdown)
+            {
+                this.OnBeginShutdown(ref custom);
+            }
+            applicationObject = null;
+            SlpOutputLog_WORD_INFO("kInfoMessageAdWordDisConnect");
+        }
+        public void OnAddInsUpdate(ref System.Array custom)
+        {
+        }
+        public void OnBeginShutdown(ref System.Array custom)
+        {
+            Microsoft.Office.Interop.Word.Application _WordApplication = (Microsoft.Office.Interop.Word.Application)applicationObject.GetType().InvokeMember(
+            "Application",                                //プロパティ名
+            BindingFlags.GetProperty,                     //取得
+            null,
+            applicationObject,                            //プロパティを取得するオブジェクト
+            null);
+
+            object customizationContext = _WordApplication.CustomizationContext;
+            CommandBar myCmdBar = _WordApplication.CommandBars["Standard"];
+            object Missing = System.Reflection.Missing.Value;
+            // The button is looked up in the "Standard" bar by its tag "SlpImDB". Delete needs
+            // that lookup to have found it.
+            MyButton = myCmdBar.FindControl(MsoControlType.msoControlButton, Missing, "SlpImDB", Missing, Missing) as CommandBarButton;
+            MyButton.Delete(Missing);
+            MyButton = null;
+            // The Normal template is saved so that the button's removal persists into the next
+            // Word session.
+            _WordApplication.NormalTemplate.Save();
+
+            Clipboard.Clear();
+        }
+        /// <summary>
+        /// ボタンがタッチされたときの処理。
+        /// </summary>
+        private void MyButton_Click(CommandBarButton cmdBarbutton, ref bool cancel)
+        {
+            SlpOutputLog_WORD_INFO("kInfoMessageAdWordClick");
+            Clipboard.Clear();
+
+            Microsoft.Office.Interop.Word.Selection _selectedText = ((Microsoft.Office.Interop.Word.Application)(applicationObject)).Selection;
+            string clipboardStr = null;
+            int counter = 0;
+            do
+            {
+                _selectedText.Copy();
+                // An empty selection leaves clipboardStr null, so the click ends with the 8000 log
+                // below.
+                if (_selectedText.Text == "")
+                    break;
+
+                // clipboardStr is only used to tell whether the read worked. The text written to
+                // the file is the Unicode read into clipboardText.
+                clipboardStr = (string)Clipboard.GetDataObject().GetData(System.Windows.Forms.DataFormats.Text);
+                clipboardText = Clipboard.GetText(System.Windows.Forms.TextDataFormat.UnicodeText);
+
+                // Up to 10 copy attempts, 20 ms apart. The count is checked before the success
+                // test, so the tenth pass logs 8004 and leaves the loop even if that read returned
+                // text. clipboardStr then keeps whatever it read.
+                counter++;
+                if (counter >= 10)
+                {
+                    SlpOutputLog_ERR_RegCheck(SoftwareID.kIdAddinWORD, "[8004] Fail to access clipboard", "", "Connect.cs", 0, 0, false, false, true);
+                    break;
+                }
+
+                if (clipboardStr != null)
+                    break;
+
+                System.Threading.Thread.Sleep(20);
+            }
+            while (clipboardStr == null);
+
+            //Get Clipboard，文字列が取得できない場合はエラーログ出力し、return。
+            if (clipboardStr == null)
+            {
+                SlpOutputLog_ERR_RegCheck(SoftwareID.kIdAddinWORD, "[8000] Fail to Get String", "", "Connect.cs", 0, 0, false, false, true);
+                return;
+            }
+
+            //Clipboradの内容をファイルに保存。
+         
+            System.IO.StreamWriter sw = new System.IO.StreamWriter(System.IO.Path.GetTempPath() + "SlpApp.txt", false, System.Text.Encoding.GetEncoding("utf-8"));
+            sw.Write(clipboardText);
+            sw.Close();
+            
+            string dllLocation = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+                
+            HandleRef WindowHandle;
+            // If several SlpApp processes run, only the first one returned gets the signal.
+            System.Diagnostics.Process[] processes = System.Diagnostics.Process.GetProcessesByName("SlpApp");
+            if (processes.Length != 0)
+            {
+                IntPtr mainWinHndl = processes[0].MainWindowHandle;
+                WindowHandle = new HandleRef(processes[0], processes[0].MainWindowHandle);
+            }
+            else
+            {
+                
+                // Launch process
+                System.Diagnostics.Process SlpApp = new System.Diagnostics.Process();
+                SlpApp.StartInfo.FileName = dllLocation + "\\" + "SlpApp.exe";
+                SlpApp.StartInfo.Arguments = "";
+                SlpApp.StartInfo.UseShellExecute = false;
+                // Run process
+                try
+                {
+                    SlpApp.Start();
+                    SlpApp.WaitForInputIdle();
+
+                    // Poll once a second until the new process has a main window with a non-empty
+                    // title. DoEvents keeps Word's own messages pumping during the wait. A missing
+                    // window alone ends the wait only if the process has exited.
+                    while ((SlpApp.MainWindowHandle == IntPtr.Zero && !SlpApp.HasExited) || SlpApp.MainWindowTitle == "")
+                    {
+                        System.Windows.Forms.Application.DoEvents();
+                        System.Threading.Thread.Sleep(1000);
+                        SlpApp.Refresh();
+                    }
+                }
+                catch (Exception ex)
+                {
+                    ex.ToString();
+                    // The line number for the log is taken from the last space-separated token of
+                    // the stack trace. If that token is not numeric, 0 is logged.
+                    string[] sep = (ex.StackTrace ?? "").Split(' ');
+                    int sepCount = sep.GetLength(0);
+                    int lineNo;
+                    if (!int.TryParse(sep[sepCount - 1], out lineNo))
+                        lineNo = 0;
+                    SlpOutputLog_ERR_RegCheck(SoftwareID.kIdAddinWORD, "[8001] Failed to Launch App", "", "Connect.cs", lineNo, 0, false, false, true);
+                }
+
+                IntPtr mainHandle = (IntPtr)SlpApp.MainWindowHandle;
+                WindowHandle = new HandleRef(SlpApp, SlpApp.MainWindowHandle);
+            }
+
+            // The companion window receives WM_USER with wParam 3 and lParam 0 as its import
+            // signal. PostMessage queues it and returns without waiting for the window to handle
+            // it.
+            IntPtr wParam = new IntPtr((int)3);
+            IntPtr lParam = new IntPtr((int)0);
+            PostMessage(WindowHandle, WM_USER, wParam, lParam);
+
+          
+        }
+        /// <summary>
+        /// WordのVersion取得。VersionコードからOfficeのVersionに変換。
+        /// </summary>
+        private void GetAppVer()
+        {
+            Connect.OfficeVersion version = GetOfficeVersion();
+            string errMessage;
+            switch (version)
+            {
+                case OfficeVersion.Office2007:
+                    errMessage = "Office2007";
+                    break;
+                case OfficeVersion.Office2010:
+                    errMessage = "Office2010";
+                    break;
+                case OfficeVersion.Office2013:
+                    errMessage = "Office2013";
+                    break;
+                // Both None and NotSupportedVersion end up here and are logged as 8002.
+                default:
+                    errMessage = "NotSupportedVersion";
+                    SlpOutputLog_ERR_RegCheck(SoftwareID.kIdAddinWORD, "[8002] Invalid Version of Office", errMessage, "Connect.cs", 0, 0, false, false, true);
+                    break;
+            }
+        }
+        public Connect.OfficeVersion GetOfficeVersion()
+        {
+            double officeVersion;
+
+            string strOfficeVersion = applicationObject.GetType().InvokeMember(
+           "Version",                                //プロパティ名
+           BindingFlags.GetProperty,                     //取得
+           null,
+           applicationObject,                            //プロパティを取得するオブジェクト
+           null).ToString();
+
+            bool isDoubleType = Double.TryParse(strOfficeVersion, out officeVersion);
+            if (!isDoubleType)
+            {
+                return Connect.OfficeVersion.None;
+            }
+
+            // Checked from highest to lowest: "15.0" gives Office2013, "14.0" gives Office2010,
+            // "12.0" gives Office2007, and "11.0" gives NotSupportedVersion. Text that does not
+            // parse as a number gives None.
+            if(officeVersion >= 15)
+            {
+                return Connect.OfficeVersion.Office2013;
+            }
+            else if(officeVersion >= 14)
+            {
+                return Connect.OfficeVersion.Office2010;
+            }
+            else if(officeVersion >= 12)
+            {
+                return Connect.OfficeVersion.Office2007;
+            }
+            return Connect.OfficeVersion.NotSupportedVersion;
+        }
+        /// <summary>
+        /// This value stays in place until a click reads text from the clipboard.
+        /// </summary>
+        static string clipboardText = "\"";
+    }
+}

@@ -1,0 +1,1026 @@
+using System;
+using System.IO.Ports;
+using System.Windows.Forms;
+using System.Management;
+using System.Linq;
+using System.Net.Sockets;
+using System.Resources;
+using Microsoft.Win32;
+
+namespace BelreNia
+{
+    public partial class MainForm : Form
+    {
+        #region
+        /// <summary>
+        /// Checks each enabled field of each supported interface in a fixed order and stops at the
+        /// first failure. On failure it returns false, sets textbox to the offending box and msg to
+        /// a label text that names it. On success it returns true with textbox set to null and msg
+        /// set to an empty string. ChkPinCode and ChkWlan let callers skip the PIN check and the
+        /// whole wireless group.
+        /// </summary>
+        private bool ValidateSettings(bool ChkPinCode, bool ChkWlan,
+            out TextBox textbox, out string msg)
+        {
+            //Bluetooth parameters
+            if(DeviceInfo.btInfo.IFSupported)
+            {
+                if(DeviceInfo.btInfo.deviceName.itemEnabled)
+                {
+                    // An empty name is allowed. Only a name that is non-empty but shorter than
+                    // BTDeviceNameChrMin is rejected here, and there is no upper length check in
+                    // this method.
+                    if((deviceNameBox.Text.Length > 0) && (deviceNameBox.Text.Length < DeviceInfo.BTDeviceNameChrMin))
+                    {
+                        textbox = deviceNameBox;
+                        msg     = m_BTName_lbl.Text;
+                        return false;
+                    }
+                    if (IsValidInput(0, deviceNameBox.Text) == false)
+                    {
+                        textbox = deviceNameBox;
+                        msg     = m_BTName_lbl.Text;
+                        return false;
+                    }
+                }
+                if(DeviceInfo.btInfo.pinCode.itemEnabled)
+                {
+                    if(ChkPinCode)
+                    {
+                        // As with the device name, an empty PIN passes and only a short, non-empty
+                        // one fails.
+                        if((m_PinCode.Text.Length > 0) && (m_PinCode.Text.Length < DeviceInfo.pinCodeChrMin))
+                        {
+                            textbox = m_PinCode;
+                            msg     = pinLabel.Text;
+                            return false;
+                        }
+                        if(IsValidInput(0, m_PinCode.Text) == false)
+                        {
+                            textbox = m_PinCode;
+                            msg     = pinLabel.Text;
+                            return false;
+                        }
+                    }
+                }
+            }
+
+            //LAN parameters
+            if(DeviceInfo.lanInfo.IFSupported)
+            {
+                int tempval;
+                if(DeviceInfo.lanInfo.DHCPTimeout.itemEnabled)
+                {
+                    if(IsValidInput(1, dhcpTimeTextBox.Text) == false)
+                    {
+                        textbox = dhcpTimeTextBox;
+                        msg     = dhcpTimeoutLabel.Text;
+                        return false;
+                    }
+                    // IsValidInput(1) has already confirmed that the text is digits only, so
+                    // int.Parse here sees no sign or other characters. An empty box skips the
+                    // range check, so an empty timeout is accepted.
+                    if(dhcpTimeTextBox.Text.Length != 0)
+                    {
+                        tempval = int.Parse(dhcpTimeTextBox.Text.ToString());
+                        if((tempval < DeviceInfo.DHCPTimeValMin) || (tempval > DeviceInfo.DHCPTimeValMax))
+                        {
+                            textbox = dhcpTimeTextBox;
+                            msg     = dhcpTimeoutLabel.Text;
+                            return false;
+                        }
+                    }
+                }
+                if(DeviceInfo.lanInfo.receiveTimeout.itemEnabled)
+                {
+                    if(IsValidInput(1, receiveTimeoutTextBox.Text) == false)
+                    {
+                        textbox = receiveTimeoutTextBox;
+                        msg     = channelLabel.Text;
+                        return false;
+                    }
+                    if(receiveTimeoutTextBox.Text.Length != 0)
+                    {
+                        tempval = int.Parse(receiveTimeoutTextBox.Text.ToString());
+                        if((tempval < DeviceInfo.ReceiveTimeoutValMin) || (tempval > DeviceInfo.ReceiveTimeoutValMax))
+                        {
+                            textbox = receiveTimeoutTextBox;
+                            msg     = channelLabel.Text;
+                            return false;
+                        }
+                    }
+                }
+            
+                if(ChkWlan)
+                {
+                    if(DeviceInfo.lanInfo.SSID.itemEnabled)
+                    {
+                        if(m_SSID.Text.Length != 0)
+                        {
+                            if(IsValidInput(4, m_SSID.Text) == false)
+                            {
+                                textbox = m_SSID;
+                                msg     = passphraseLabel.Text;
+                                return false;
+                            }
+                            // Limits the SSID to between 1 and 32 characters. Empty text never
+                            // reaches this point because of the enclosing length test.
+                            if((m_SSID.Text.Length <= 0) || (m_SSID.Text.Length >= 33))
+                            {
+                                textbox = m_SSID;
+                                msg     = passphraseLabel.Text;
+                                return false;
+                            }
+                        }
+                    }
+
+                    // The octet boxes are checked only while visible. All four are first tested
+                    // for digits only, and any failure is reported against the first box of the
+                    // group.
+                    if((DeviceInfo.lanInfo.USBipAddress.itemEnabled) && OctetBox1.Visible)
+                    {
+                        if ((IsValidInput(1, OctetBox1.Text) == false)||
+                            (IsValidInput(1, OctetBox2.Text) == false)||
+                            (IsValidInput(1, OctetBox3.Text) == false)||
+                            (IsValidInput(1, OctetBox4.Text) == false))
+                        {
+                            textbox = OctetBox1;
+                            msg     = versionFieldLabel.Text;
+                            return false;
+                        }
+                        // Each non-empty octet must be between 0 and 255. Empty octets are not
+                        // rejected here.
+                        if(OctetBox1.Text.Length != 0)
+                        {
+                            tempval = int.Parse(OctetBox1.Text.ToString());
+                            if((tempval < 0) || (tempval > 255))
+                            {
+                                textbox = OctetBox1;
+                                msg     = versionFieldLabel.Text;
+                                return false;
+                            }
+                        }
+                        if(OctetBox2.Text.Length != 0)
+                        {
+                            tempval = int.Parse(OctetBox2.Text.ToString());
+                            if((tempval < 0) || (tempval > 255))
+                            {
+                                textbox = OctetBox2;
+                                msg     = versionFieldLabel.Text;
+                                return false;
+                            }
+                        }
+                        if(OctetBox3.Text.Length != 0)
+                        {
+                            tempval = int.Parse(OctetBox3.Text.ToString());
+                            if((tempval < 0) || (tempval > 255))
+                            {
+                                textbox = OctetBox3;
+                                msg     = versionFieldLabel.Text;
+                                return false;
+                            }
+                        }
+                        if(OctetBox4.Text.Length != 0)
+                        {
+                            tempval = int.Parse(OctetBox4.Text.ToString());
+                            if((tempval < 0) || (tempval > 255))
+                            {
+                                textbox = OctetBox4;
+                                msg     = versionFieldLabel.Text;
+                                return false;
+                            }
+                        }
+                    }
+
+                    // The same rules as the address group apply: digits only, then a range of 0 to
+                    // 255 for each non-empty box.
+                    if((DeviceInfo.lanInfo.SubnetMask.itemEnabled) && OctetBox5.Visible)
+                    {
+                        if ((IsValidInput(1, OctetBox5.Text) == false)||
+                            (IsValidInput(1, OctetBox6.Text) == false)||
+                            (IsValidInput(1, OctetBox7.Text) == false)||
+                            (IsValidInput(1, OctetBox8.Text) == false))
+                        {
+                            textbox = OctetBox5;
+                            msg     = bandFieldLabel.Text;
+                            return false;
+                        }
+                        if(OctetBox5.Text.Length != 0)
+                        {
+                            tempval = int.Parse(OctetBox5.Text.ToString());
+                            if((tempval < 0) || (tempval > 255))
+                            {
+                                textbox = OctetBox5;
+                                msg     = bandFieldLabel.Text;
+                                return false;
+                            }
+                        }
+                        if(OctetBox6.Text.Length != 0)
+                        {
+                            tempval = int.Parse(OctetBox6.Text.ToString());
+                            if((tempval < 0) || (tempval > 255))
+                            {
+                                textbox = OctetBox6;
+                                msg     = bandFieldLabel.Text;
+                                return false;
+                            }
+                        }
+                        if(OctetBox7.Text.Length != 0)
+                        {
+                            tempval = int.Parse(OctetBox7.Text.ToString());
+                            if((tempval < 0) || (tempval > 255))
+                            {
+                                textbox = OctetBox7;
+                                msg     = bandFieldLabel.Text;
+                                return false;
+                            }
+                        }
+                        if(OctetBox8.Text.Length != 0)
+                        {
+                            tempval = int.Parse(OctetBox8.Text.ToString());
+                            if((tempval < 0) || (tempval > 255))
+                            {
+                                textbox = OctetBox8;
+                                msg     = bandFieldLabel.Text;
+                                return false;
+                            }
+                        }
+                    }
+
+                    // The same digit and 0 to 255 rules apply to the gateway octets.
+                    if((DeviceInfo.lanInfo.DefaultGateway.itemEnabled) && OctetBox9.Visible)
+                    {
+                        if ((IsValidInput(1, OctetBox9.Text) == false)||
+                            (IsValidInput(1, OctetBox10.Text) == false)||
+                            (IsValidInput(1, OctetBox11.Text) == false)||
+                            (IsValidInput(1, OctetBox12.Text) == false))
+                        {
+                            textbox = OctetBox9;
+                            msg     = powerLabel.Text;
+                            return false;
+                        }
+                        if(OctetBox9.Text.Length != 0)
+                        {
+                            tempval = int.Parse(OctetBox9.Text.ToString());
+                            if((tempval < 0) || (tempval > 255))
+                            {
+                                textbox = OctetBox9;
+                                msg     = powerLabel.Text;
+                                return false;
+                            }
+                        }
+                        if(OctetBox10.Text.Length != 0)
+                        {
+                            tempval = int.Parse(OctetBox10.Text.ToString());
+                            if((tempval < 0) || (tempval > 255))
+                            {
+                                textbox = OctetBox10;
+                                msg     = powerLabel.Text;
+                                return false;
+                            }
+                        }
+                        if(OctetBox11.Text.Length != 0)
+                        {
+                            tempval = int.Parse(OctetBox11.Text.ToString());
+                            if((tempval < 0) || (tempval > 255))
+                            {
+                                textbox = OctetBox11;
+                                msg     = powerLabel.Text;
+                                return false;
+                            }
+                        }
+                        if(OctetBox12.Text.Length != 0)
+                        {
+                            tempval = int.Parse(OctetBox12.Text.ToString());
+                            if((tempval < 0) || (tempval > 255))
+                            {
+                                textbox = OctetBox12;
+                                msg     = powerLabel.Text;
+                                return false;
+                            }
+                        }
+                    }
+
+                    if((DeviceInfo.lanInfo.NetworkKey.itemEnabled) && ConfigValueBox.Visible)
+                    {
+                        // A key of 8 to 63 characters skips this block and is treated as a
+                        // passphrase below; a key of exactly 64 characters passes as a PSK. Any
+                        // other length, including an empty box, is rejected. For example, lengths
+                        // 7 and 65 fail, while 8, 63 and 64 pass on to the character check.
+                        if ((ConfigValueBox.Text.Length <= 7) || (ConfigValueBox.Text.Length >= 64))
+                        {
+                            if (ConfigValueBox.Text.Length != 64)   //PSK: 64 hex characters
+                            {
+                                textbox = ConfigValueBox;
+                                msg     = m_NetworkKey_lbl.Text;
+                                return false;
+                            }
+                        }
+
+                        // Exactly 64 characters are read as 32 hex pairs; each pair must parse as
+                        // hex and decode to a printable ASCII byte (0x20 to 0x7E).
+                        if (ConfigValueBox.Text.Length == 64)   //PSK
+                        {
+                            if(IsValidInput(7, ConfigValueBox.Text) == false)
+                            {
+                                textbox = ConfigValueBox;
+                                msg     = m_NetworkKey_lbl.Text;
+                                return false;
+                            }
+                        }
+                        else                                    //WPA
+                        {
+                            // A passphrase must hold only printable ASCII, but the DEF_NETWORKKEY
+                            // value is accepted even when it would fail that test.
+                            if ((IsValidInput(3, ConfigValueBox.Text) == false) && (ConfigValueBox.Text != DEF_NETWORKKEY))
+                            {
+                                textbox = ConfigValueBox;
+                                msg     = m_NetworkKey_lbl.Text;
+                                return false;
+                            }
+                        }
+                    }
+
+                    if((DeviceInfo.lanInfo.User.itemEnabled) && gatewayTextBox.Visible)
+                    {
+                        // The text may be at most 16 characters, all printable ASCII. An empty
+                        // value passes.
+                        if (gatewayTextBox.Text.Length > 16)
+                        {
+                            textbox = gatewayTextBox;
+                            msg     = dnsFieldLabel.Text;
+                            return false;
+                        }
+                        if (IsValidInput(3, gatewayTextBox.Text) == false)
+                        {
+                            textbox = gatewayTextBox;
+                            msg     = dnsFieldLabel.Text;
+                            return false;
+                        }
+                    }
+
+                    if((DeviceInfo.lanInfo.Password.itemEnabled) && netmaskTextBox.Visible)
+                    {
+                        // The same 16-character, printable-ASCII limit applies here, and an empty
+                        // value passes.
+                        if (netmaskTextBox.Text.Length > 16)
+                        {
+                            textbox = netmaskTextBox;
+                            msg     = gatewayFieldLabel.Text;
+                            return false;
+                        }
+                        if (IsValidInput(3, netmaskTextBox.Text) == false)
+                        {
+                            textbox = netmaskTextBox;
+                            msg     = gatewayFieldLabel.Text;
+                            return false;
+                        }
+                    }
+
+                    if((DeviceInfo.lanInfo.WEPKey.itemEnabled) && m_WEPKeyLen.Visible)
+                    {
+                        // The WEP key length depends on the encoding. Index 1 takes hex input, so
+                        // the two key-length choices need 10 or 26 characters. These are the hex
+                        // forms of the 5- and 13-character text keys checked in the else branch.
+                        if(EncryptionTypeComboBox.SelectedIndex == 1)
+                        {
+                            // The length is checked before IsValidInput(6) runs. That method reads
+                            // the text in two-character steps and does not catch parse errors, so
+                            // it relies on an even, fixed length being confirmed first.
+                            if (((m_WEPKeyLen.SelectedIndex == 0) && (dnsTextBox.Text.Length == 10)) ||
+                                ((m_WEPKeyLen.SelectedIndex == 1) && (dnsTextBox.Text.Length == 26)))
+                            {
+                                if(IsValidInput(6, dnsTextBox.Text) == false)
+                                {
+                                    textbox = dnsTextBox;
+                                    msg     = dataBitsLabel.Text;
+                                    return false;
+                                }
+                            }
+                            else
+                            {
+                                textbox = dnsTextBox;
+                                msg     = dataBitsLabel.Text;
+                                return false;
+                            }
+                        }
+                        else  
+                        {
+                            // Text-form WEP keys must be exactly 5 or 13 characters, matching the
+                            // selected key-length index 0 or 1. Any other index or length fails.
+                            if (((m_WEPKeyLen.SelectedIndex == 0) && (dnsTextBox.Text.Length == 5)) ||
+                                ((m_WEPKeyLen.SelectedIndex == 1) && (dnsTextBox.Text.Length == 13)))
+                            {
+                                if(IsValidInput(5, dnsTextBox.Text) == false)
+                                {
+                                    textbox = dnsTextBox;
+                                    msg     = dataBitsLabel.Text;
+                                    return false;
+                                }
+                            }
+                            else
+                            {
+                                textbox = dnsTextBox;
+                                msg     = dataBitsLabel.Text;
+                                return false;
+                            }
+                        }
+                    }
+                }
+            }
+
+            if(DeviceInfo.usbInfo.IFSupported)
+            {
+                if(DeviceInfo.usbInfo.iSerialNumber.itemEnabled)
+                {
+                    // When dhcpOnRadio is checked, an empty serial number is rejected. Otherwise
+                    // an empty value passes, because the character check accepts an empty string.
+                    if(((dhcpOnRadio.Checked) && (inputSerialTextBox.Text.Length == 0))||
+                        (IsValidInput(2, inputSerialTextBox.Text) == false))
+                    {
+                        textbox = inputSerialTextBox;
+                        msg     = BelreNia.Properties.Resources.LABEL_ISERIAL;
+                        return false;
+                    }
+                }
+            }
+
+            textbox = null;
+            msg     = "";
+            return true;
+        }
+
+        /// <summary>
+        /// Folds the current edit state of the text boxes into firstSelection before reading it.
+        /// Once set, the flag stays true until ResetModifiedState clears it, even if the boxes' own
+        /// Modified flags are cleared earlier.
+        /// </summary>
+        private bool IsSettingsModified()
+        {
+            UpdateModifiedFlag();
+            if (firstSelection)
+            {
+                return true;
+            }
+            return false;
+        }
+        /// <summary>
+        /// Only ever sets firstSelection and never clears it, so a recorded edit is not lost when
+        /// the box flags are reset separately.
+        /// </summary>
+        private void UpdateModifiedFlag()
+        {
+            if (deviceNameBox.Modified    ||   m_PinCode.Modified ||
+                dhcpTimeTextBox.Modified    ||   receiveTimeoutTextBox.Modified ||
+                inputSerialTextBox.Modified)
+            {
+                firstSelection = true;
+            }
+        }
+        /// <summary>
+        /// Resets only the per-box Modified flags and leaves firstSelection as it is. Use
+        /// ResetModifiedState to clear both.
+        /// </summary>
+        private void ClearModifiedFlags()
+        {
+            deviceNameBox.Modified         = false;
+            m_PinCode.Modified             = false;
+            dhcpTimeTextBox.Modified       = false;
+            receiveTimeoutTextBox.Modified = false;
+            inputSerialTextBox.Modified    = false;
+        }
+        /// <summary>
+        /// The box flags are cleared first so that a later UpdateModifiedFlag call cannot set
+        /// firstSelection again from stale edits.
+        /// </summary>
+        private void ResetModifiedState()
+        {
+            ClearModifiedFlags();
+            firstSelection = false;
+        }
+
+        /// <summary>
+        /// Returns true when every character of str is allowed for the category kbn. An empty
+        /// string always passes, and so does an unknown kbn.
+        /// </summary>
+        private bool IsValidInput(int kbn, string str)
+        {
+            switch (kbn)
+            {
+                //bluetooth name, PIN
+                case 0:    
+                    for (int i = 0; i < str.Length; i++)
+                    {
+                        // Each character is looked up as a one-character string in the allowed
+                        // set.
+                        string temp = str.Substring(i, 1);
+                        if (DeviceInfo.OKchar_BTName_PIN.Contains(temp) == false)
+                        {
+                            return false;
+                        }
+                    }
+                    return true;
+
+                //dhcp timeout, receive timeout
+                case 1: 
+                    for (int i = 0; i <= (str.Length - 1); i++)
+                    {
+                        // Only the digits 0 to 9 are accepted, so signs, spaces and full-width
+                        // digits fail.
+                        char temp = Convert.ToChar(str.Substring(i, 1));
+                        if ((temp < '0') || (temp > '9'))
+                        {
+                            return false;
+                        }
+                    }
+                    return true;
+
+                //ISerialNum
+                case 2: 
+                    for (int i = 0; i < str.Length; i++)
+                    {
+                        string temp = str.Substring(i, 1);
+                        if (DeviceInfo.OKchar_ISERIAL.Contains(temp) == false)
+                        {
+                            return false;
+                        }
+                    }
+                    return true;
+
+                //network key, user, password
+                case 3: 
+                    for (int i = 0; i < str.Length; i++)
+                    {
+                        char temp = str[i];
+                        // Accepts printable ASCII only, from space (0x20) to tilde (0x7E).
+                        if ((temp < 0x20) || (temp > 0x7e))
+                        {
+                            return false;
+                        }
+                    }
+                    return true;
+
+                //ssidname
+                case 4:
+                    for (int i = 0; i < str.Length; i++)
+                    {
+                        char temp = str[i];
+                        // Also excludes the backquote, dollar sign and backslash, on top of the
+                        // printable-ASCII rule.
+                        if ((temp < 0x20) || (temp > 0x7e) || (temp == '`') || (temp == '$') || (temp == '\\'))
+                        {
+                            return false;
+                        }
+                    }
+                    return true;
+
+                //WEP key (text)
+                case 5: 
+                    for (int i = 0; i < str.Length; i++)
+                    {
+                        char temp = str[i];
+                        if ((temp < 0x20) || (temp > 0x7e) || (temp == '`') || (temp == '$') || (temp == '\\'))
+                        {
+                            return false;
+                        }
+                    }
+                    return true;
+
+                //WEP key (hex)
+                case 6: 
+                    // Reads two hex characters at a time. An odd length, or a pair that is not
+                    // hex, throws an exception here instead of returning false. Each decoded byte
+                    // must be printable ASCII other than the backquote and dollar sign.
+                    for (int i = 0; i < str.Length; i=i+2)
+                    {
+                        Byte temp = Convert.ToByte(str.Substring(i, 2), 16);
+                        if ((temp < 0x20) || (temp > 0x7e) || (temp == '`') || (temp == '$'))
+                        {
+                            return false;
+                        }
+                    }
+                    return true;
+                
+                //network key (hex)
+                case 7:
+                    for (int i = 0; i < str.Length; i = i + 2)
+                    {
+                        // Unlike case 6, a parse failure or a trailing single character is caught
+                        // here and reported as invalid input.
+                        try
+                        {
+                            Byte temp = Convert.ToByte(str.Substring(i, 2), 16);
+                            if ((temp < 0x20) || (temp > 0x7e))
+                            {
+                                return false;
+                            }
+                        }
+                        catch
+                        {
+                            return false;
+                        }
+                    }
+                    return true;
+                default:
+                    break;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Shows a message box that uses the form's title as its caption and returns the button the
+        /// user chose.
+        /// </summary>
+        private DialogResult ShowMessage(string str, MessageBoxButtons button,
+            MessageBoxIcon icon, MessageBoxDefaultButton def)
+        {
+            DialogResult rtn;
+
+            rtn = MessageBox.Show(str, this.Text, button, icon, def);
+            return rtn;
+        }
+
+        /// <summary>
+        /// Queues the read-back commands for each interface in turn: Bluetooth, LAN, USB, then
+        /// serial. It stops at the first failure, so later interfaces are not queued after an
+        /// error.
+        /// </summary>
+        private bool SendAllSettings()
+        {
+            if (!SendBluetoothSettings())
+                return false;
+            if (!SendLanSettings())
+                return false;
+            if (!SendUsbSerialNumber())
+                return false;
+            if (!SendSerialHwdipSettings())
+                return false;
+            return true;
+        }
+
+        /// <summary>
+        /// Applies the model-specific defaults for each interface in the same order and stops at
+        /// the first failure.
+        /// </summary>
+        private bool setinfo_isSuccess()
+        {
+            if (!ApplyDefaultBluetoothSettings())
+                return false;
+            if (!ApplyLanDefaults())
+                return false;
+            if (!ApplyUsbDefaults())
+                return false;
+            if (!ApplySerialDefaults())
+                return false;
+            return true;
+        }
+
+        /// <summary>
+        /// Returns true without queuing anything when interface 3 is absent. Any exception is shown
+        /// to the user and returns false.
+        /// </summary>
+        private bool SendSerialHwdipSettings()
+        {
+            byte[] param = new byte[0];
+
+            try
+            {
+                if (!IsInterfaceAvailable(3))
+                {
+                    return true;
+                }
+
+                // The default SWDIP read is always queued ahead of the optional HWDIP baud-rate
+                // and parity reads.
+                QueueCommand(Command.GET_DEFAULT_SWDIP, CommandId.GET_DEFAULT_SWDIP);
+
+                if(DeviceInfo.serialInfo.HwdipBaudrate.itemEnabled)
+                {
+                    byte[] command = BuildSerialInfoCommand(0, 8, param).ToArray();
+                    QueueCommand(command, CommandId.GET_HWDIP_BAUDRATE);
+                }
+                if(DeviceInfo.serialInfo.HwdipParity.itemEnabled)
+                {
+                    byte[] command = BuildSerialInfoCommand(0, 9, param).ToArray();
+                    QueueCommand(command, CommandId.GET_HWDIP_PARITY);
+                }
+
+                return true;
+            }
+            catch
+            {
+                string StrErrMsg = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + StrMsg.COM);
+                ShowMessage(StrErrMsg, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+
+                return false;
+            }
+        }
+
+        private bool SendUsbSerialNumber()
+        {
+            try
+            {
+                if (!IsInterfaceAvailable(2))
+                {
+                    return true;
+                }
+
+                QueueCommand(Command.GET_DEFAULT_ISERIALNUM, CommandId.GET_DEFAULT_ISERIALNUM);
+
+                return true;
+            }
+            catch
+            {
+                string StrErrMsg = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + StrMsg.USB);
+                ShowMessage(StrErrMsg, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Queues one read command per enabled LAN or wireless item, all with the same first
+        /// argument and an empty parameter. Items that are not enabled send no command.
+        /// </summary>
+        private bool SendLanSettings()
+        {
+            try
+            {
+                if (!IsInterfaceAvailable(1))
+                {
+                    return true;
+                }
+
+                byte[] param = new byte[0];
+       
+                if(DeviceInfo.lanInfo.saveDHCPinfo.itemEnabled)
+                {
+                    byte[] command = BuildLanInfoCommand(255, 69, param).ToArray();
+                    QueueCommand(command, CommandId.GET_LAN_SAVE_DHCP_INFO);
+                }			
+                if(DeviceInfo.lanInfo.DHCPTimeout.itemEnabled)
+                {
+                    byte[] command = BuildLanInfoCommand(255, 68, param).ToArray();
+                    QueueCommand(command, CommandId.GET_LAN_DHCP_TIMEOUT);
+                }
+                if(DeviceInfo.lanInfo.receiveTimeout.itemEnabled)
+                {
+                    byte[] command = BuildLanInfoCommand(255, 70, param).ToArray();
+                    QueueCommand(command, CommandId.GET_LAN_RECEIVE_TIMEOUT);
+                }
+                if(DeviceInfo.lanInfo.OperationMode.itemEnabled)
+                {
+                    byte[] command = BuildLanInfoCommand(255, 34, param).ToArray();
+                    QueueCommand(command, CommandId.GET_WLAN_OPERATION_MODE);
+                }
+                if(DeviceInfo.lanInfo.SSID.itemEnabled)
+                {
+                    byte[] command = BuildLanInfoCommand(255, 35, param).ToArray();
+                    QueueCommand(command, CommandId.GET_WLAN_SSID);
+                }
+                if (DeviceInfo.lanInfo.GHzChannel.itemEnabled)
+                {
+                    byte[] command = BuildLanInfoCommand(255, 32, param).ToArray();
+                    QueueCommand(command, CommandId.GET_WLAN_CHANNEL);
+                }
+                if(DeviceInfo.lanInfo.SecurityProtocols.itemEnabled)
+                {
+                    byte[] command = BuildLanInfoCommand(255, 36, param).ToArray();
+                    QueueCommand(command, CommandId.GET_WLAN_SECURITY_PROTOCOLS);
+                }
+                if(DeviceInfo.lanInfo.DHCP.itemEnabled)
+                {
+                    byte[] command = BuildLanInfoCommand(255, 67, param).ToArray();
+                    QueueCommand(command, CommandId.GET_WLAN_DHCP);
+                }
+                if(DeviceInfo.lanInfo.USBipAddress.itemEnabled)
+                {
+                    byte[] command = BuildLanInfoCommand(255, 64, param).ToArray();
+                    QueueCommand(command, CommandId.GET_WLAN_IP_ADDRESS);
+                }
+                if(DeviceInfo.lanInfo.SubnetMask.itemEnabled)
+                {
+                    byte[] command = BuildLanInfoCommand(255, 65, param).ToArray();
+                    QueueCommand(command, CommandId.GET_WLAN_SUBNET_MASK);
+                }
+                if(DeviceInfo.lanInfo.DefaultGateway.itemEnabled)
+                {
+                    byte[] command = BuildLanInfoCommand(255, 66, param).ToArray();
+                    QueueCommand(command, CommandId.GET_WLAN_DEFAULT_GATEWAY);
+                }
+                if(DeviceInfo.lanInfo.WEPKeyIndex.itemEnabled)
+                {
+                    byte[] command = BuildLanInfoCommand(255, 37, param).ToArray();
+                    QueueCommand(command, CommandId.GET_WLAN_WEP_KEY_INDEX);
+                }
+                if(DeviceInfo.lanInfo.WEPKey.itemEnabled)
+                {
+                    byte[] command = BuildLanInfoCommand(255, 128, param).ToArray();
+                    QueueCommand(command, CommandId.GET_WLAN_WEP_KEY);
+                }
+                if(DeviceInfo.lanInfo.User.itemEnabled)
+                {
+                    byte[] command = BuildLanInfoCommand(255, 130, param).ToArray();
+                    QueueCommand(command, CommandId.GET_WLAN_USER);
+                }
+                if(DeviceInfo.lanInfo.Password.itemEnabled)
+                {
+                    byte[] command = BuildLanInfoCommand(255, 131, param).ToArray();
+                    QueueCommand(command, CommandId.GET_WLAN_PASSWORD);
+                }
+                
+                return true;
+            }
+            catch
+            {
+                string StrErrMsg = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + StrMsg.LAN);
+                ShowMessage(StrErrMsg, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Queues the Bluetooth read commands for the enabled items, with an empty parameter, in
+        /// the order shown.
+        /// </summary>
+        private bool SendBluetoothSettings()
+        {
+            try
+            {
+                if (!IsInterfaceAvailable(0))
+                {
+                    return true;
+                }
+
+                byte[] param = new byte[0];
+       
+                if(DeviceInfo.btInfo.deviceName.itemEnabled)
+                {
+                    byte[] command = BuildBluetoothInfoCommand(255, 35, param).ToArray();
+                    QueueCommand(command, CommandId.GET_BT_DEVICE_NAME);
+                }
+                if(DeviceInfo.btInfo.securityMode.itemEnabled)
+                {
+                    byte[] command = BuildBluetoothInfoCommand(255, 33, param).ToArray();
+                    QueueCommand(command, CommandId.GET_BT_SECURITY_MODE);
+                }
+                if(DeviceInfo.btInfo.associationModel.itemEnabled)
+                {
+                    byte[] command = BuildBluetoothInfoCommand(255, 37, param).ToArray();
+                    QueueCommand(command, CommandId.GET_BT_ASSOCIATION_MODEL);
+                }
+                if(DeviceInfo.btInfo.profileMode.itemEnabled)
+                {
+                    byte[] command = BuildBluetoothInfoCommand(255, 36, param).ToArray();
+                    QueueCommand(command, CommandId.GET_BT_PROFILE);
+                }
+                // The PIN code read depends on the device-name flag, not on the pinCode flag.
+                if(DeviceInfo.btInfo.deviceName.itemEnabled)
+                {
+                    byte[] command = BuildBluetoothInfoCommand(255, 128, param).ToArray();
+                    QueueCommand(command, CommandId.GET_BT_PIN_CODE);
+                }
+                if(DeviceInfo.btInfo.inquiryResponse.itemEnabled)
+                {
+                    byte[] command = BuildBluetoothInfoCommand(255, 34, param).ToArray();
+                    QueueCommand(command, CommandId.GET_BT_INQUIRY_RESPONSE);
+                }
+                if(DeviceInfo.btInfo.iOSAutoConnection.itemEnabled)
+                {
+                    byte[] command = BuildBluetoothInfoCommand(255, 32, param).ToArray();
+                    QueueCommand(command, CommandId.GET_BT_IOS_AUTO_CONNECTION);
+                }
+
+                return true;
+            }
+            catch
+            {
+                string StrErrMsg = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + StrMsg.BT);
+                ShowMessage(StrErrMsg, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Sets the serial defaults by model name. Models that match neither name keep their
+        /// existing defaults and leave AutoDetect unchanged.
+        /// </summary>
+        private bool ApplySerialDefaults()
+        {
+            try
+            {
+                if (!IsInterfaceAvailable(3))
+                {
+                    return true;
+                }
+
+                if (string.Compare(DeviceInfo.defDeviceName, StrMsg.DEVNAME_TM_T88V) == 0)
+                {
+                    DeviceInfo.serialInfo.baudRate.defaultVal           = StrMsg.SW_ON;
+                    DeviceInfo.serialInfo.parity.defaultVal             = StrMsg.SW_ON;
+                    DeviceInfo.serialInfo.busyConditions.defaultVal     = StrMsg.SW_OFF;
+                    DeviceInfo.serialInfo.busyThreshold.defaultVal      = StrMsg.SW_OFF;
+                    DeviceInfo.serialInfo.flowControl.defaultVal        = StrMsg.SW_OFF;
+                    DeviceInfo.serialInfo.printerBusy.defaultVal        = StrMsg.SW_OFF;
+                    DeviceInfo.serialInfo.hostBusy.defaultVal           = StrMsg.SW_OFF;
+                    DeviceInfo.serialInfo.Break.defaultVal              = StrMsg.SW_OFF;
+                    AutoDetect                                          = true;
+                }
+                else if (string.Compare(DeviceInfo.defDeviceName, StrMsg.DEVNAME_TM_L90LFC) == 0)
+                {
+                    DeviceInfo.serialInfo.baudRate.defaultVal           = StrMsg.SW_OFF;
+                }
+
+                return true;
+            }
+            catch
+            {
+                string StrErrMsg = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + StrMsg.COM);
+                ShowMessage(StrErrMsg, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// The three recognised models all clear the USB input default and turn on AutoDetect.
+        /// Other models are left as they are.
+        /// </summary>
+        private bool ApplyUsbDefaults()
+        {
+            try
+            {
+                if (!IsInterfaceAvailable(2))
+                {
+                    return true;
+                }
+
+                if (string.Compare(DeviceInfo.defDeviceName, StrMsg.DEVNAME_TM_T88V) == 0)
+                {
+                    DeviceInfo.usbInfo.settingInput.defaultVal              = "";
+                    AutoDetect                                              = true;
+                }
+                else if (string.Compare(DeviceInfo.defDeviceName, StrMsg.DEVNAME_TM_L90LFC) == 0)
+                {
+                    DeviceInfo.usbInfo.settingInput.defaultVal              = "";
+                    AutoDetect                                              = true;
+                }
+                else if (string.Compare(DeviceInfo.defDeviceName, StrMsg.DEVNAME_TM88VII) == 0)
+                {
+                    DeviceInfo.usbInfo.settingInput.defaultVal              = "";
+                    AutoDetect                                              = true;
+                }
+
+                return true;
+            }
+            catch
+            {
+                string StrErrMsg = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + StrMsg.USB);
+                ShowMessage(StrErrMsg, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// For one model this only turns on AutoDetect. The other model also gets DHCP-save,
+        /// DHCP-timeout and receive-timeout defaults.
+        /// </summary>
+        private bool ApplyLanDefaults()
+        {
+            try
+            {
+                if (!IsInterfaceAvailable(1))
+                {
+                    return true;
+                }
+
+                if (string.Compare(DeviceInfo.defDeviceName, StrMsg.DEVNAME_TM_T88V) == 0)
+                {
+                    AutoDetect = true;
+                }
+                else if (string.Compare(DeviceInfo.defDeviceName, StrMsg.DEVNAME_TM_L90LFC) == 0)
+                {
+                    DeviceInfo.lanInfo.saveDHCPinfo.defaultVal              = StrMsg.SW_ON;
+                    DeviceInfo.lanInfo.DHCPTimeout.defaultVal   = StrMsg.DEF_DHCPTIMEOUT;
+                    DeviceInfo.lanInfo.receiveTimeout.defaultVal            = StrMsg.DEF_RECEIVE_TIMEOUT;
+                    AutoDetect                                              = true;
+                }
+
+                return true;
+            }
+            catch
+            {
+                string StrErrMsg = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + StrMsg.LAN);
+                ShowMessage(StrErrMsg, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+
+                return false;
+            }
+        }
+
+        #endregion
+    }
+
+}
