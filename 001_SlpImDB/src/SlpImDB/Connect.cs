@@ -77,7 +77,17 @@ namespace SlpImDB
         {
         }
 
-        // ホストによる OnDisconnection メソッドの呼び出し前の動作
+        // ホストの起動完了時、ツールバーにボタンを追加
+        public void OnStartupComplete(ref System.Array custom)
+        {
+            Object Missing = Type.Missing;
+            Microsoft.Office.Core.CommandBar oStandardBar = ((Microsoft.Office.Interop.Excel.Application)applicationObject).CommandBars["Standard"];
+            MyButton = (Microsoft.Office.Core.CommandBarButton)oStandardBar.Controls.Add(Microsoft.Office.Core.MsoControlType.msoControlButton, Missing, Missing, Missing, true);
+            MyButton.Caption = "SlpImDB";
+            MyButton.Tag = "SlpImDB";
+            MyButton.Click += new Microsoft.Office.Core._CommandBarButtonEvents_ClickEventHandler(MyButton_Click);
+        }
+
         public void OnBeginShutdown(ref System.Array custom)
         {
             // Delete takes an optional COM parameter, and Type.Missing passes it as omitted.

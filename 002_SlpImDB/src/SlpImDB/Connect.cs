@@ -67,6 +67,21 @@ namespace SlpImDB
         public void OnAddInsUpdate(ref System.Array custom)
         {
         }
+        /// <summary>
+        /// 起動完了時、Standard ツールバーにボタンを追加。
+        /// </summary>
+        public void OnStartupComplete(ref System.Array custom)
+        {
+            Microsoft.Office.Interop.Word.Application _WordApplication = (Microsoft.Office.Interop.Word.Application)applicationObject;
+            // The button goes into the Normal template, where OnBeginShutdown removes it again.
+            _WordApplication.CustomizationContext = _WordApplication.NormalTemplate;
+            CommandBar myCmdBar = _WordApplication.CommandBars["Standard"];
+            object Missing = System.Reflection.Missing.Value;
+            MyButton = (CommandBarButton)myCmdBar.Controls.Add(MsoControlType.msoControlButton, Missing, Missing, Missing, true);
+            MyButton.Caption = "SlpImDB";
+            MyButton.Tag = "SlpImDB";
+            MyButton.Click += new _CommandBarButtonEvents_ClickEventHandler(MyButton_Click);
+        }
         public void OnBeginShutdown(ref System.Array custom)
         {
             Microsoft.Office.Interop.Word.Application _WordApplication = (Microsoft.Office.Interop.Word.Application)applicationObject.GetType().InvokeMember(
