@@ -111,6 +111,25 @@ namespace BelreNia
             CLEAR = 3,
         }
         /// <summary>
+        /// A default that leaves a choice unset, as the base constructor's empty defaults do.
+        /// </summary>
+        public const string SELECT_VALUE = "";
+        public enum SecurityMode
+        {
+            SSP = 0,
+            PinCode = 1,
+        }
+        public enum PAIRMode
+        {
+            Connected = 0,
+            Always = 1,
+        }
+        public enum IOSAutoCon
+        {
+            Disable = 0,
+            Enable = 1,
+        }
+        /// <summary>
         /// itemEnabled controls whether the item is offered. defaultVal holds the initial value as
         /// text.
         /// </summary>

@@ -42,8 +42,8 @@ namespace BelreNia
             btInfo.associationModel.itemEnabled = false;
             btInfo.associationModel.items = new Dictionary<int, string>
             {
-                { (int)BtAssModel.Justworks, Resources.ASSOCIATION_JUSTWORKS },
-                { (int)BtAssModel.Numeric, Resources.ASSOCIATION_NUMERICCOMPARISON },
+                { (int)MainForm.BtAssociationModel.Justworks, Resources.ASSOCIATION_JUSTWORKS },
+                { (int)MainForm.BtAssociationModel.Numeric, Resources.ASSOCIATION_NUMERICCOMPARISON },
             };
             lanInfo.IFSupported = false;
             serialInfo.IFSupported = false;

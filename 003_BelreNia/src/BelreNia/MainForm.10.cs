@@ -51,7 +51,7 @@ namespace BelreNia
                     // printer.
                     if (mode == ExecuteMode.ApplyAndReset)
                     {
-                        IZ0hHDDfce = ModeIndex;
+                        PortType = ModeIndex;
                         PrinterId = PreviousVersionText;
                         SavedLabel = PreviousLabel;
                         CurrentState = SavedPrinterModel;
@@ -69,7 +69,7 @@ namespace BelreNia
                     // first, and the error is shown here.
                     if (mode == ExecuteMode.ApplyAndReset)
                     {
-                        IZ0hHDDfce = ModeIndex;
+                        PortType = ModeIndex;
                         PrinterId = PreviousVersionText;
                         SavedLabel = PreviousLabel;
                         CurrentState = SavedPrinterModel;
@@ -104,7 +104,7 @@ namespace BelreNia
                 // rebuilt. The rollback blocks above restore from it.
                 PreviousVersionText = PrinterId;
                 PreviousLabel = SavedLabel;
-                ModeIndex = IZ0hHDDfce;
+                ModeIndex = PortType;
                 SavedPrinterModel = CurrentState;
                 PreviousVersion = CurrentVersion;
 
@@ -280,9 +280,9 @@ namespace BelreNia
                         return false;
                     }
 
-                    // After a reset on an SLP009_6611 with IZ0hHDDfce at 0, PrinterSelection
+                    // After a reset on an SLP009_6611 with PortType at 0, PrinterSelection
                     // follows the association combo: index 1 gives 1, any other index gives 0.
-                    if (EntrySlot.SLP009_6611 == CurrentState && 0 == IZ0hHDDfce)
+                    if (EntrySlot.SLP009_6611 == CurrentState && 0 == PortType)
                     {
                         if (true == KPthavoE5i)
                         {

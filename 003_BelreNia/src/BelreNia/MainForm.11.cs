@@ -597,8 +597,8 @@ namespace BelreNia {
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
 		private void HandleModeComboChanged(Object sender, EventArgs e) {
-			// Only applies when interfaceType is 2. Other interfaces keep their layout.
-			if (interfaceType != 2) {
+			// Only applies when PortType is 2. Other interfaces keep their layout.
+			if (PortType != 2) {
 				return;
 			}
 
@@ -661,7 +661,7 @@ namespace BelreNia {
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
 		private void UpdatePanelVisibility(Object sender, EventArgs e) {
-			if (interfaceType != 2) {
+			if (PortType != 2) {
 				return;
 			}
 
@@ -671,28 +671,28 @@ namespace BelreNia {
 				// These indices refer to the full 6-entry list. Only the other entries show the
 				// value field.
 				if (protocol == 0 || protocol == 1 || protocol == 4 || protocol == 5) {
-					extraFieldLabel.Hide();
-					extraFieldBox.Hide();
+					optionLabel.Hide();
+					optionCombo.Hide();
 					configValueLabel.Hide();
 					ConfigValueBox.Hide();
 				}
 				else {
-					extraFieldLabel.Hide();
-					extraFieldBox.Hide();
+					optionLabel.Hide();
+					optionCombo.Hide();
 					configValueLabel.Show();
 					ConfigValueBox.Show();
 				}
 				break;
 			case 1:
 				if (SecurityProtocolComboBox.SelectedIndex == 0) {
-					extraFieldLabel.Hide();
-					extraFieldBox.Hide();
+					optionLabel.Hide();
+					optionCombo.Hide();
 					configValueLabel.Hide();
 					ConfigValueBox.Hide();
 				}
 				else {
-					extraFieldLabel.Show();
-					extraFieldBox.Show();
+					optionLabel.Show();
+					optionCombo.Show();
 					configValueLabel.Show();
 					ConfigValueBox.Show();
 				}
@@ -708,7 +708,7 @@ namespace BelreNia {
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
 		private void UpdateSubModeVisibility(Object sender, EventArgs e) {
-			if (interfaceType != 2) {
+			if (PortType != 2) {
 				return;
 			}
 
@@ -739,7 +739,7 @@ namespace BelreNia {
 				OctetBox4.Show();
 				countryFieldLabel.Show();
 				regionFieldLabel.Show();
-				firstGroupExtraLabel.Show();
+				modeFieldLabel.Show();
 			}
 			else {
 				versionFieldLabel.Hide();
@@ -749,7 +749,7 @@ namespace BelreNia {
 				OctetBox4.Hide();
 				countryFieldLabel.Hide();
 				regionFieldLabel.Hide();
-				firstGroupExtraLabel.Hide();
+				modeFieldLabel.Hide();
 			}
 		}
 

@@ -29,7 +29,7 @@ namespace BelreNia
                 // The label controls share their field's flag, so a label never looks active next
                 // to a disabled input.
                 this.deviceNameBox.Enabled = DeviceInfo.btInfo.deviceName.itemEnabled;
-                this.deviceNameFieldLabel.Enabled = DeviceInfo.btInfo.deviceName.itemEnabled;
+                this.settingLabel.Enabled = DeviceInfo.btInfo.deviceName.itemEnabled;
                 this.protocolLabel.Enabled = DeviceInfo.btInfo.deviceName.itemEnabled;
                 if (DeviceInfo.btInfo.deviceName.itemEnabled == false)
                 {
@@ -43,13 +43,13 @@ namespace BelreNia
                     // when the item becomes enabled again.
                     this.securityModeCombo.DataSource = null;
                 }
-                this.pinCodeTextBox.Enabled = DeviceInfo.btInfo.pinCode.itemEnabled;
+                this.passkeyTextBox.Enabled = DeviceInfo.btInfo.pinCode.itemEnabled;
                 this.pinLabel.Enabled = DeviceInfo.btInfo.pinCode.itemEnabled;
                 this.deviceNameLabel.Enabled = DeviceInfo.btInfo.pinCode.itemEnabled;
                 this.scanButton.Enabled = DeviceInfo.btInfo.pinCode.itemEnabled;
                 if (DeviceInfo.btInfo.pinCode.itemEnabled == false)
                 {
-                    this.pinCodeTextBox.Text = "";
+                    this.passkeyTextBox.Text = "";
                 }
                 this.inquiryResponseCombo.Enabled = DeviceInfo.btInfo.inquiryResponse.itemEnabled;
                 this.inquiryResponseLabel.Enabled = DeviceInfo.btInfo.inquiryResponse.itemEnabled;
@@ -107,23 +107,23 @@ namespace BelreNia
                 // The network fields are only shown and enabled when the third tab is active and a
                 // device is connected. In every other case the else branch hides, disables and
                 // clears all of them, so no stale values from an earlier device stay on screen.
-                if (this.currentTabIndex == 2 && mode != MainForm.InterfaceMode.Disconnected)
+                if (this.PortType == 2 && mode != MainForm.InterfaceMode.Disconnected)
                 {
                     // Visibility is set before Enabled. A field the device does not support is
                     // therefore hidden as well as greyed out, and each label follows the same flag
                     // as its input.
                     this.OperationModeComboBox.Visible = DeviceInfo.lanInfo.OperationMode.itemEnabled;
                     this.logLabel.Visible = DeviceInfo.lanInfo.OperationMode.itemEnabled;
-                    this.ssidTextBox.Visible = DeviceInfo.lanInfo.SSID.itemEnabled;
+                    this.networkNameTextBox.Visible = DeviceInfo.lanInfo.SSID.itemEnabled;
                     this.passphraseLabel.Visible = DeviceInfo.lanInfo.SSID.itemEnabled;
                     this.GhzChannelComboBox.Visible = DeviceInfo.lanInfo.GHzChannel.itemEnabled;
                     this.accessKeyLabel.Visible = DeviceInfo.lanInfo.GHzChannel.itemEnabled;
                     this.SecurityProtocolComboBox.Visible = DeviceInfo.lanInfo.SecurityProtocols.itemEnabled;
                     this.networkNameLabel.Visible = DeviceInfo.lanInfo.SecurityProtocols.itemEnabled;
-                    this.cipherTypeComboBox.Visible = DeviceInfo.lanInfo.Cliphertype.itemEnabled;
-                    this.cipherTypeLabel.Visible = DeviceInfo.lanInfo.Cliphertype.itemEnabled;
+                    this.optionCombo.Visible = DeviceInfo.lanInfo.Cliphertype.itemEnabled;
+                    this.optionLabel.Visible = DeviceInfo.lanInfo.Cliphertype.itemEnabled;
                     this.ConfigValueBox.Visible = DeviceInfo.lanInfo.NetworkKey.itemEnabled;
-                    this.networkKeyLabel.Visible = DeviceInfo.lanInfo.NetworkKey.itemEnabled;
+                    this.configValueLabel.Visible = DeviceInfo.lanInfo.NetworkKey.itemEnabled;
                     this.AuthenticationComboBox.Visible = DeviceInfo.lanInfo.Authentication.itemEnabled;
                     this.portFieldLabel.Visible = DeviceInfo.lanInfo.Authentication.itemEnabled;
                     this.gatewayTextBox.Visible = DeviceInfo.lanInfo.User.itemEnabled;
@@ -132,7 +132,7 @@ namespace BelreNia
                     this.gatewayFieldLabel.Visible = DeviceInfo.lanInfo.Password.itemEnabled;
                     this.ipAddressTextBox.Visible = DeviceInfo.lanInfo.AnonymousID.itemEnabled;
                     this.ipAddressLabel.Visible = DeviceInfo.lanInfo.AnonymousID.itemEnabled;
-                    this.wepTypeComboBox.Visible = DeviceInfo.lanInfo.typeWEP.itemEnabled;
+                    this.securityTypeComboBox.Visible = DeviceInfo.lanInfo.typeWEP.itemEnabled;
                     this.baudLabel.Visible = DeviceInfo.lanInfo.typeWEP.itemEnabled;
                     this.EncryptionTypeComboBox.Visible = DeviceInfo.lanInfo.typeEncord.itemEnabled;
                     this.stopBitsLabel.Visible = DeviceInfo.lanInfo.typeEncord.itemEnabled;
@@ -161,11 +161,11 @@ namespace BelreNia
                     {
                         this.OperationModeComboBox.DataSource = null;
                     }
-                    this.ssidTextBox.Enabled = DeviceInfo.lanInfo.SSID.itemEnabled;
+                    this.networkNameTextBox.Enabled = DeviceInfo.lanInfo.SSID.itemEnabled;
                     this.passphraseLabel.Enabled = DeviceInfo.lanInfo.SSID.itemEnabled;
                     if (DeviceInfo.lanInfo.SSID.itemEnabled == false)
                     {
-                        this.ssidTextBox.Text = "";
+                        this.networkNameTextBox.Text = "";
                     }
                     this.GhzChannelComboBox.Enabled = DeviceInfo.lanInfo.GHzChannel.itemEnabled;
                     this.accessKeyLabel.Enabled = DeviceInfo.lanInfo.GHzChannel.itemEnabled;
@@ -179,14 +179,14 @@ namespace BelreNia
                     {
                         this.SecurityProtocolComboBox.DataSource = null;
                     }
-                    this.cipherTypeComboBox.Enabled = DeviceInfo.lanInfo.Cliphertype.itemEnabled;
-                    this.cipherTypeLabel.Enabled = DeviceInfo.lanInfo.Cliphertype.itemEnabled;
+                    this.optionCombo.Enabled = DeviceInfo.lanInfo.Cliphertype.itemEnabled;
+                    this.optionLabel.Enabled = DeviceInfo.lanInfo.Cliphertype.itemEnabled;
                     if (DeviceInfo.lanInfo.Cliphertype.itemEnabled == false)
                     {
-                        this.cipherTypeComboBox.DataSource = null;
+                        this.optionCombo.DataSource = null;
                     }
                     this.ConfigValueBox.Enabled = DeviceInfo.lanInfo.NetworkKey.itemEnabled;
-                    this.networkKeyLabel.Enabled = DeviceInfo.lanInfo.NetworkKey.itemEnabled;
+                    this.configValueLabel.Enabled = DeviceInfo.lanInfo.NetworkKey.itemEnabled;
                     if (DeviceInfo.lanInfo.NetworkKey.itemEnabled == false)
                     {
                         this.ConfigValueBox.Text = "";
@@ -215,11 +215,11 @@ namespace BelreNia
                     {
                         this.ipAddressTextBox.Text = "";
                     }
-                    this.wepTypeComboBox.Enabled = DeviceInfo.lanInfo.typeWEP.itemEnabled;
+                    this.securityTypeComboBox.Enabled = DeviceInfo.lanInfo.typeWEP.itemEnabled;
                     this.baudLabel.Enabled = DeviceInfo.lanInfo.typeWEP.itemEnabled;
                     if (DeviceInfo.lanInfo.typeWEP.itemEnabled == false)
                     {
-                        this.wepTypeComboBox.DataSource = null;
+                        this.securityTypeComboBox.DataSource = null;
                     }
                     this.EncryptionTypeComboBox.Enabled = DeviceInfo.lanInfo.typeEncord.itemEnabled;
                     this.stopBitsLabel.Enabled = DeviceInfo.lanInfo.typeEncord.itemEnabled;
@@ -264,7 +264,7 @@ namespace BelreNia
                     // rateFieldLabel is also set by the USBipAddress flag above. Because this line
                     // runs later, the SubnetMask flag decides its final state.
                     this.rateFieldLabel.Enabled = DeviceInfo.lanInfo.SubnetMask.itemEnabled;
-                    this.subnetMaskLabel.Enabled = DeviceInfo.lanInfo.SubnetMask.itemEnabled;
+                    this.speedFieldLabel.Enabled = DeviceInfo.lanInfo.SubnetMask.itemEnabled;
                     this.timeoutFieldLabel.Enabled = DeviceInfo.lanInfo.SubnetMask.itemEnabled;
                     this.OctetBox5.Enabled = DeviceInfo.lanInfo.SubnetMask.itemEnabled;
                     this.OctetBox6.Enabled = DeviceInfo.lanInfo.SubnetMask.itemEnabled;
@@ -306,11 +306,11 @@ namespace BelreNia
                     this.logLabel.Enabled = false;
                     this.logLabel.Hide();
                     this.OperationModeComboBox.DataSource = null;
-                    this.ssidTextBox.Enabled = false;
-                    this.ssidTextBox.Hide();
+                    this.networkNameTextBox.Enabled = false;
+                    this.networkNameTextBox.Hide();
                     this.passphraseLabel.Enabled = false;
                     this.passphraseLabel.Hide();
-                    this.ssidTextBox.Text = "";
+                    this.networkNameTextBox.Text = "";
                     this.GhzChannelComboBox.Enabled = false;
                     this.GhzChannelComboBox.Hide();
                     this.accessKeyLabel.Enabled = false;
@@ -321,15 +321,15 @@ namespace BelreNia
                     this.networkNameLabel.Enabled = false;
                     this.networkNameLabel.Hide();
                     this.SecurityProtocolComboBox.DataSource = null;
-                    this.cipherTypeComboBox.Enabled = false;
-                    this.cipherTypeComboBox.Hide();
-                    this.cipherTypeLabel.Enabled = false;
-                    this.cipherTypeLabel.Hide();
-                    this.cipherTypeComboBox.DataSource = null;
+                    this.optionCombo.Enabled = false;
+                    this.optionCombo.Hide();
+                    this.optionLabel.Enabled = false;
+                    this.optionLabel.Hide();
+                    this.optionCombo.DataSource = null;
                     this.ConfigValueBox.Enabled = false;
                     this.ConfigValueBox.Hide();
-                    this.networkKeyLabel.Enabled = false;
-                    this.networkKeyLabel.Hide();
+                    this.configValueLabel.Enabled = false;
+                    this.configValueLabel.Hide();
                     this.ConfigValueBox.Text = "";
                     this.AuthenticationComboBox.Enabled = false;
                     this.AuthenticationComboBox.Hide();
@@ -351,11 +351,11 @@ namespace BelreNia
                     this.ipAddressLabel.Enabled = false;
                     this.ipAddressLabel.Hide();
                     this.ipAddressTextBox.Text = "";
-                    this.wepTypeComboBox.Enabled = false;
-                    this.wepTypeComboBox.Hide();
+                    this.securityTypeComboBox.Enabled = false;
+                    this.securityTypeComboBox.Hide();
                     this.baudLabel.Enabled = false;
                     this.baudLabel.Hide();
-                    this.wepTypeComboBox.DataSource = null;
+                    this.securityTypeComboBox.DataSource = null;
                     this.EncryptionTypeComboBox.Enabled = false;
                     this.EncryptionTypeComboBox.Hide();
                     this.stopBitsLabel.Enabled = false;
@@ -393,7 +393,7 @@ namespace BelreNia
                     this.SetFirstGroupVisible(false);
                     this.bandFieldLabel.Enabled = false;
                     this.rateFieldLabel.Enabled = false;
-                    this.subnetMaskLabel.Enabled = false;
+                    this.speedFieldLabel.Enabled = false;
                     this.timeoutFieldLabel.Enabled = false;
                     this.OctetBox5.Enabled = false;
                     this.OctetBox6.Enabled = false;
@@ -424,7 +424,7 @@ namespace BelreNia
             // this block sits outside any IFSupported check.
             this.accessPointGroup.Enabled = DeviceInfo.usbInfo.iSerialNumber.itemEnabled;
             this.currentSerialRadio.Enabled = DeviceInfo.usbInfo.settingCurrent.itemEnabled;
-            this.printerSerialRadio.Enabled = DeviceInfo.usbInfo.settingUsePrinterSerialNum.itemEnabled;
+            this.inputSerialRadio.Enabled = DeviceInfo.usbInfo.settingUsePrinterSerialNum.itemEnabled;
             this.dhcpOnRadio.Enabled = DeviceInfo.usbInfo.settingInput.itemEnabled;
             if (DeviceInfo.usbInfo.settingInput.itemEnabled == true)
             {
@@ -438,7 +438,7 @@ namespace BelreNia
             this.clearSerialRadio.Checked = false;
             this.currentSerialRadio.Checked = false;
             this.dhcpOnRadio.Checked = false;
-            this.printerSerialRadio.Checked = false;
+            this.inputSerialRadio.Checked = false;
             // This runs after the default value was written to inputSerialTextBox above, so the
             // box always ends up empty when this method returns.
             this.inputSerialTextBox.Text = "";
@@ -451,21 +451,21 @@ namespace BelreNia
             if (DeviceInfo.serialInfo.IFSupported)
             {
 
-                this.baudRateComboBox.Enabled = DeviceInfo.serialInfo.baudRate.itemEnabled;
+                this.BaudRateComboBox.Enabled = DeviceInfo.serialInfo.baudRate.itemEnabled;
                 this.baudRateLabel.Enabled = DeviceInfo.serialInfo.baudRate.itemEnabled;
                 // When the item is disabled, the selection is cleared whether the item list is
                 // empty or not.
                 if ((DeviceInfo.serialInfo.baudRate.itemEnabled == false) ||
                     ((DeviceInfo.serialInfo.baudRate.itemEnabled == false) && (DeviceInfo.serialInfo.baudRate.items.Count == 0)))
                 {
-                    this.baudRateComboBox.SelectedIndex = -1;
+                    this.BaudRateComboBox.SelectedIndex = -1;
                 }
-                this.parityComboBox.Enabled = DeviceInfo.serialInfo.parity.itemEnabled;
+                this.DataLengthComboBox.Enabled = DeviceInfo.serialInfo.parity.itemEnabled;
                 this.parityLabel2.Enabled = DeviceInfo.serialInfo.parity.itemEnabled;
                 if ((DeviceInfo.serialInfo.parity.itemEnabled == false)
                     || ((DeviceInfo.serialInfo.parity.itemEnabled == false) && (DeviceInfo.serialInfo.parity.items.Count == 0)))
                 {
-                    this.parityComboBox.SelectedIndex = -1;
+                    this.DataLengthComboBox.SelectedIndex = -1;
                 }
                 this.BusyConditionsComboBox.Enabled = DeviceInfo.serialInfo.busyConditions.itemEnabled;
                 this.busyConditionsLabel.Enabled = DeviceInfo.serialInfo.busyConditions.itemEnabled;
@@ -486,7 +486,7 @@ namespace BelreNia
                     this.PrinterBusyComboBox.SelectedIndex = -1;
                 }
                 this.HostBusyComboBox.Enabled = DeviceInfo.serialInfo.hostBusy.itemEnabled;
-                this.hostBusyLabel.Enabled = DeviceInfo.serialInfo.hostBusy.itemEnabled;
+                this.breakLabel.Enabled = DeviceInfo.serialInfo.hostBusy.itemEnabled;
                 if (DeviceInfo.serialInfo.hostBusy.itemEnabled == false)
                 {
                     this.HostBusyComboBox.SelectedIndex = -1;

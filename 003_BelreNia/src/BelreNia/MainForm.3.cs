@@ -69,13 +69,13 @@ namespace BelreNia
                 //Cipher type
                 if (DeviceInfo.lanInfo.Cliphertype.itemEnabled)
                 {
-                    CipherTypeComboBox.DataSource = new BindingSource(DeviceInfo.lanInfo.Cliphertype.items, null);
-                    CipherTypeComboBox.DisplayMember = "Key";
-                    CipherTypeComboBox.SelectedIndex = 0;
+                    optionCombo.DataSource = new BindingSource(DeviceInfo.lanInfo.Cliphertype.items, null);
+                    optionCombo.DisplayMember = "Key";
+                    optionCombo.SelectedIndex = 0;
                 }
                 else
                 {
-                    CipherTypeComboBox.DataSource = null;
+                    optionCombo.DataSource = null;
                 }
                 //Authentication
                 if (DeviceInfo.lanInfo.Authentication.itemEnabled)
@@ -91,13 +91,13 @@ namespace BelreNia
                 //typeWEP
                 if (DeviceInfo.lanInfo.typeWEP.itemEnabled)
                 {
-                    WepTypeComboBox.DataSource = new BindingSource(DeviceInfo.lanInfo.typeWEP.items, null);
-                    WepTypeComboBox.DisplayMember = "Key";
-                    WepTypeComboBox.SelectedIndex = 0;
+                    securityTypeComboBox.DataSource = new BindingSource(DeviceInfo.lanInfo.typeWEP.items, null);
+                    securityTypeComboBox.DisplayMember = "Key";
+                    securityTypeComboBox.SelectedIndex = 0;
                 }
                 else
                 {
-                    WepTypeComboBox.DataSource = null;
+                    securityTypeComboBox.DataSource = null;
                 }
                 //typeEncord
                 if (DeviceInfo.lanInfo.typeEncord.itemEnabled)
@@ -157,13 +157,13 @@ namespace BelreNia
 
                 if (DeviceInfo.serialInfo.parity.itemEnabled || (!DeviceInfo.serialInfo.parity.itemEnabled && DeviceInfo.serialInfo.parity.items.Count > 0))
                 {
-                    ParityComboBox.DataSource = new BindingSource(DeviceInfo.serialInfo.parity.items, null);
-                    ParityComboBox.DisplayMember = "Key";
-                    ParityComboBox.SelectedIndex = 0;
+                    DataLengthComboBox.DataSource = new BindingSource(DeviceInfo.serialInfo.parity.items, null);
+                    DataLengthComboBox.DisplayMember = "Key";
+                    DataLengthComboBox.SelectedIndex = 0;
                 }
                 else
                 {
-                    ParityComboBox.DataSource = null;
+                    DataLengthComboBox.DataSource = null;
                 }
 
                 if (DeviceInfo.serialInfo.busyConditions.itemEnabled)
@@ -260,19 +260,19 @@ namespace BelreNia
             ItemSelector.DataSource = null;
 
             // back off when scans follow each other quickly
-            if (DateTime.Now.Ticks / 10000L - LastScanTicks < 15000L && ScanInterval <= 16000L)
+            if (DateTime.Now.Ticks / 10000L - LastScanTicks < 15000L && _scanInterval <= 16000L)
             {
                 // Back off when scans come close together. Ticks / 10000 turns 100 ns ticks into
                 // milliseconds. If the previous scan started less than 15000 ms ago and the
                 // interval is at most 16000, the interval doubles: 4000 → 8000 → 16000 → 32000,
                 // and then it stops growing.
-                ScanInterval *= 2L;
+                _scanInterval *= 2L;
             }
             LastScanTicks = DateTime.Now.Ticks / 10000L;
 
             // AutoReset is false, so the timer fires once per scan. Each call to StartPortScan
             // creates a new timer for its own context.
-            context.ScanTimer = new TimerClass((double)ScanInterval) { AutoReset = false };
+            context.ScanTimer = new TimerClass((double)_scanInterval) { AutoReset = false };
             context.ScanTimer.Elapsed += new ElapsedEventHandler(context.OnScanTimerElapsed);
             // Discovery starts before the timer. Ports found before the timer elapses reach
             // DeviceFound and then AddPortToList.
@@ -671,7 +671,7 @@ namespace BelreNia
             if (strMenuSubjectsID != InterfaceMode.MENU_BT)
             {
                 ClearSecretLabels(true);
-                PinCodeTextBox.Text = "";
+                passkeyTextBox.Text = "";
                 ApplyFieldLimits(strMenuSubjectsID);
             }
 
@@ -695,7 +695,7 @@ namespace BelreNia
                     // supported. Otherwise it keeps its current text.
                     if (DeviceInfo.btInfo.pinCode.itemEnabled)
                     {
-                        PinCodeTextBox.Text = DeviceInfo.btInfo.pinCode.defaultVal;
+                        passkeyTextBox.Text = DeviceInfo.btInfo.pinCode.defaultVal;
                     }
                     break;
                 // An unknown mode disables the settings and returns before the panels are updated

@@ -127,7 +127,7 @@ namespace BelreNia
                 WriteNibbles(Convert.ToByte(SavedLabel), ref LegacyCommandData.typeId);
                 // Only the first byte of connectType is written. This is the same byte the parsers
                 // read as the interface number.
-                var bytes = new List<byte> { (byte)IZ0hHDDfce };
+                var bytes = new List<byte> { (byte)PortType };
                 bytes.CopyTo(LegacyCommandData.connectType);
             }
             else if (!DeviceInfo.SLPCommandPrinter)
@@ -136,13 +136,13 @@ namespace BelreNia
                 WriteNibbles(390, ref FileCommandData.fileSize);
                 WriteNibbles(Convert.ToByte(PrinterId), ref FileCommandData.printerId);
                 WriteNibbles(Convert.ToByte(SavedLabel), ref FileCommandData.typeId);
-                var bytes = new List<byte> { (byte)IZ0hHDDfce };
+                var bytes = new List<byte> { (byte)PortType };
                 bytes.CopyTo(FileCommandData.connectType);
             }
         }
         /// <summary>
         /// Returns true when DeviceInfo exists, CurrentState matches SavedPrinterModel, and the
-        /// interface IZ0hHDDfce equals ModeIndex or is listed in availableConnections for models
+        /// interface PortType equals ModeIndex or is listed in availableConnections for models
         /// with several connections. A null DeviceInfo returns false, so the caller rebuilds it.
         /// </summary>
         private bool IsSameConnection()
@@ -158,13 +158,13 @@ namespace BelreNia
                 return false;
             }
 
-            if (IZ0hHDDfce != ModeIndex)
+            if (PortType != ModeIndex)
             {
                 if (DeviceInfo.hasOtherConnection == true)
                 {
                     foreach (int value in DeviceInfo.availableConnections)
                     {
-                        if (value == IZ0hHDDfce)
+                        if (value == PortType)
                         {
                             ret = true;
                             break;
@@ -371,7 +371,7 @@ namespace BelreNia
                 SavedPrinterModel = CurrentState;
                 this.receivedData.connectType = nsMasterIfType;
 
-                IZ0hHDDfce = nsMasterIfType;
+                PortType = nsMasterIfType;
 
                 // Byte 6 of a length-prefixed field holds the data length plus 2, and the payload
                 // starts at byte 12. For example, if byte 6 is 10, then 8 bytes are read from
@@ -604,7 +604,7 @@ namespace BelreNia
                 ModeIndex = nsMasterIfType;
                 SavedPrinterModel = CurrentState;
                 this.receivedData.connectType = nsMasterIfType;
-                IZ0hHDDfce = nsMasterIfType;
+                PortType = nsMasterIfType;
 
                 // The legacy device name is a zero-terminated run starting at byte 3. It is at
                 // most 41 bytes long, because dataLength is 44 and the loop runs to dataLength
@@ -845,7 +845,7 @@ namespace BelreNia
                 OperationModeComboBox.Hide();
                 logLabel.Hide();
 
-                nerobBMneb.Hide();
+                networkNameTextBox.Hide();
                 passphraseLabel.Hide();
 
                 GhzChannelComboBox.Hide();
@@ -853,12 +853,12 @@ namespace BelreNia
                 accessKeyLabel.Hide();
                 SecurityProtocolComboBox.Hide();
                 networkNameLabel.Hide();
-                gEMO38OIOU.Hide();
-                SlsOlRasft.Hide();
+                optionCombo.Hide();
+                optionLabel.Hide();
 
 
                 ConfigValueBox.Hide();
-                qweOUfidUf.Hide();
+                configValueLabel.Hide();
                 AuthenticationComboBox.Hide();
                 portFieldLabel.Hide();
                 gatewayTextBox.Hide();
@@ -867,7 +867,7 @@ namespace BelreNia
                 gatewayFieldLabel.Hide();
                 ipAddressTextBox.Hide();
                 ipAddressLabel.Hide();
-                EAgod76M88.Hide();
+                securityTypeComboBox.Hide();
                 baudLabel.Hide();
                 EncryptionTypeComboBox.Hide();
                 stopBitsLabel.Hide();

@@ -158,8 +158,8 @@ namespace BelreNia {
                     }
 
                     if (DeviceInfo.btInfo.pinCode.itemEnabled) {
-                        if (shso0I57Lb.Text.Length != 0) {
-                            byte[] pinBytes = System.Text.Encoding.ASCII.GetBytes(shso0I57Lb.Text);
+                        if (passkeyTextBox.Text.Length != 0) {
+                            byte[] pinBytes = System.Text.Encoding.ASCII.GetBytes(passkeyTextBox.Text);
                             BuildLegacyBluetoothInfoCommand(0x38, pinBytes).CopyTo(LegacyCommandData.pinCode);
                         }
                     }
@@ -206,8 +206,8 @@ namespace BelreNia {
                     }
 
                     if (DeviceInfo.btInfo.pinCode.itemEnabled) {
-                        if (shso0I57Lb.Text.Length != 0) {
-                            byte[] pinBytes = System.Text.Encoding.ASCII.GetBytes(shso0I57Lb.Text);
+                        if (passkeyTextBox.Text.Length != 0) {
+                            byte[] pinBytes = System.Text.Encoding.ASCII.GetBytes(passkeyTextBox.Text);
                             byte[] terminated = new byte[pinBytes.Length + 1];
                             Array.Copy(pinBytes, terminated, pinBytes.Length);
                             terminated[terminated.Length - 1] = 0x00;
@@ -267,8 +267,8 @@ namespace BelreNia {
                     }
 
                     if (DeviceInfo.btInfo.pinCode.itemEnabled) {
-                        if (shso0I57Lb.Text.Length != 0) {
-                            byte[] pinBytes = System.Text.Encoding.ASCII.GetBytes(shso0I57Lb.Text);
+                        if (passkeyTextBox.Text.Length != 0) {
+                            byte[] pinBytes = System.Text.Encoding.ASCII.GetBytes(passkeyTextBox.Text);
                             BuildBluetoothInfoCommand(1, 128, pinBytes).CopyTo(FileCommandData.pinCode);
                         }
                     }
@@ -394,12 +394,12 @@ namespace BelreNia {
 
             // When the interface is not the current one, it counts as available only if the device
             // reports other connections and lists it among them.
-            if (IZ0hHDDfce != interfaceType) {
+            if (PortType != interfaceType) {
                 if (!DeviceInfo.hasOtherConnection)
                     return false;
 
                 foreach (int connection in DeviceInfo.availableConnections) {
-                    if ((connection != IZ0hHDDfce) && (connection == interfaceType)) {
+                    if ((connection != PortType) && (connection == interfaceType)) {
                         avail = true;
                         break;
                     }
@@ -536,8 +536,8 @@ namespace BelreNia {
                     }
 
                     if (DeviceInfo.lanInfo.SSID.itemEnabled) {
-                        if (nerobBMneb.Text.Length != 0) {
-                            byte[] value = System.Text.Encoding.ASCII.GetBytes(nerobBMneb.Text);
+                        if (networkNameTextBox.Text.Length != 0) {
+                            byte[] value = System.Text.Encoding.ASCII.GetBytes(networkNameTextBox.Text);
                             byte[] command = BuildLanInfoCommand(1, 35, value).ToArray();
                             OutgoingBuffer.AddRange(command);
                         }
@@ -565,7 +565,7 @@ namespace BelreNia {
                             break;
                         case 2:     // WPA-PSK
                         case 3:     // WPA2-PSK
-                            KeyValuePair<int, string> encryption = (KeyValuePair<int, string>)(gEMO38OIOU.SelectedItem);
+                            KeyValuePair<int, string> encryption = (KeyValuePair<int, string>)(optionCombo.SelectedItem);
                             if (protocol.Key == 2) {
                                 // Encryption key 1 chooses the first code of each pair; any other
                                 // key chooses the second.

@@ -109,11 +109,11 @@ namespace BelreNia
                     // received.
                     if (receivedData.SSID == null)
                     {
-                        textBox_wlanSSID.Text = DeviceInfo.lanInfo.SSID.defaultVal;
+                        networkNameTextBox.Text = DeviceInfo.lanInfo.SSID.defaultVal;
                     }
                     else
                     {
-                        textBox_wlanSSID.Text = receivedData.SSID;
+                        networkNameTextBox.Text = receivedData.SSID;
                     }
                 }
 
@@ -138,25 +138,25 @@ namespace BelreNia
                             // Protocols 9 to 12 fill the key index box from its default and not
                             // from received data.
                             SecurityProtocolComboBox.SelectedIndex = 1;
-                            comboBox_wlanWEPEncryption.SelectedIndex = 0;
+                            optionCombo.SelectedIndex = 0;
                             ConfigValueBox.Text = DeviceInfo.lanInfo.WEPKeyIndex.defaultVal;
                         }
                         else if (str == CommandStr.WLAN_SEC_PROT_10)
                         {
                             SecurityProtocolComboBox.SelectedIndex = 1;
-                            comboBox_wlanWEPEncryption.SelectedIndex = 1;
+                            optionCombo.SelectedIndex = 1;
                             ConfigValueBox.Text = DeviceInfo.lanInfo.WEPKeyIndex.defaultVal;
                         }
                         else if (str == CommandStr.WLAN_SEC_PROT_11)
                         {
                             SecurityProtocolComboBox.SelectedIndex = 2;
-                            comboBox_wlanWEPEncryption.SelectedIndex = 0;
+                            optionCombo.SelectedIndex = 0;
                             ConfigValueBox.Text = DeviceInfo.lanInfo.WEPKeyIndex.defaultVal;
                         }
                         else if (str == CommandStr.WLAN_SEC_PROT_12)
                         {
                             SecurityProtocolComboBox.SelectedIndex = 2;
-                            comboBox_wlanWEPEncryption.SelectedIndex = 1;
+                            optionCombo.SelectedIndex = 1;
                             ConfigValueBox.Text = DeviceInfo.lanInfo.WEPKeyIndex.defaultVal;
                         }
                         else
@@ -182,31 +182,31 @@ namespace BelreNia
                         else if (str == CommandStr.WLAN_SEC_PROT_9)
                         {
                             SecurityProtocolComboBox.SelectedIndex = 2;
-                            comboBox_wlanWEPEncryption.SelectedIndex = 0;
+                            optionCombo.SelectedIndex = 0;
                             ConfigValueBox.Text = DeviceInfo.lanInfo.WEPKeyIndex.defaultVal;
                         }
                         else if (str == CommandStr.WLAN_SEC_PROT_10)
                         {
                             SecurityProtocolComboBox.SelectedIndex = 2;
-                            comboBox_wlanWEPEncryption.SelectedIndex = 1;
+                            optionCombo.SelectedIndex = 1;
                             ConfigValueBox.Text = DeviceInfo.lanInfo.WEPKeyIndex.defaultVal;
                         }
                         else if (str == CommandStr.WLAN_SEC_PROT_11)
                         {
                             SecurityProtocolComboBox.SelectedIndex = 3;
-                            comboBox_wlanWEPEncryption.SelectedIndex = 0;
+                            optionCombo.SelectedIndex = 0;
                             ConfigValueBox.Text = DeviceInfo.lanInfo.WEPKeyIndex.defaultVal;
                         }
                         else if (str == CommandStr.WLAN_SEC_PROT_12)
                         {
                             SecurityProtocolComboBox.SelectedIndex = 3;
-                            comboBox_wlanWEPEncryption.SelectedIndex = 1;
+                            optionCombo.SelectedIndex = 1;
                             ConfigValueBox.Text = DeviceInfo.lanInfo.WEPKeyIndex.defaultVal;
                         }
                         else if (str == CommandStr.WLAN_SEC_PROT_13)
                         {
                             // Protocols 13 to 16 set AuthenticationComboBox and leave
-                            // comboBox_wlanWEPEncryption as it was.
+                            // optionCombo as it was.
                             SecurityProtocolComboBox.SelectedIndex = 4;
                             AuthenticationComboBox.SelectedIndex = 0;
                             ConfigValueBox.Text = "";
@@ -485,7 +485,7 @@ namespace BelreNia
                         // After the ISERIAL_NUM prefix, 0x00 selects the printer serial number and
                         // 0x01 is followed by the ASCII text of the input. Entered characters
                         // outside ASCII become '?' under Encoding.ASCII.
-                        if (radioButton_usbIserialPrinter.Checked)
+                        if (inputSerialRadio.Checked)
                         {
                             wlist.Add(0x00);
                         }
@@ -553,7 +553,7 @@ namespace BelreNia
                         case (int)UsbInfo.UsbRadioButtonPosition.PRINTER:
                             if (DeviceInfo.usbInfo.settingUsePrinterSerialNum.itemEnabled)
                             {
-                                radioButton_usbIserialPrinter.Checked = true;
+                                inputSerialRadio.Checked = true;
                             }
                             else
                             {
@@ -663,22 +663,22 @@ namespace BelreNia
                 // the printer's value.
                 if (DeviceInfo.serialInfo.baudRate.itemEnabled || (!DeviceInfo.serialInfo.baudRate.itemEnabled && DeviceInfo.serialInfo.baudRate.items.Count != 0))
                 {
-                    foreach (KeyValuePair<Int32, String> pair in comboBox_spBaudrateRate.Items)
+                    foreach (KeyValuePair<Int32, String> pair in BaudRateComboBox.Items)
                     {
                         if (pair.Key.ToString() == receivedData.baudrate)
                         {
-                            comboBox_spBaudrateRate.SelectedIndex = comboBox_spBaudrateRate.FindStringExact(pair.Value);
+                            BaudRateComboBox.SelectedIndex = BaudRateComboBox.FindStringExact(pair.Value);
                         }
                     }
                 }
 
                 if (DeviceInfo.serialInfo.parity.itemEnabled || (!DeviceInfo.serialInfo.parity.itemEnabled && DeviceInfo.serialInfo.parity.items.Count != 0))
                 {
-                    foreach (KeyValuePair<Int32, String> pair in comboBox_spParity.Items)
+                    foreach (KeyValuePair<Int32, String> pair in DataLengthComboBox.Items)
                     {
                         if (pair.Key.ToString() == receivedData.parity)
                         {
-                            comboBox_spParity.SelectedIndex = comboBox_spParity.FindStringExact(pair.Value);
+                            DataLengthComboBox.SelectedIndex = DataLengthComboBox.FindStringExact(pair.Value);
                         }
                     }
                 }

@@ -33,13 +33,13 @@ namespace BelreNia
                     if((deviceNameBox.Text.Length > 0) && (deviceNameBox.Text.Length < DeviceInfo.BTDeviceNameChrMin))
                     {
                         textbox = deviceNameBox;
-                        msg     = m_BTName_lbl.Text;
+                        msg     = settingLabel.Text;
                         return false;
                     }
                     if (IsValidInput(0, deviceNameBox.Text) == false)
                     {
                         textbox = deviceNameBox;
-                        msg     = m_BTName_lbl.Text;
+                        msg     = settingLabel.Text;
                         return false;
                     }
                 }
@@ -49,15 +49,15 @@ namespace BelreNia
                     {
                         // As with the device name, an empty PIN passes and only a short, non-empty
                         // one fails.
-                        if((m_PinCode.Text.Length > 0) && (m_PinCode.Text.Length < DeviceInfo.pinCodeChrMin))
+                        if((passkeyTextBox.Text.Length > 0) && (passkeyTextBox.Text.Length < DeviceInfo.pinCodeChrMin))
                         {
-                            textbox = m_PinCode;
+                            textbox = passkeyTextBox;
                             msg     = pinLabel.Text;
                             return false;
                         }
-                        if(IsValidInput(0, m_PinCode.Text) == false)
+                        if(IsValidInput(0, passkeyTextBox.Text) == false)
                         {
-                            textbox = m_PinCode;
+                            textbox = passkeyTextBox;
                             msg     = pinLabel.Text;
                             return false;
                         }
@@ -115,19 +115,19 @@ namespace BelreNia
                 {
                     if(DeviceInfo.lanInfo.SSID.itemEnabled)
                     {
-                        if(m_SSID.Text.Length != 0)
+                        if(networkNameTextBox.Text.Length != 0)
                         {
-                            if(IsValidInput(4, m_SSID.Text) == false)
+                            if(IsValidInput(4, networkNameTextBox.Text) == false)
                             {
-                                textbox = m_SSID;
+                                textbox = networkNameTextBox;
                                 msg     = passphraseLabel.Text;
                                 return false;
                             }
                             // Limits the SSID to between 1 and 32 characters. Empty text never
                             // reaches this point because of the enclosing length test.
-                            if((m_SSID.Text.Length <= 0) || (m_SSID.Text.Length >= 33))
+                            if((networkNameTextBox.Text.Length <= 0) || (networkNameTextBox.Text.Length >= 33))
                             {
-                                textbox = m_SSID;
+                                textbox = networkNameTextBox;
                                 msg     = passphraseLabel.Text;
                                 return false;
                             }
@@ -312,7 +312,7 @@ namespace BelreNia
                             if (ConfigValueBox.Text.Length != 64)   //PSK: 64 hex characters
                             {
                                 textbox = ConfigValueBox;
-                                msg     = m_NetworkKey_lbl.Text;
+                                msg     = configValueLabel.Text;
                                 return false;
                             }
                         }
@@ -324,7 +324,7 @@ namespace BelreNia
                             if(IsValidInput(7, ConfigValueBox.Text) == false)
                             {
                                 textbox = ConfigValueBox;
-                                msg     = m_NetworkKey_lbl.Text;
+                                msg     = configValueLabel.Text;
                                 return false;
                             }
                         }
@@ -335,7 +335,7 @@ namespace BelreNia
                             if ((IsValidInput(3, ConfigValueBox.Text) == false) && (ConfigValueBox.Text != DEF_NETWORKKEY))
                             {
                                 textbox = ConfigValueBox;
-                                msg     = m_NetworkKey_lbl.Text;
+                                msg     = configValueLabel.Text;
                                 return false;
                             }
                         }
@@ -377,7 +377,7 @@ namespace BelreNia
                         }
                     }
 
-                    if((DeviceInfo.lanInfo.WEPKey.itemEnabled) && m_WEPKeyLen.Visible)
+                    if((DeviceInfo.lanInfo.WEPKey.itemEnabled) && securityTypeComboBox.Visible)
                     {
                         // The WEP key length depends on the encoding. Index 1 takes hex input, so
                         // the two key-length choices need 10 or 26 characters. These are the hex
@@ -387,8 +387,8 @@ namespace BelreNia
                             // The length is checked before IsValidInput(6) runs. That method reads
                             // the text in two-character steps and does not catch parse errors, so
                             // it relies on an even, fixed length being confirmed first.
-                            if (((m_WEPKeyLen.SelectedIndex == 0) && (dnsTextBox.Text.Length == 10)) ||
-                                ((m_WEPKeyLen.SelectedIndex == 1) && (dnsTextBox.Text.Length == 26)))
+                            if (((securityTypeComboBox.SelectedIndex == 0) && (dnsTextBox.Text.Length == 10)) ||
+                                ((securityTypeComboBox.SelectedIndex == 1) && (dnsTextBox.Text.Length == 26)))
                             {
                                 if(IsValidInput(6, dnsTextBox.Text) == false)
                                 {
@@ -408,8 +408,8 @@ namespace BelreNia
                         {
                             // Text-form WEP keys must be exactly 5 or 13 characters, matching the
                             // selected key-length index 0 or 1. Any other index or length fails.
-                            if (((m_WEPKeyLen.SelectedIndex == 0) && (dnsTextBox.Text.Length == 5)) ||
-                                ((m_WEPKeyLen.SelectedIndex == 1) && (dnsTextBox.Text.Length == 13)))
+                            if (((securityTypeComboBox.SelectedIndex == 0) && (dnsTextBox.Text.Length == 5)) ||
+                                ((securityTypeComboBox.SelectedIndex == 1) && (dnsTextBox.Text.Length == 13)))
                             {
                                 if(IsValidInput(5, dnsTextBox.Text) == false)
                                 {
@@ -470,7 +470,7 @@ namespace BelreNia
         /// </summary>
         private void UpdateModifiedFlag()
         {
-            if (deviceNameBox.Modified    ||   m_PinCode.Modified ||
+            if (deviceNameBox.Modified    ||   passkeyTextBox.Modified ||
                 dhcpTimeTextBox.Modified    ||   receiveTimeoutTextBox.Modified ||
                 inputSerialTextBox.Modified)
             {
@@ -484,7 +484,7 @@ namespace BelreNia
         private void ClearModifiedFlags()
         {
             deviceNameBox.Modified         = false;
-            m_PinCode.Modified             = false;
+            passkeyTextBox.Modified             = false;
             dhcpTimeTextBox.Modified       = false;
             receiveTimeoutTextBox.Modified = false;
             inputSerialTextBox.Modified    = false;

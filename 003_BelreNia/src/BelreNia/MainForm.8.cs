@@ -152,7 +152,7 @@ namespace BelreNia
                 }
 
                 // The version label is cleared whenever defaults are loaded.
-                labelVersion.Text = "";
+                versionLabel.Text = "";
 
                 if (DeviceInfo.btInfo.inquiryResponse.itemEnabled)
                 {
@@ -267,7 +267,7 @@ namespace BelreNia
                 // SSID
                 if (DeviceInfo.lanInfo.SSID.itemEnabled)
                 {
-                    textSSID.Text = DeviceInfo.lanInfo.SSID.defaultVal;
+                    networkNameTextBox.Text = DeviceInfo.lanInfo.SSID.defaultVal;
                 }
 
                 // Security Protocol
@@ -286,19 +286,19 @@ namespace BelreNia
                                 break;
                             case "10":
                                 SecurityProtocolComboBox.SelectedIndex = 1;
-                                comboEncryptionKey.SelectedIndex = 0;
+                                optionCombo.SelectedIndex = 0;
                                 break;
                             case "10:1":
                                 SecurityProtocolComboBox.SelectedIndex = 1;
-                                comboEncryptionKey.SelectedIndex = 1;
+                                optionCombo.SelectedIndex = 1;
                                 break;
                             case "11":
                                 SecurityProtocolComboBox.SelectedIndex = 2;
-                                comboEncryptionKey.SelectedIndex = 0;
+                                optionCombo.SelectedIndex = 0;
                                 break;
                             case "11:1":
                                 SecurityProtocolComboBox.SelectedIndex = 2;
-                                comboEncryptionKey.SelectedIndex = 1;
+                                optionCombo.SelectedIndex = 1;
                                 break;
                             default:
                                 // An unknown code falls back to the first protocol and leaves the
@@ -319,19 +319,19 @@ namespace BelreNia
                                 break;
                             case "9":
                                 SecurityProtocolComboBox.SelectedIndex = 2;
-                                comboEncryptionKey.SelectedIndex = 0;
+                                optionCombo.SelectedIndex = 0;
                                 break;
                             case "10":
                                 SecurityProtocolComboBox.SelectedIndex = 2;
-                                comboEncryptionKey.SelectedIndex = 1;
+                                optionCombo.SelectedIndex = 1;
                                 break;
                             case "10:1":
                                 SecurityProtocolComboBox.SelectedIndex = 3;
-                                comboEncryptionKey.SelectedIndex = 0;
+                                optionCombo.SelectedIndex = 0;
                                 break;
                             case "10:2":
                                 SecurityProtocolComboBox.SelectedIndex = 3;
-                                comboEncryptionKey.SelectedIndex = 1;
+                                optionCombo.SelectedIndex = 1;
                                 break;
                             case "10:3":
                                 SecurityProtocolComboBox.SelectedIndex = 4;
@@ -538,7 +538,7 @@ namespace BelreNia
                             // If there is a Use printer serial number
                             if (DeviceInfo.usbInfo.settingUsePrinterSerialNum.itemEnabled != false)
                             {
-                                radioButtonUsePrinterSerialNum.Checked = true;
+                                inputSerialRadio.Checked = true;
                             }
                             else
                             {
@@ -610,7 +610,7 @@ namespace BelreNia
                                 if (DeviceInfo.serialInfo.baudRate.items.TryGetValue(Convert.ToInt32(DeviceInfo.serialInfo.baudRate.defaultVal), out value))
                     {
                         // Display value corresponding to the key value specified in the combo box
-                        comboBaudRate.SelectedIndex = comboBaudRate.FindStringExact(value);
+                        BaudRateComboBox.SelectedIndex = BaudRateComboBox.FindStringExact(value);
                     }
                 }
 
@@ -621,7 +621,7 @@ namespace BelreNia
                                 if (DeviceInfo.serialInfo.parity.items.TryGetValue(Convert.ToInt32(DeviceInfo.serialInfo.parity.defaultVal), out value))
                     {
                         // Display value corresponding to the key value specified in the combo box
-                        comboParity.SelectedIndex = comboParity.FindStringExact(value);
+                        DataLengthComboBox.SelectedIndex = DataLengthComboBox.FindStringExact(value);
                     }
                 }
 

@@ -144,7 +144,7 @@ namespace BelreNia
                 // 2 or 3 in the order of these four blocks. Otherwise the panel is hidden and a
                 // not-supported label is shown. Labels are only ever set visible here, never
                 // hidden again.
-                if ((DeviceInfo.hasOtherConnection) || (!DeviceInfo.hasOtherConnection && this.IZ0hHDDfce == 0))
+                if ((DeviceInfo.hasOtherConnection) || (!DeviceInfo.hasOtherConnection && this.PortType == 0))
                 {
                     this.btPanel.Visible = true;
                 }
@@ -157,18 +157,18 @@ namespace BelreNia
 
             if (!DeviceInfo.lanInfo.IFSupported)
             {
-                this.WdRoilJ00Q.Visible = false;
+                this.settingsPanel.Visible = false;
                 this.SerialNotSupportLabel.Visible = true;
             }
             else
             {
-                if ((DeviceInfo.hasOtherConnection) || (!DeviceInfo.hasOtherConnection && this.IZ0hHDDfce == 1))
+                if ((DeviceInfo.hasOtherConnection) || (!DeviceInfo.hasOtherConnection && this.PortType == 1))
                 {
-                    this.WdRoilJ00Q.Visible = true;
+                    this.settingsPanel.Visible = true;
                 }
                 else
                 {
-                    this.WdRoilJ00Q.Visible = false;
+                    this.settingsPanel.Visible = false;
                     this.SerialNotSupportLabel.Visible = true;
                 }
             }
@@ -180,7 +180,7 @@ namespace BelreNia
             }
             else
             {
-                if ((DeviceInfo.hasOtherConnection) || (!DeviceInfo.hasOtherConnection && this.IZ0hHDDfce == 2))
+                if ((DeviceInfo.hasOtherConnection) || (!DeviceInfo.hasOtherConnection && this.PortType == 2))
                 {
                     this.buttonPanel.Visible = true;
                 }
@@ -198,7 +198,7 @@ namespace BelreNia
             }
             else
             {
-                if ((DeviceInfo.hasOtherConnection) || (!DeviceInfo.hasOtherConnection && this.IZ0hHDDfce == 3))
+                if ((DeviceInfo.hasOtherConnection) || (!DeviceInfo.hasOtherConnection && this.PortType == 3))
                 {
                     this.serialPanel.Visible = true;
                 }
@@ -528,9 +528,9 @@ namespace BelreNia
                 if (DeviceInfo.serialInfo.baudRate.itemEnabled ||
                     (!DeviceInfo.serialInfo.baudRate.itemEnabled && DeviceInfo.serialInfo.baudRate.items.Count != 0))
                 {
-                    if (this.urTohasAEm.DataSource == null || this.urTohasAEm.SelectedIndex < 0)
+                    if (this.BaudRateComboBox.DataSource == null || this.BaudRateComboBox.SelectedIndex < 0)
                     {
-                        target = this.urTohasAEm;
+                        target = this.BaudRateComboBox;
                         item = this.baudRateLabel.Text;
 
                         return false;
@@ -539,9 +539,9 @@ namespace BelreNia
                 if (DeviceInfo.serialInfo.parity.itemEnabled ||
                     (!DeviceInfo.serialInfo.parity.itemEnabled && DeviceInfo.serialInfo.parity.items.Count != 0))
                 {
-                    if (this.MGDog8Ireg.DataSource == null || this.MGDog8Ireg.SelectedIndex < 0)
+                    if (this.DataLengthComboBox.DataSource == null || this.DataLengthComboBox.SelectedIndex < 0)
                     {
-                        target = this.MGDog8Ireg;
+                        target = this.DataLengthComboBox;
                         item = this.parityLabel2.Text;
 
                         return false;
@@ -582,7 +582,7 @@ namespace BelreNia
                     if (this.HostBusyComboBox.DataSource == null || this.HostBusyComboBox.SelectedIndex < 0)
                     {
                         target = this.HostBusyComboBox;
-                        item = this.Ne3o12nrsy.Text;
+                        item = this.breakLabel.Text;
 
                         return false;
                     }
@@ -689,7 +689,7 @@ namespace BelreNia
             }
             else
             {
-                if (DeviceApi.LabelCatalog.CategoryNames.TryGetValue(this.IZ0hHDDfce, out address))
+                if (DeviceApi.LabelCatalog.CategoryNames.TryGetValue(this.PortType, out address))
                 {
                     result = address;
                 }
@@ -928,11 +928,11 @@ namespace BelreNia
 
                     return;
                 }
-                this.receivedData.connectType = this.IZ0hHDDfce;
+                this.receivedData.connectType = this.PortType;
                 // For connection 1, the device name is looked up through WMI from the port text.
                 // This path does not clear deviceName for other connections, unlike
                 // ReadSettingsFrom.
-                if (this.IZ0hHDDfce == 1)
+                if (this.PortType == 1)
                 {
                     KeyValuePair<string, int> selectedItem = (KeyValuePair<string, int>)this.ItemSelector.SelectedItem;
                     deviceName = QueryWmiProperty(this.TrimPortSuffix(selectedItem.Key.ToString()));
@@ -1000,9 +1000,9 @@ namespace BelreNia
                         return;
                     }
 
-                    this.receivedData.connectType = this.IZ0hHDDfce;
+                    this.receivedData.connectType = this.PortType;
                 }
-                if (this.IZ0hHDDfce == 1)
+                if (this.PortType == 1)
                 {
                     KeyValuePair<string, int> selectedItem = (KeyValuePair<string, int>)this.ItemSelector.SelectedItem;
                     deviceName = QueryWmiProperty(this.TrimPortSuffix(selectedItem.Key.ToString()));

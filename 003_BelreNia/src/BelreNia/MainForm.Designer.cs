@@ -7,23 +7,6 @@ namespace BelreNia
 {
     public partial class MainForm : Form
     {
-        private readonly Dictionary<String, Int32> ItemCodes = new Dictionary<string, Int32>();
-        private System.ComponentModel.IContainer components;
-        private System.Windows.Forms.ComboBox ItemSelector;
-        private System.Windows.Forms.TextBox OctetBox12;
-        private System.Windows.Forms.TextBox OctetBox11;
-        private System.Windows.Forms.TextBox OctetBox10;
-        private System.Windows.Forms.TextBox OctetBox9;
-        private System.Windows.Forms.TextBox OctetBox8;
-        private System.Windows.Forms.TextBox OctetBox7;
-        private System.Windows.Forms.TextBox OctetBox6;
-        private System.Windows.Forms.TextBox OctetBox5;
-        private System.Windows.Forms.TextBox OctetBox4;
-        private System.Windows.Forms.TextBox OctetBox3;
-        private System.Windows.Forms.TextBox OctetBox2;
-        private System.Windows.Forms.TextBox OctetBox1;
-        private System.Windows.Forms.TextBox ConfigValueBox;
-
         private void SelectAllOnEnter(Object e, EventArgs o)
         {
             if (ConfigValueBox.Text == "192.168.XXX.XXX")

@@ -45,6 +45,9 @@ namespace BelreNia
         private byte securityMode;
         private byte channelNumber;
         private long LastScanTicks;
+        /// <summary>Interface code of the selected port: 0 Bluetooth, 1 LAN/WLAN, 2 USB, 3 serial.</summary>
+        private int PortType;
+        private bool KPthavoE5i;
 
         private readonly char[] separators = { '\t' };
         private Action<PortInfo> PortFoundHandler;
@@ -215,6 +218,19 @@ namespace BelreNia
         private ComboBox ModeComboBox;
         private Label modeFieldLabel;
         private GroupBox optionsGroup;
+        private TextBox passkeyTextBox;
+        private Label settingLabel;
+        private Panel settingsPanel;
+        private ComboBox optionCombo;
+        private Label optionLabel;
+        private Label configValueLabel;
+        private TextBox networkNameTextBox;
+        private ComboBox securityTypeComboBox;
+        private RadioButton inputSerialRadio;
+        private Panel inputSerialPanel;
+        private ComboBox BaudRateComboBox;
+        private ComboBox DataLengthComboBox;
+        private Label breakLabel;
         #endregion
 
         #region Native
@@ -272,8 +288,6 @@ namespace BelreNia
             try
             {
                 InitializeComponent();
-
-                FormClosing += new FormClosingEventHandler(this.HandleFormClosing);
 
                 int itemNum = 0;
                 // Each tab title is replaced, in order, with a category name. If there are more
@@ -444,11 +458,11 @@ namespace BelreNia
         private bool ApplyFieldLimits(InterfaceMode mode)
         {
             deviceNameBox.MaxLength = DeviceInfo.BTDeviceNameChrMax;
-            pinCodeTextBox.MaxLength = DeviceInfo.pinCodeChrMax;
+            passkeyTextBox.MaxLength = DeviceInfo.pinCodeChrMax;
             dhcpTimeTextBox.MaxLength = DeviceInfo.DHCPTimeChrMax;
             receiveTimeoutTextBox.MaxLength = DeviceInfo.receiveTimeoutChrMax;
             inputSerialTextBox.MaxLength = DeviceInfo.iSerialNumChrMax;
-            ssidTextBox.MaxLength = DeviceInfo.SSIDChrMax;
+            networkNameTextBox.MaxLength = DeviceInfo.SSIDChrMax;
             ConfigValueBox.MaxLength = DeviceInfo.NetworkKeyChrMax;
 
             UpdateControlStates(mode);

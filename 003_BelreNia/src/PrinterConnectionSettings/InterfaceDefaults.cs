@@ -14,7 +14,7 @@ namespace PrinterConnectionSettings
             // The device-name default is read before the Bluetooth block because
             // btInfo.deviceName.defaultVal copies it further down; moving this line after that
             // assignment would leave the Bluetooth default unset.
-            defDeviceName = StringTable.StringLookup.GetString(636);  ///<summary>マルチ接続用デバイス名のデフォルト値</summary>
+            defDeviceName = TextLookup.ResourceStrings.GetString(636);  ///<summary>マルチ接続用デバイス名のデフォルト値</summary>
 
             this.hasOtherConnection = false;   ///<summary>マルチ接続機器対応</summary>
             // Connection codes this model accepts, in this order; the code values come from
@@ -34,13 +34,13 @@ namespace PrinterConnectionSettings
             this.btInfo.deviceName.defaultVal = this.defDeviceName;
             // Default values are stored as looked-up strings, not as keys into the items
             // dictionaries, so whatever reads them has to match them against the display text.
-            this.btInfo.inquiryResponse.defaultVal = StringTable.StringLookup.GetString(408);
+            this.btInfo.inquiryResponse.defaultVal = TextLookup.ResourceStrings.GetString(408);
             this.btInfo.inquiryResponse.items = new Dictionary<int, string>
 																	{
 																		{0, BelreNia.Properties.Resources.PAIRING},          ///<summary>ペアリング中のみ</summary>
 																		{1, BelreNia.Properties.Resources.ALWAYS}           ///<summary>いつも</summary>
 																	};          ///<summary>[一覧表示]問い合わせ応答</summary>
-            this.btInfo.iOSAutoConnection.defaultVal = StringTable.StringLookup.GetString(446);      ///<summary>[デフォルト値]iOS接続モード</summary>
+            this.btInfo.iOSAutoConnection.defaultVal = TextLookup.ResourceStrings.GetString(446);      ///<summary>[デフォルト値]iOS接続モード</summary>
             this.btInfo.iOSAutoConnection.items = new Dictionary<int, string>
 																{
 																	{0, BelreNia.Properties.Resources.DISABLE},           ///<summary>無効にする</summary> 
@@ -49,7 +49,7 @@ namespace PrinterConnectionSettings
 
             // The association mode gets a default and a choice list even though itemEnabled is
             // false above, so the data stays filled in while the setting is not editable.
-            this.btInfo.associationModel.defaultVal = StringTable.StringLookup.GetString(408);         ///<summary>[デフォルト値]アソシエーションモード</summary>
+            this.btInfo.associationModel.defaultVal = TextLookup.ResourceStrings.GetString(408);         ///<summary>[デフォルト値]アソシエーションモード</summary>
             this.btInfo.associationModel.items = new Dictionary<int, string>()
                                                     {
                                                         {0, BelreNia.Properties.Resources.ASSOCIATION_JUSTWORKS},      ///<summary>Just Works</summary>
@@ -79,7 +79,7 @@ namespace PrinterConnectionSettings
             this.serialInfo.printerBusy.itemEnabled = false;            ///<summary>非対応項目：プリンタビジー条件</summary>
             this.serialInfo.hostBusy.itemEnabled = false;               ///<summary>非対応項目：ホストビジー条件</summary>
             this.serialInfo.Break.itemEnabled = false;                  ///<summary>非対応項目：ブレーク条件</summary>
-            this.serialInfo.baudRate.defaultVal = StringTable.StringLookup.GetString(446);              ///<summary>[デフォルト値]ボーレート</summary>
+            this.serialInfo.baudRate.defaultVal = TextLookup.ResourceStrings.GetString(446);              ///<summary>[デフォルト値]ボーレート</summary>
             // Baud-rate keys start at 1, unlike the other lists, which start at 0. The keys are
             // the values handed on with the choice, so renumbering them changes what gets
             // selected.
