@@ -14,7 +14,7 @@ namespace BelreNia
         {
             defDeviceName = "SP2889";
             hasOtherConnection = true;
-            availableConnections = new List<int> { (int)ConnectType.Serial, (int)ConnectType.Bluetooth };
+            availableConnections = new List<int> { (int)MainForm.ConnectType.Serial, (int)MainForm.ConnectType.Bluetooth };
             btInfo.deviceName.defaultVal = defDeviceName;
             // SELECT_VALUE as the default leaves the choice unset until the user or the printer
             // data supplies one.

@@ -137,7 +137,7 @@ namespace BelreNia
                         }
                         else
                         {
-                            X4RN6fBYRK();
+                            setinfo_isSuccess();
                         }
                         break;
 
@@ -159,7 +159,7 @@ namespace BelreNia
                             }
                             else
                             {
-                                X4RN6fBYRK();
+                                setinfo_isSuccess();
                             }
                         }
                         break;
@@ -168,7 +168,7 @@ namespace BelreNia
                         if ((true == DeviceInfo.LegacyCommandPrinter))
                         {
                             LegacyCommandData = new LegacyFileStruct();
-                            uNDYOwFNSE(1);
+                            BuildForCreateFile(1);
                             // Every public field of the struct is expected to hold a byte[]. Any
                             // other type makes the cast throw, which ends in the generic catch.
                             FieldInfo[] finfo = typeof(LegacyFileStruct).GetFields();
@@ -196,14 +196,14 @@ namespace BelreNia
                         }
                         else if ((true == DeviceInfo.SLPCommandPrinter))
                         {
-                            uNDYOwFNSE(1);
+                            BuildForCreateFile(1);
                             Command.GET_PRINTER_ID[2] = 0x01;
                             QueueCommand(Command.GET_PRINTER_ID, CommandId.GET_PRINTER_ID);
                         }
                         else
                         {
                             FileCommandData = new FileStruct();
-                            uNDYOwFNSE(1);
+                            BuildForCreateFile(1);
 
                             FieldInfo[] finfo = typeof(FileStruct).GetFields();
                             List<byte> cmd = new List<byte>();

@@ -109,7 +109,7 @@ namespace BelreNia
             /// </summary>
             internal void DisablePortControls()
             {
-                Owner.SetSettingsEnabled(false);
+                Owner.EnableControls(false);
                 Owner.ScanButton.Enabled = false;
                 Owner.searchButton.Enabled = false;
                 Owner.saveButton.Enabled = false;

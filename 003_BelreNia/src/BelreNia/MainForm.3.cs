@@ -701,14 +701,14 @@ namespace BelreNia
                 // An unknown mode disables the settings and returns before the panels are updated
                 // or a tab is chosen.
                 default:
-                    SetSettingsEnabled(false);
+                    EnableControls(false);
                     return;
             }
 
             // Panels are updated only after the mode-specific loading above has finished.
             UpdateConnectionPanels();
 
-            SetSettingsEnabled(true);
+            EnableControls(true);
 
             string menuNum;
             //set Tab.

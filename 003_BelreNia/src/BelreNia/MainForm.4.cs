@@ -215,7 +215,7 @@ namespace BelreNia
                 // type before the model's device info is rebuilt. Connection type 1 with an
                 // all-zero receiveTimeout becomes the DHCP LAN variant. Type 0, or type 2 with any
                 // nonzero iOSAutConnection byte, becomes the wireless variant.
-                if (CurrentState == DeviceApi.EntryRegistry.ConnectionKind.isSLP)
+                if (CurrentState == DeviceApi.LabelCatalog.EntrySlot.isSLP)
                 {
 
                     if (NibblesToInt(fIOData.connectType) == 1)
@@ -238,7 +238,7 @@ namespace BelreNia
                         if (bConnectType == true)
                         {
 
-                            CurrentState = DeviceApi.EntryRegistry.ConnectionKind.isSLP_LAN_DHCP;
+                            CurrentState = DeviceApi.LabelCatalog.EntrySlot.isSLP_LAN_DHCP;
 
 
                         }
@@ -247,7 +247,7 @@ namespace BelreNia
                     if (NibblesToInt(fIOData.connectType) == 0)
                     {
 
-                        CurrentState = DeviceApi.EntryRegistry.ConnectionKind.isSLP_Wireless;
+                        CurrentState = DeviceApi.LabelCatalog.EntrySlot.isSLP_Wireless;
 
 
                     }
@@ -272,7 +272,7 @@ namespace BelreNia
                         {
 
 
-                            CurrentState = DeviceApi.EntryRegistry.ConnectionKind.isSLP_Wireless;
+                            CurrentState = DeviceApi.LabelCatalog.EntrySlot.isSLP_Wireless;
 
 
                         }

@@ -436,7 +436,7 @@ namespace BelreNia {
                 } else if (DeviceInfo.SLPCommandPrinter) {
                     // SLP printers return their Bluetooth flags in one request, so only the device
                     // name needs a request of its own.
-                    byte[] command = BuildSlpRequestCommand(3).ToArray();
+                    byte[] command = CreateBluetoothNewSettingCommand(3).ToArray();
                     QueueCommand(command, CommandId.GetSlpBtSettings);
 
                     if (DeviceInfo.btInfo.deviceName.itemEnabled) {

@@ -540,7 +540,7 @@ namespace BelreNia
                     // the current setting but selects the current-serial radio either way.
                     switch (receivedData.usb_radioButtonPos)
                     {
-                        case (int)UsbInfo.UsbRadioButtonPosition.CURRENT:
+                        case (int)BaseInfo.iSerialSettingType.CURRENT:
                             if (DeviceInfo.usbInfo.settingCurrent.itemEnabled)
                             {
                                 currentSerialRadio.Checked = true;
@@ -550,7 +550,7 @@ namespace BelreNia
                                 currentSerialRadio.Checked = true;
                             }
                             break;
-                        case (int)UsbInfo.UsbRadioButtonPosition.PRINTER:
+                        case (int)BaseInfo.iSerialSettingType.PRN_SERIAL:
                             if (DeviceInfo.usbInfo.settingUsePrinterSerialNum.itemEnabled)
                             {
                                 inputSerialRadio.Checked = true;
@@ -560,7 +560,7 @@ namespace BelreNia
                                 currentSerialRadio.Checked = true;
                             }
                             break;
-                        case (int)UsbInfo.UsbRadioButtonPosition.INPUT:
+                        case (int)BaseInfo.iSerialSettingType.INPUT:
                             if (DeviceInfo.usbInfo.settingInput.itemEnabled)
                             {
                                 dhcpOnRadio.Checked = true;
@@ -570,7 +570,7 @@ namespace BelreNia
                                 currentSerialRadio.Checked = true;
                             }
                             break;
-                        case (int)UsbInfo.UsbRadioButtonPosition.CLEAR:
+                        case (int)BaseInfo.iSerialSettingType.CLEAR:
                             if (DeviceInfo.usbInfo.settingClear.itemEnabled)
                             {
                                 clearSerialRadio.Checked = true;

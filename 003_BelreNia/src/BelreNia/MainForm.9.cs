@@ -719,7 +719,7 @@ namespace BelreNia
                     info = new Mpb30_WL();
                     break;
                 case DeviceApi.LabelCatalog.EntrySlot.Mpb30C_BT:
-                    info = new P9KJnZOrBiO5RGmTQj.Mpb30C_BT();
+                    info = new P9KJnZOrBiO5RGmTQj.FullInterfaceDeviceInfo();
                     break;
                 case DeviceApi.LabelCatalog.EntrySlot.Mpb30C_WL:
                     info = new LegacyDeviceProfiles.LegacyFullInterfaceDeviceInfo();
@@ -916,7 +916,7 @@ namespace BelreNia
                 EnableControls(false);
                 // On a failed read, the form is reset, the title suffix is cleared and DeviceInfo
                 // is set to null. Later code must therefore not assume DeviceInfo is set.
-                if (!ExecutePrinterCommand(ExecuteMode.Read))
+                if (!ExecutePrinterCommand(ExecuteMode.ValidateAndSend))
                 {
                     this.receivedData.InitSettings();
                     ResetModifiedState();
@@ -987,7 +987,7 @@ namespace BelreNia
 
                     EnableControls(false);
 
-                    if (!ExecutePrinterCommand(ExecuteMode.DefaultRead))
+                    if (!ExecutePrinterCommand(ExecuteMode.SendSettings))
                     {
                         this.receivedData.InitSettings();
                         ResetModifiedState();
@@ -1067,7 +1067,7 @@ namespace BelreNia
 
                 // On a failed write, only the received settings are re-initialized. The modified
                 // state, the AutoDetect flag and the labels are left as they were.
-                if (!ExecutePrinterCommand(ExecuteMode.Write))
+                if (!ExecutePrinterCommand(ExecuteMode.ApplyAndReset))
                 {
                     this.receivedData.InitSettings();
                     return;

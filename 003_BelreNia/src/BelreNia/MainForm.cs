@@ -381,7 +381,7 @@ namespace BelreNia
 
                 // Called with false while the form is being built, before any printer has been
                 // read.
-                ApplyRadioButtonState(false);
+                EnableControls(false);
             }
             catch (Exception)
             {

@@ -42,7 +42,10 @@ namespace DeviceApi
       SLP009_6611,
       WiFiAccessPoint,
       StandAloneWirelessLan,
-      Usb
+      Usb,
+      isSLP,
+      isSLP_LAN_DHCP,
+      isSLP_Wireless
     }
 
     /// <summary>Kind of a catalog entry; EndB and NotEndB are matched against bit 0x40 of the type ID.</summary>

@@ -206,9 +206,21 @@ namespace BelreNia.Properties {
             }
         }
         
+        internal static string ERR_AFTER_RESTART {
+            get {
+                return ResourceManager.GetString("ERR_AFTER_RESTART", resourceCulture);
+            }
+        }
+        
         internal static string ERR_MSG_CANNOT_APPLY {
             get {
                 return ResourceManager.GetString("ERR_MSG_CANNOT_APPLY", resourceCulture);
+            }
+        }
+        
+        internal static string ERR_MSG_CON_CL {
+            get {
+                return ResourceManager.GetString("ERR_MSG_CON_CL", resourceCulture);
             }
         }
         
@@ -287,6 +299,12 @@ namespace BelreNia.Properties {
         internal static string ERR_MSG_GET_DEF_FAILED {
             get {
                 return ResourceManager.GetString("ERR_MSG_GET_DEF_FAILED", resourceCulture);
+            }
+        }
+        
+        internal static string ERR_MSG_INIT {
+            get {
+                return ResourceManager.GetString("ERR_MSG_INIT", resourceCulture);
             }
         }
         
@@ -509,6 +527,42 @@ namespace BelreNia.Properties {
         /// <summary>
         ///   System.Drawing.Icon 型の調整済みリソースを検索します。
         /// </summary>
+        internal static string RO_TEXT_PROTECTED_KEY {
+            get {
+                return ResourceManager.GetString("RO_TEXT_PROTECTED_KEY", resourceCulture);
+            }
+        }
+        
+        internal static string TERM_OFF {
+            get {
+                return ResourceManager.GetString("TERM_OFF", resourceCulture);
+            }
+        }
+        
+        internal static string TERM_ON {
+            get {
+                return ResourceManager.GetString("TERM_ON", resourceCulture);
+            }
+        }
+        
+        internal static string WARN_MSG_CONFIRMLANGUAGESETTINGS {
+            get {
+                return ResourceManager.GetString("WARN_MSG_CONFIRMLANGUAGESETTINGS", resourceCulture);
+            }
+        }
+        
+        internal static string WARN_MSG_CONFIRMSETTINGS {
+            get {
+                return ResourceManager.GetString("WARN_MSG_CONFIRMSETTINGS", resourceCulture);
+            }
+        }
+        
+        internal static string WARN_MSG_READCONTINUE_FROM_PRINTER {
+            get {
+                return ResourceManager.GetString("WARN_MSG_READCONTINUE_FROM_PRINTER", resourceCulture);
+            }
+        }
+        
         internal static System.Drawing.Icon refresh {
             get {
                 object obj = ResourceManager.GetObject("refresh", resourceCulture);
