@@ -6,7 +6,7 @@
 #include <stdint.h>
 
 /* A UTF-16 string from .NET's LPWStr marshalling, as UTF-8. */
-static const char *stub_utf8(const uint16_t *s, char *out, size_t size)
+__attribute__((unused)) static const char *stub_utf8(const uint16_t *s, char *out, size_t size)
 {
     size_t n = 0;
     if (s == NULL)

@@ -48,11 +48,18 @@ namespace BelreNia
         }
 
         /// <summary>
+        /// The serial setting numbers of baud rate, parity, busy conditions, flow control, printer
+        /// busy, host busy, break and busy threshold, in the order of the file's serial fields.
+        /// </summary>
+        private static readonly int[] SerialSettingNumbers = {
+            Command.FW_SETTING_NUM_SC_BAUDRATE, Command.FW_SETTING_NUM_SC_PARITY, Command.FW_SETTING_NUM_SC_BUSYCONDITIONS, Command.FW_SETTING_NUM_SC_FLOWCONTROL,
+            Command.FW_SETTING_NUM_SC_PRINTERBUSY, Command.FW_SETTING_NUM_SC_HOSTBUSY, Command.FW_SETTING_NUM_SC_BREAK, Command.FW_SETTING_NUM_SC_BUSYTHRESHOLD };
+
+        /// <summary>
         /// The serial step of BuildForCreateFile. SLP printers get one serial function-settings
         /// command whose low three bits are the baud rate, coded as SerialSettingFlags reads it
         /// back; the other families write each enabled choice into its field of the file image.
-        /// Types 8 and 9 are baud rate and parity, as SendSerialHwdipSettings reads them; the other
-        /// items follow in the file's field order. Legacy files hold no serial fields of their own.
+        /// Legacy files keep their serial flags in LegacyFunction, which the Bluetooth step writes.
         /// </summary>
         private void gicYeiPdIC()
         {
@@ -86,7 +93,7 @@ namespace BelreNia
                     if (items[i].itemEnabled)
                     {
                         KeyValuePair<int, string> selected = (KeyValuePair<int, string>)(combos[i].SelectedItem);
-                        BuildSerialInfoCommand(1, 8 + i, new byte[] { (byte)selected.Key }).CopyTo(fields[i]);
+                        BuildSerialInfoCommand(Command.PARAM_SET, SerialSettingNumbers[i], new byte[] { (byte)selected.Key }).CopyTo(fields[i]);
                     }
                 }
             }
@@ -130,7 +137,7 @@ namespace BelreNia
                     {
                         if (items[i].itemEnabled)
                         {
-                            QueueCommand(BuildSerialInfoCommand(0, 8 + i, new byte[0]).ToArray(), ids[i]);
+                            QueueCommand(BuildSerialInfoCommand(Command.PARAM_GET, SerialSettingNumbers[i], new byte[0]).ToArray(), ids[i]);
                         }
                     }
                 }
