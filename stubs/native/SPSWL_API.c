@@ -133,7 +133,7 @@ static void run_commands(int id, struct printer *p, const unsigned char *cmd, un
         unsigned left = n - i;
         if (starts(c, left, id_query, 2) && left >= 3) {
             stub_log("SPSWL_API id query %u", c[2]);
-            reply(id, c[2] == 2 ? p->port.type_id : c[2] == 65 ? p->port.firmware : c[2] <= 1 ? p->port.printer_id : "0");
+            reply(id, c[2] == 2 ? p->port.type_id : c[2] == 65 ? p->port.firmware : c[2] == 1 ? p->port.printer_id : "0");
             i += 3;
         } else if (starts(c, left, settings_head, 4) && left >= 12 && (c[6] | c[7] << 8) >= 2 && left >= 10u + (c[6] | c[7] << 8)) {
             settings_frame(id, p, c);

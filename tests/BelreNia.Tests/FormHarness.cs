@@ -18,6 +18,8 @@ public sealed class FormHarness : IDisposable
     public readonly List<string> Messages = new List<string>();
     /// <summary>Answers for the next YesNo message boxes; Yes when none is left.</summary>
     public readonly Queue<DialogResult> Answers = new Queue<DialogResult>();
+    /// <summary>The file that the next file dialog opens.</summary>
+    public string FileToOpen;
     public MainForm Form;
     readonly Thread ui;
     volatile bool watching = true;
@@ -69,6 +71,18 @@ public sealed class FormHarness : IDisposable
             {
                 continue;
             }
+            foreach (Form dialog in forms.Where(f => f.GetType().Name == "DialogForm" && FileToOpen != null))
+            {
+                // Mono's file dialog: type the name and press its open button.
+                FileDialog owner = (FileDialog)dialog.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+                string file = FileToOpen;
+                FileToOpen = null;
+                dialog.Invoke((MethodInvoker)(() =>
+                {
+                    ((Control)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner)).Text = file;
+                    ((Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner)).PerformClick();
+                }));
+            }
             foreach (Form box in forms.Where(f => f.GetType().Name == "MessageBoxForm"))
             {
                 FieldInfo text = box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -111,6 +125,12 @@ public sealed class FormHarness : IDisposable
         MethodInfo method = typeof(MainForm).GetMethods(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance)
             .First(m => m.Name == name && m.GetParameters().Length == args.Length);
         return OnUi(() => method.Invoke(Form, args));
+    }
+
+    /// <summary>Clicks a button of the form as a user would, and returns once its work is done.</summary>
+    public void Click(string button)
+    {
+        OnUi(() => Field<Button>(button).PerformClick());
     }
 
     public string[] MessagesShown()

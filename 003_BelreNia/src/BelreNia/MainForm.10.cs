@@ -165,6 +165,8 @@ namespace BelreNia
                         break;
 
                     case ExecuteMode.ApplyAndReset:
+                        byte[] getPrinterId = Command.GET_PRINTER_ID;
+                        getPrinterId[2] = 0x01;
                         if ((true == DeviceInfo.LegacyCommandPrinter))
                         {
                             LegacyCommandData = new LegacyFileStruct();
@@ -187,18 +189,14 @@ namespace BelreNia
                             }
                             else
                             {
-                                // This writes into the shared command array, so the change stays
-                                // for every later use of GET_PRINTER_ID.
-                                Command.GET_PRINTER_ID[2] = 0x01;
-                                cmd.AddRange(Command.GET_PRINTER_ID);
+                                cmd.AddRange(getPrinterId);
                                 QueueCommand(cmd.ToArray(), CommandId.GET_PRINTER_ID);
                             }
                         }
                         else if ((true == DeviceInfo.SLPCommandPrinter))
                         {
                             BuildForCreateFile(1);
-                            Command.GET_PRINTER_ID[2] = 0x01;
-                            QueueCommand(Command.GET_PRINTER_ID, CommandId.GET_PRINTER_ID);
+                            QueueCommand(getPrinterId, CommandId.GET_PRINTER_ID);
                         }
                         else
                         {
@@ -211,8 +209,7 @@ namespace BelreNia
                             {
                                 cmd.AddRange((byte[])fi.GetValue(FileCommandData));
                             }
-                            Command.GET_PRINTER_ID[2] = 0x01;
-                            cmd.AddRange(Command.GET_PRINTER_ID);
+                            cmd.AddRange(getPrinterId);
                             QueueCommand(cmd.ToArray(), CommandId.GET_PRINTER_ID);
                         }
                         break;

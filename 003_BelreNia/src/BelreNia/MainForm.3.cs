@@ -469,16 +469,17 @@ namespace BelreNia
                 string pVid = "";
                 string pTid = "";
                 string pFV = "";
-                // One shared command array is reused, and byte 2 picks the query (1, 2, then 65).
-                // After this method, byte 2 holds the last value written.
-                Command.GET_PRINTER_ID[2] = 1;
-                QueueCommand(Command.GET_PRINTER_ID, CommandId.GetMainInfo);
+                // Command.GET_PRINTER_ID gives a new array on each read, so one copy is kept and
+                // byte 2 picks the query (1, 2, then 65).
+                byte[] getPrinterId = Command.GET_PRINTER_ID;
+                getPrinterId[2] = 1;
+                QueueCommand(getPrinterId, CommandId.GetMainInfo);
 
-                Command.GET_PRINTER_ID[2] = 2;
-                QueueCommand(Command.GET_PRINTER_ID, CommandId.GetMainState);
+                getPrinterId[2] = 2;
+                QueueCommand(getPrinterId, CommandId.GetMainState);
 
-                Command.GET_PRINTER_ID[2] = 65;
-                QueueCommand(Command.GET_PRINTER_ID, CommandId.GetSubInfo);
+                getPrinterId[2] = 65;
+                QueueCommand(getPrinterId, CommandId.GetSubInfo);
 
                 int ret;
                 // The three queued queries are read back together as one response.
@@ -542,8 +543,8 @@ namespace BelreNia
 
                     byteList.AddRange(BuildLanInfoCommand(255, 70, new byte[0]));
 
-                    Command.GET_PRINTER_ID[2] = 66;
-                    byteList.AddRange(Command.GET_PRINTER_ID);
+                    getPrinterId[2] = 66;
+                    byteList.AddRange(getPrinterId);
 
                     QueueCommand(byteList.ToArray(), CommandId.CheckBootMode);
                     // If there is no reply within this read, the state stays Unknown.
@@ -572,8 +573,8 @@ namespace BelreNia
                     // 66.
                     byteList.AddRange(BuildBluetoothInfoCommand(0, 32, new byte[0]));
 
-                    Command.GET_PRINTER_ID[2] = 66;
-                    byteList.AddRange(Command.GET_PRINTER_ID);
+                    getPrinterId[2] = 66;
+                    byteList.AddRange(getPrinterId);
 
                     QueueCommand(byteList.ToArray(), CommandId.CheckBootMode);
                     if (ReadResponse(out ret, 2))

@@ -961,13 +961,12 @@ namespace BelreNia
                     // be lost.
                     cur.SetValue(FIOData, BinaryReader.ReadBytes(curD.Length));
 
-                    cnt += curD.Length;
+                    cnt += ((byte[])cur.GetValue(FIOData)).Length;
                 }
 
-                // cnt adds up the declared field sizes, not the bytes actually read. ReadBytes
-                // returns a shorter array at end of stream, so a truncated file is not caught
-                // here. Only the field layout itself is checked against the 390-byte size written
-                // by FillFileHeader.
+                // cnt adds up the bytes actually read; ReadBytes returns a shorter array at end of
+                // stream, so a truncated file fails against the 390-byte size written by
+                // FillFileHeader.
                 if (cnt != 390)
                 {
                     string strMessage = string.Format(BelreNia.Properties.Resources.ERR_MSG_FILE_READ_SIZE);

@@ -29,12 +29,11 @@ namespace BelreNia {
                 // returning the same order for the same type.
                 foreach (System.Reflection.FieldInfo field in typeof(LegacyFileStruct).GetFields()) {
                     // ReadBytes returns fewer bytes at end of file without throwing, so a short
-                    // file is not caught here and leaves shorter arrays in the fields.
-                    byte[] current = (byte[])field.GetValue(fileData); field.SetValue(fileData, reader.ReadBytes(current.Length)); totalSize += current.Length;
+                    // file leaves shorter arrays in the fields.
+                    byte[] current = (byte[])field.GetValue(fileData); field.SetValue(fileData, reader.ReadBytes(current.Length)); totalSize += ((byte[])field.GetValue(fileData)).Length;
                 }
 
-                // totalSize adds up the declared field sizes, not the bytes actually read, so this
-                // checks the struct layout rather than the file length.
+                // totalSize adds up the bytes actually read, so a short file fails this check.
                 if (totalSize != 346) {
                     string message = String.Format(Resources.ERR_MSG_FILE_READ_SIZE);
                     ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);

@@ -18,11 +18,9 @@ namespace BelreNia
         {
             List<byte> command = new List<byte>();
 
-            // Command.GET_PRINTER_ID is a shared static array, so this write changes it for every
-            // later caller. WaitForIdleIsIdOk also rewrites index 2, so the byte must be set right
-            // before each use and never assumed.
-            Command.GET_PRINTER_ID[2] = 1;
-            command.AddRange(Command.GET_PRINTER_ID);
+            byte[] getPrinterId = Command.GET_PRINTER_ID;
+            getPrinterId[2] = 1;
+            command.AddRange(getPrinterId);
             command.AddRange(Command_SLP.GET_FUNCTION_SETTINGS);
             // Only the low byte of btAddress is sent; values above 255 are truncated.
             command.Add((byte)btAddress);
@@ -345,15 +343,16 @@ namespace BelreNia
             sw.Start();
             try
             {
+                byte[] getPrinterId = Command.GET_PRINTER_ID;
                 while (sw.ElapsedMilliseconds < timeout)
                 {
                     // call GetPrinterModelID
-                    Command.GET_PRINTER_ID[2] = 1;
-                    QueueCommand(Command.GET_PRINTER_ID, CommandId.PrinterModelId);
-                    Command.GET_PRINTER_ID[2] = 2;
-                    QueueCommand(Command.GET_PRINTER_ID, CommandId.PrinterDeviceId);
-                    Command.GET_PRINTER_ID[2] = 65;
-                    QueueCommand(Command.GET_PRINTER_ID, CommandId.PrinterSerialNumber);
+                    getPrinterId[2] = 1;
+                    QueueCommand(getPrinterId, CommandId.PrinterModelId);
+                    getPrinterId[2] = 2;
+                    QueueCommand(getPrinterId, CommandId.PrinterDeviceId);
+                    getPrinterId[2] = 65;
+                    QueueCommand(getPrinterId, CommandId.PrinterSerialNumber);
 
                     int response;
                     // Any exception ends the wait as a failure rather than retrying.
