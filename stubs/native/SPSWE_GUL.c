@@ -1,7 +1,7 @@
 /* STAND-IN for SPSWE_GUL.dll, the printer maker's port manager, which finds the printer ports of a
    Windows machine. This one reports the ports of stubs/printers.conf (see stubconf.h): after
    SetCallbackFoundAllDeviceList starts a search, a thread of its own calls the callback once per
-   port with a NativePortInfo (the first after a second, as a search takes a while), until the
+   port with a NativePortInfo (the first after two seconds, as a search takes a while), until the
    search is stopped. Each call is recorded in
    SlpStubCalls.log (see stublog.h). */
 #include "stubconf.h"
@@ -48,7 +48,7 @@ static void *search_ports(void *arg)
     for (i = 0; i < count; i++) {
         struct native_port_info info;
         found_port_callback callback;
-        usleep(i == 0 ? 1000 * 1000 : 100 * 1000);
+        usleep(i == 0 ? 2000 * 1000 : 100 * 1000);
         memset(&info, 0, sizeof info);
         info.size = sizeof info;
         info.status = ports[i].status;

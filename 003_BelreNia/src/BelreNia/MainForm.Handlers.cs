@@ -55,6 +55,14 @@ namespace BelreNia
             Command.FW_SETTING_NUM_SC_BAUDRATE, Command.FW_SETTING_NUM_SC_PARITY, Command.FW_SETTING_NUM_SC_BUSYCONDITIONS, Command.FW_SETTING_NUM_SC_FLOWCONTROL,
             Command.FW_SETTING_NUM_SC_PRINTERBUSY, Command.FW_SETTING_NUM_SC_HOSTBUSY, Command.FW_SETTING_NUM_SC_BREAK, Command.FW_SETTING_NUM_SC_BUSYTHRESHOLD };
 
+        /// <summary>The printer profile's serial items, in the order of SerialSettingNumbers.</summary>
+        private BaseInfo.infoList[] SerialItems()
+        {
+            BaseInfo.SerialInfo serial = DeviceInfo.serialInfo;
+            return new[] { serial.baudRate, serial.parity, serial.busyConditions, serial.flowControl,
+                           serial.printerBusy, serial.hostBusy, serial.Break, serial.busyThreshold };
+        }
+
         /// <summary>
         /// The serial step of BuildForCreateFile. SLP printers get one serial function-settings
         /// command whose low three bits are the baud rate, coded as SerialSettingFlags reads it
@@ -82,8 +90,7 @@ namespace BelreNia
                     return;
                 }
 
-                BaseInfo.infoList[] items = { DeviceInfo.serialInfo.baudRate, DeviceInfo.serialInfo.parity, DeviceInfo.serialInfo.busyConditions, DeviceInfo.serialInfo.flowControl,
-                                              DeviceInfo.serialInfo.printerBusy, DeviceInfo.serialInfo.hostBusy, DeviceInfo.serialInfo.Break, DeviceInfo.serialInfo.busyThreshold };
+                BaseInfo.infoList[] items = SerialItems();
                 ComboBox[] combos = { BaudRateComboBox, DataLengthComboBox, BusyConditionsComboBox, FlowControlComboBox,
                                       PrinterBusyComboBox, HostBusyComboBox, BreakComboBox, BusyThresholdComboBox };
                 byte[][] fields = { FileCommandData.baudRate, FileCommandData.parity, FileCommandData.busyControl, FileCommandData.flowControl,
@@ -129,8 +136,7 @@ namespace BelreNia
                 }
                 else
                 {
-                    BaseInfo.infoList[] items = { DeviceInfo.serialInfo.baudRate, DeviceInfo.serialInfo.parity, DeviceInfo.serialInfo.busyConditions, DeviceInfo.serialInfo.flowControl,
-                                                  DeviceInfo.serialInfo.printerBusy, DeviceInfo.serialInfo.hostBusy, DeviceInfo.serialInfo.Break, DeviceInfo.serialInfo.busyThreshold };
+                    BaseInfo.infoList[] items = SerialItems();
                     CommandId[] ids = { CommandId.SerialBaudrate, CommandId.SerialParity, CommandId.SerialBusyConditions, CommandId.SerialFlowControl,
                                         CommandId.SerialPrinterBusy, CommandId.SerialHostBusy, CommandId.SerialBreak, CommandId.SerialBusyThreshold };
                     for (int i = 0; i < items.Length; i++)
