@@ -1,9 +1,9 @@
 /* STAND-IN for SPSWL_API.dll, the printer driver's API, and for the printers behind it, which this
    machine lacks. Each port of stubs/printers.conf (see stubconf.h) has a printer that answers
-   from its configuration (printer ID, type ID, firmware, serial number) and from the settings it
-   was last sent. Commands arrive through DirectIOEx; every read among them queues one reply frame
-   (0x02, ASCII text, 0x00) that DirectInput hands out. Each call is recorded in SlpStubCalls.log
-   (see stublog.h). */
+   from its configuration (printer ID, type ID, firmware, serial number, factory settings) and
+   from the settings it was last sent. Commands arrive through DirectIOEx; every read among them
+   queues one reply frame (0x02, ASCII text, 0x00) that DirectInput hands out. Each call is
+   recorded in SlpStubCalls.log (see stublog.h). */
 #include "stubconf.h"
 #include <stdint.h>
 #include "stublog.h"
@@ -21,6 +21,8 @@ struct printer {
     struct stub_port port;
     struct setting settings[SETTINGS];
     int setting_count;
+    struct setting factory[SETTINGS];
+    int factory_count;
     char iserial[32];
 };
 
@@ -54,7 +56,8 @@ static void reply(int id, const char *text)
     output[id][output_length[id]++] = 0x00;
 }
 
-/* Texts are kept as sent, addresses as dotted decimal, other values as decimal numbers. */
+/* Texts are kept as sent, other values (addresses too) as the decimal number of their
+   little-endian bytes. */
 static int is_text(const char *head, int type)
 {
     if (strcmp(head, "BT") == 0)
@@ -76,6 +79,25 @@ static struct setting *find_setting(struct printer *p, const char *head, int typ
     return &p->settings[p->setting_count++];
 }
 
+/* Reads the factory settings of printers.conf, such as "WL68=30 BT128=0000", into both the
+   printer's defaults and its current settings. */
+static void load_factory(struct printer *p)
+{
+    char text[256], *item;
+    snprintf(text, sizeof text, "%s", p->port.factory);
+    for (item = strtok(text, " "); item && p->factory_count < SETTINGS; item = strtok(NULL, " ")) {
+        struct setting *s = &p->factory[p->factory_count];
+        char *equals = strchr(item, '=');
+        if (strlen(item) < 4 || equals == NULL)
+            continue;
+        snprintf(s->head, 3, "%s", item);
+        s->type = atoi(item + 2);
+        snprintf(s->value, sizeof s->value, "%s", equals + 1);
+        p->settings[p->factory_count++] = *s;
+    }
+    p->setting_count = p->factory_count;
+}
+
 /* One settings frame: head(6) LEN(4, little-endian) KIND TYPE DATA(LEN - 2). */
 static void settings_frame(int id, struct printer *p, const unsigned char *frame)
 {
@@ -85,6 +107,7 @@ static void settings_frame(int id, struct printer *p, const unsigned char *frame
     const unsigned char *data = frame + 12;
     unsigned n = length - 2;
     struct setting *s;
+    int k;
 
     if (kind == 1) {
         s = find_setting(p, head, type, 1);
@@ -95,8 +118,6 @@ static void settings_frame(int id, struct printer *p, const unsigned char *frame
             for (i = 0; i < n && i + 1 < sizeof s->value && data[i]; i++)
                 s->value[i] = (char)data[i];
             s->value[i] = 0;
-        } else if (strcmp(head, "WL") == 0 && type >= 64 && type <= 66 && n == 4) {
-            snprintf(s->value, sizeof s->value, "%u.%u.%u.%u", data[0], data[1], data[2], data[3]);
         } else {
             unsigned long number = 0;
             unsigned i;
@@ -107,6 +128,9 @@ static void settings_frame(int id, struct printer *p, const unsigned char *frame
         stub_log("SPSWL_API set %s %d = %s", head, type, s->value);
     } else {
         s = kind == 0 ? find_setting(p, head, type, 0) : NULL;
+        for (k = 0; s == NULL && kind == 0xFF && k < p->factory_count; k++)
+            if (p->factory[k].type == type && strcmp(p->factory[k].head, head) == 0)
+                s = &p->factory[k];
         reply(id, s ? s->value : is_text(head, type) ? "" : "0");
     }
 }
@@ -181,8 +205,10 @@ int OpenMonPrinterW(int type, const uint16_t *name)
         struct stub_port ports[STUB_MAX_PORTS];
         memset(printers, 0, sizeof printers);
         printer_count = stub_read_ports(ports);
-        for (i = 0; i < printer_count; i++)
+        for (i = 0; i < printer_count; i++) {
             printers[i].port = ports[i];
+            load_factory(&printers[i]);
+        }
         snprintf(printers_from, sizeof printers_from, "%s", from);
     }
     for (i = 0; i < printer_count && strcmp(printers[i].port.name, text) != 0; i++)

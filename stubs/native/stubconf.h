@@ -18,6 +18,7 @@ struct stub_port {
     char firmware[16];
     char serial[32];
     char state[16];
+    char factory[256];
 };
 
 static char *stub_trim(char *s)
@@ -54,12 +55,12 @@ static int stub_read_ports(struct stub_port *ports)
     if (f == NULL)
         return 0;
     while (count < STUB_MAX_PORTS && fgets(line, sizeof line, f)) {
-        char *field[8];
+        char *field[9];
         char *p = stub_trim(line);
         int n = 0;
         if (*p == '#' || *p == 0)
             continue;
-        while (n < 8) {
+        while (n < 9) {
             char *bar = strchr(p, '|');
             if (bar)
                 *bar = 0;
@@ -79,6 +80,7 @@ static int stub_read_ports(struct stub_port *ports)
         snprintf(ports[count].firmware, sizeof ports[count].firmware, "%s", field[5]);
         snprintf(ports[count].serial, sizeof ports[count].serial, "%s", field[6]);
         snprintf(ports[count].state, sizeof ports[count].state, "%s", field[7]);
+        snprintf(ports[count].factory, sizeof ports[count].factory, "%s", n > 8 ? field[8] : "");
         count++;
     }
     fclose(f);

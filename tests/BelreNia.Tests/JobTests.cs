@@ -17,18 +17,137 @@ public class JobTests
         return h;
     }
 
+    /// <summary>A form whose only port is this printer, read as a user reads it.</summary>
+    static FormHarness Read(string port)
+    {
+        FormHarness h = new FormHarness(port);
+        FormHarness.WaitFor(() => h.OnUi(() => h.Field<Button>("ScanButton").Enabled));
+        h.Click("ScanButton");
+        return h;
+    }
+
+    static string Text(FormHarness h, string control)
+    {
+        return h.OnUi(() => h.Field<Control>(control).Text);
+    }
+
+    static void Type(FormHarness h, string control, string text)
+    {
+        h.OnUi(() => h.Field<Control>(control).Text = text);
+    }
+
+    // Printer IDs as the catalog rows of DeviceApi.LabelCatalog give them: 64 Default, 65 Mpb30_BT,
+    // 66 Mpb30_WL, 67 Mpb30C_BT. The last field holds the printer stand-in's factory settings.
+    [Theory]
+    [InlineData("1 | USB001 | USB printer port | 64 | 0 | 2.50 | A1B2C3D4 | ok", "DefaultPrinterInfo", "keyLabel", "A1B2C3D4")]
+    [InlineData("8 | LAN001 | WLAN printer | 66 | 0 | 2.50 | A1B2C3D4 | ok | WL68=30 WL70=90", "Mpb30_WL", "receiveTimeoutTextBox", "90")]
+    [InlineData("4 | BT001 | BT printer | 65 | 0 | 2.50 | A1B2C3D4 | ok | BT35=Lobby", "Mpb30_BT", "deviceNameBox", "Lobby")]
+    [InlineData("0x10002 | COM1 | - | 67 | 64 | 1.10 | S0000001 | ok | SC1=1", "FullInterfaceDeviceInfo", "FlowControlComboBox", "Hardware (DTR/DSR)")]
+    public void ReadingAPrinterShowsWhatItAnsweredInItsModelsTabs(string port, string profile, string control, string shown)
+    {
+        using (FormHarness h = Read(port))
+        {
+            Assert.Empty(h.MessagesShown());
+            Assert.Equal(profile, h.Field<BaseInfo>("DeviceInfo").GetType().Name);
+            Assert.Equal(shown, Text(h, control));
+            Assert.True(h.OnUi(() => h.Field<Button>("applyButton").Enabled));
+        }
+    }
+
     [Fact]
-    public void ReadingAPrinterQueriesItsThreeIdsAndEndsInTheCatalogsAnswer()
+    public void APrinterIdThatNoCatalogRowHoldsEndsInTheModelIdMessage()
     {
         using (FormHarness h = Listed("1 | USB001 | USB printer port | 26 | 64 | 2.50 | A1B2C3D4 | ok"))
         {
             h.Click("ScanButton");
-            // No catalog entry matches a printer ID, so the model-ID message (its hidden format id) ends the read.
+            // The model-ID message is a hidden format string, so the stand-in shows its id.
             Assert.Equal(new[] { "1280" }, h.MessagesShown());
             Assert.Contains("SPSWL_API OpenMonPrinterW 145 USB001 -> 1", FormHarness.Logged());
             Assert.Contains("SPSWL_API id query 1\nSPSWL_API id query 2\nSPSWL_API id query 65\n", FormHarness.Logged());
             Assert.Null(h.Field<BaseInfo>("DeviceInfo"));
             Assert.False(h.OnUi(() => h.Field<Button>("applyButton").Enabled));
+        }
+    }
+
+    [Fact]
+    public void ApplyChecksTheFieldsThenWritesAndResetsAndARereadShowsTheNewValues()
+    {
+        using (FormHarness h = Read("1 | USB001 | USB printer port | 66 | 0 | 2.50 | A1B2C3D4 | ok | WL68=30 WL70=60 WL35=Office"))
+        {
+            // Over USB the WLAN tab shows the wireless fields, their lists among them.
+            h.OnUi(() => h.Field<TabControl>("InterfaceTabControl").SelectedIndex = 1);
+            Type(h, "networkNameTextBox", "Warehouse");
+            Type(h, "dhcpTimeTextBox", "301");
+            File.Delete(FormHarness.Log);
+            h.Click("applyButton");
+            Assert.Equal(new[] { "Invalid input: DHCP timeout" }, h.MessagesShown());
+            Assert.Equal("", FormHarness.Logged());
+
+            Type(h, "dhcpTimeTextBox", "45");
+            h.Click("applyButton");
+            Assert.Equal(new[] { "The settings will be written to the printer. The printer will be reset. Continue?", "The settings were written to the printer." },
+                h.MessagesShown().Skip(1));
+            Assert.Matches("set WL 35 = Warehouse\n(.*\n)*.*set WL 68 = 45\n(.*\n)*.*reset command\n", FormHarness.Logged());
+
+            Type(h, "networkNameTextBox", "");
+            Type(h, "dhcpTimeTextBox", "");
+            h.Click("ScanButton");
+            Assert.Equal("Warehouse", Text(h, "networkNameTextBox"));
+            Assert.Equal("45", Text(h, "dhcpTimeTextBox"));
+            Assert.Equal(new string[0], h.MessagesShown().Skip(3));
+        }
+    }
+
+    [Fact]
+    public void ASavedFileLoadsBackWithItsModelAndValues()
+    {
+        string file = Path.Combine(Path.GetTempPath(), "belrenia-saved-" + Guid.NewGuid().ToString("N") + ".bin");
+        const string printer = "0x10002 | COM1 | - | 67 | 64 | 1.10 | S0000001 | ok";
+        using (FormHarness h = Read(printer))
+        {
+            h.OnUi(() => h.Field<ComboBox>("FlowControlComboBox").SelectedIndex = 1);
+            // The save dialog's filter is a hidden string, which the stand-in makes "1680", no valid
+            // filter: saveButton ends in the program's error message. The file is then written by
+            // the steps that follow the dialog in ExportSettingsToFile.
+            h.Click("saveButton");
+            Assert.Equal(new[] { "An unexpected error occurred. 1718" }, h.MessagesShown());
+            h.SetField("FileCommandData", new FileStruct());
+            h.Call("BuildForCreateFile", 0);
+            h.Call("SaveFile", file);
+        }
+        Assert.Equal(390, new FileInfo(file).Length);
+        using (FormHarness h = new FormHarness(printer))
+        {
+            FormHarness.WaitFor(() => h.OnUi(() => h.Field<Button>("ScanButton").Enabled));
+            h.FileToOpen = file;
+            h.Click("searchButton");
+            Assert.Empty(h.MessagesShown());
+            Assert.Equal("FullInterfaceDeviceInfo", h.Field<BaseInfo>("DeviceInfo").GetType().Name);
+            Assert.Equal("Hardware (DTR/DSR)", Text(h, "FlowControlComboBox"));
+        }
+    }
+
+    [Fact]
+    public void DefaultPutsThePrintersDefaultsInTheForm()
+    {
+        using (FormHarness h = Read("8 | LAN001 | WLAN printer | 66 | 0 | 2.50 | A1B2C3D4 | ok | WL68=30 WL70=60"))
+        {
+            Type(h, "dhcpTimeTextBox", "45");
+            h.Click("resetButton");
+            Assert.Equal("30", Text(h, "dhcpTimeTextBox"));
+            Assert.Empty(h.MessagesShown());
+        }
+    }
+
+    [Fact]
+    public void DefaultPinPutsThePrintersDefaultPinInThePinBox()
+    {
+        using (FormHarness h = Read("4 | BT001 | BT printer | 65 | 0 | 2.50 | A1B2C3D4 | ok | BT128=4321"))
+        {
+            Type(h, "passkeyTextBox", "9999");
+            h.Click("scanButton");
+            Assert.Equal("4321", Text(h, "passkeyTextBox"));
+            Assert.Empty(h.MessagesShown());
         }
     }
 

@@ -26,7 +26,7 @@ namespace BelreNia
                     // Setting DataSource to null in the else branch empties the box, so options
                     // left over from a previous printer don't stay on screen.
                     SaveDhcpComboBox.DataSource = new BindingSource(DeviceInfo.lanInfo.saveDHCPinfo.items, null);
-                    SaveDhcpComboBox.DisplayMember = "Key";
+                    SaveDhcpComboBox.DisplayMember = "Value";
                     SaveDhcpComboBox.SelectedIndex = 0;
                 }
                 else
@@ -37,7 +37,7 @@ namespace BelreNia
                 if (DeviceInfo.lanInfo.OperationMode.itemEnabled)
                 {
                     OperationModeComboBox.DataSource = new BindingSource(DeviceInfo.lanInfo.OperationMode.items, null);
-                    OperationModeComboBox.DisplayMember = "Key";
+                    OperationModeComboBox.DisplayMember = "Value";
                     OperationModeComboBox.SelectedIndex = 0;
                 }
                 else
@@ -48,7 +48,7 @@ namespace BelreNia
                 if (DeviceInfo.lanInfo.GHzChannel.itemEnabled)
                 {
                     GhzChannelComboBox.DataSource = new BindingSource(DeviceInfo.lanInfo.GHzChannel.items, null);
-                    GhzChannelComboBox.DisplayMember = "Key";
+                    GhzChannelComboBox.DisplayMember = "Value";
                     GhzChannelComboBox.SelectedIndex = 0;
                 }
                 else
@@ -59,7 +59,7 @@ namespace BelreNia
                 if (DeviceInfo.lanInfo.SecurityProtocols.itemEnabled)
                 {
                     SecurityProtocolComboBox.DataSource = new BindingSource(DeviceInfo.lanInfo.SecurityProtocols.items, null);
-                    SecurityProtocolComboBox.DisplayMember = "Key";
+                    SecurityProtocolComboBox.DisplayMember = "Value";
                     SecurityProtocolComboBox.SelectedIndex = 0;
                 }
                 else
@@ -70,7 +70,7 @@ namespace BelreNia
                 if (DeviceInfo.lanInfo.Cliphertype.itemEnabled)
                 {
                     optionCombo.DataSource = new BindingSource(DeviceInfo.lanInfo.Cliphertype.items, null);
-                    optionCombo.DisplayMember = "Key";
+                    optionCombo.DisplayMember = "Value";
                     optionCombo.SelectedIndex = 0;
                 }
                 else
@@ -81,7 +81,7 @@ namespace BelreNia
                 if (DeviceInfo.lanInfo.Authentication.itemEnabled)
                 {
                     AuthenticationComboBox.DataSource = new BindingSource(DeviceInfo.lanInfo.Authentication.items, null);
-                    AuthenticationComboBox.DisplayMember = "Key";
+                    AuthenticationComboBox.DisplayMember = "Value";
                     AuthenticationComboBox.SelectedIndex = 0;
                 }
                 else
@@ -92,7 +92,7 @@ namespace BelreNia
                 if (DeviceInfo.lanInfo.typeWEP.itemEnabled)
                 {
                     securityTypeComboBox.DataSource = new BindingSource(DeviceInfo.lanInfo.typeWEP.items, null);
-                    securityTypeComboBox.DisplayMember = "Key";
+                    securityTypeComboBox.DisplayMember = "Value";
                     securityTypeComboBox.SelectedIndex = 0;
                 }
                 else
@@ -103,7 +103,7 @@ namespace BelreNia
                 if (DeviceInfo.lanInfo.typeEncord.itemEnabled)
                 {
                     EncryptionTypeComboBox.DataSource = new BindingSource(DeviceInfo.lanInfo.typeEncord.items, null);
-                    EncryptionTypeComboBox.DisplayMember = "Key";
+                    EncryptionTypeComboBox.DisplayMember = "Value";
                     EncryptionTypeComboBox.SelectedIndex = 0;
                 }
                 else
@@ -114,7 +114,7 @@ namespace BelreNia
                 if (DeviceInfo.lanInfo.typeEncord.itemEnabled)
                 {
                     WepKeyIndexComboBox.DataSource = new BindingSource(DeviceInfo.lanInfo.WEPKeyIndex.items, null);
-                    WepKeyIndexComboBox.DisplayMember = "Key";
+                    WepKeyIndexComboBox.DisplayMember = "Value";
                     WepKeyIndexComboBox.SelectedIndex = 0;
                 }
                 else
@@ -125,7 +125,7 @@ namespace BelreNia
                 if (DeviceInfo.lanInfo.DHCP.itemEnabled)
                 {
                     DhcpModeComboBox.DataSource = new BindingSource(DeviceInfo.lanInfo.DHCP.items, null);
-                    DhcpModeComboBox.DisplayMember = "Key";
+                    DhcpModeComboBox.DisplayMember = "Value";
                     DhcpModeComboBox.SelectedIndex = 0;
                 }
                 else
@@ -145,7 +145,7 @@ namespace BelreNia
                 if (DeviceInfo.serialInfo.baudRate.itemEnabled || (!DeviceInfo.serialInfo.baudRate.itemEnabled && DeviceInfo.serialInfo.baudRate.items.Count > 0))
                 {
                     BaudRateComboBox.DataSource = new BindingSource(DeviceInfo.serialInfo.baudRate.items, null);
-                    BaudRateComboBox.DisplayMember = "Key";
+                    BaudRateComboBox.DisplayMember = "Value";
                     // SelectedIndex = 0 needs at least one entry. An enabled item with an empty
                     // list throws here.
                     BaudRateComboBox.SelectedIndex = 0;
@@ -158,7 +158,7 @@ namespace BelreNia
                 if (DeviceInfo.serialInfo.parity.itemEnabled || (!DeviceInfo.serialInfo.parity.itemEnabled && DeviceInfo.serialInfo.parity.items.Count > 0))
                 {
                     DataLengthComboBox.DataSource = new BindingSource(DeviceInfo.serialInfo.parity.items, null);
-                    DataLengthComboBox.DisplayMember = "Key";
+                    DataLengthComboBox.DisplayMember = "Value";
                     DataLengthComboBox.SelectedIndex = 0;
                 }
                 else
@@ -169,7 +169,7 @@ namespace BelreNia
                 if (DeviceInfo.serialInfo.busyConditions.itemEnabled)
                 {
                     BusyConditionsComboBox.DataSource = new BindingSource(DeviceInfo.serialInfo.busyConditions.items, null);
-                    BusyConditionsComboBox.DisplayMember = "Key";
+                    BusyConditionsComboBox.DisplayMember = "Value";
                     BusyConditionsComboBox.SelectedIndex = 0;
                 }
                 else
@@ -180,7 +180,7 @@ namespace BelreNia
                 if (DeviceInfo.serialInfo.flowControl.itemEnabled)
                 {
                     FlowControlComboBox.DataSource = new BindingSource(DeviceInfo.serialInfo.flowControl.items, null);
-                    FlowControlComboBox.DisplayMember = "Key";
+                    FlowControlComboBox.DisplayMember = "Value";
                     FlowControlComboBox.SelectedIndex = 0;
                 }
                 else
@@ -191,7 +191,7 @@ namespace BelreNia
                 if (DeviceInfo.serialInfo.printerBusy.itemEnabled)
                 {
                     PrinterBusyComboBox.DataSource = new BindingSource(DeviceInfo.serialInfo.printerBusy.items, null);
-                    PrinterBusyComboBox.DisplayMember = "Key";
+                    PrinterBusyComboBox.DisplayMember = "Value";
                     PrinterBusyComboBox.SelectedIndex = 0;
                 }
                 else
@@ -202,7 +202,7 @@ namespace BelreNia
                 if (DeviceInfo.serialInfo.hostBusy.itemEnabled)
                 {
                     HostBusyComboBox.DataSource = new BindingSource(DeviceInfo.serialInfo.hostBusy.items, null);
-                    HostBusyComboBox.DisplayMember = "Key";
+                    HostBusyComboBox.DisplayMember = "Value";
                     HostBusyComboBox.SelectedIndex = 0;
                 }
                 else
@@ -213,7 +213,7 @@ namespace BelreNia
                 if (DeviceInfo.serialInfo.Break.itemEnabled)
                 {
                     BreakComboBox.DataSource = new BindingSource(DeviceInfo.serialInfo.Break.items, null);
-                    BreakComboBox.DisplayMember = "Key";
+                    BreakComboBox.DisplayMember = "Value";
                     BreakComboBox.SelectedIndex = 0;
                 }
                 else
@@ -224,7 +224,7 @@ namespace BelreNia
                 if (DeviceInfo.serialInfo.busyThreshold.itemEnabled)
                 {
                     BusyThresholdComboBox.DataSource = new BindingSource(DeviceInfo.serialInfo.busyThreshold.items, null);
-                    BusyThresholdComboBox.DisplayMember = "Key";
+                    BusyThresholdComboBox.DisplayMember = "Value";
                     BusyThresholdComboBox.SelectedIndex = 0;
                 }
                 else

@@ -28,7 +28,24 @@ namespace DeviceApi
           new LabelEntry("Mini (Student) Colour",	EntryKind.LowTemp,	 EntrySlot.StudentColourLow),
           new LabelEntry("Mini (Student) Colour",	EntryKind.HighTemp, EntrySlot.StudentColourHigh),
           new LabelEntry("Mod One",					EntryKind.Standard,	 EntrySlot.ModOne),
-          new LabelEntry("Mod One Plus",			EntryKind.Standard,	 EntrySlot.ModOnePlus)
+          new LabelEntry("Mod One Plus",			EntryKind.Standard,	 EntrySlot.ModOnePlus),
+          // The makers' printer IDs are not in this project: these are its own (64 to 79, as hex), as in stubs/printers.conf.
+          new LabelEntry("40",					EntryKind.Standard,	 EntrySlot.Default),
+          new LabelEntry("41",					EntryKind.Standard,	 EntrySlot.Mpb30_BT),
+          new LabelEntry("42",					EntryKind.Standard,	 EntrySlot.Mpb30_WL),
+          new LabelEntry("43",					EntryKind.Standard,	 EntrySlot.Mpb30C_BT),
+          new LabelEntry("44",					EntryKind.Standard,	 EntrySlot.Mpb30C_WL),
+          new LabelEntry("45",					EntryKind.Standard,	 EntrySlot.Mpb30L_BT),
+          new LabelEntry("46",					EntryKind.Standard,	 EntrySlot.Mpb30L_WL),
+          new LabelEntry("47",					EntryKind.Standard,	 EntrySlot.Mpb21L_BT),
+          new LabelEntry("48",					EntryKind.Standard,	 EntrySlot.Mpb21L_WL),
+          new LabelEntry("49",					EntryKind.Standard,	 EntrySlot.Mpb20),
+          new LabelEntry("4a",					EntryKind.Standard,	 EntrySlot.Mpa40_BT),
+          new LabelEntry("4b",					EntryKind.Standard,	 EntrySlot.Mpa40_WL),
+          new LabelEntry("4c",					EntryKind.Standard,	 EntrySlot.Slp720Rt),
+          new LabelEntry("4d",					EntryKind.Standard,	 EntrySlot.Slp720Rt_L),
+          new LabelEntry("4e",					EntryKind.Standard,	 EntrySlot.Slp720Rt_BT),
+          new LabelEntry("4f",					EntryKind.Standard,	 EntrySlot.Mpb20t)
       };
     #endregion
 
