@@ -99,6 +99,19 @@ public class JobTests
     }
 
     [Fact]
+    public void ApplyRefusesAListWithNoChoiceAndSendsNothing()
+    {
+        using (FormHarness h = Read("0x10002 | COM1 | - | 67 | 64 | 1.10 | S0000001 | ok"))
+        {
+            h.OnUi(() => h.Field<ComboBox>("FlowControlComboBox").SelectedIndex = -1);
+            File.Delete(FormHarness.Log);
+            h.Click("applyButton");
+            Assert.Equal(new[] { "Invalid input: Flow control" }, h.MessagesShown());
+            Assert.Equal("", FormHarness.Logged());
+        }
+    }
+
+    [Fact]
     public void ASavedFileLoadsBackWithItsModelAndValues()
     {
         string file = Path.Combine(Path.GetTempPath(), "belrenia-saved-" + Guid.NewGuid().ToString("N") + ".bin");
