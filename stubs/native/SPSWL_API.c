@@ -65,14 +65,20 @@ static int is_text(const char *head, int type)
     return strcmp(head, "WL") == 0 && (type == 35 || (type >= 128 && type <= 131));
 }
 
-static struct setting *find_setting(struct printer *p, const char *head, int type, int create)
+static struct setting *find_in(struct setting *list, int count, const char *head, int type)
 {
     int i;
-    for (i = 0; i < p->setting_count; i++)
-        if (p->settings[i].type == type && strcmp(p->settings[i].head, head) == 0)
-            return &p->settings[i];
-    if (!create || p->setting_count == SETTINGS)
-        return NULL;
+    for (i = 0; i < count; i++)
+        if (list[i].type == type && strcmp(list[i].head, head) == 0)
+            return &list[i];
+    return NULL;
+}
+
+static struct setting *find_setting(struct printer *p, const char *head, int type, int create)
+{
+    struct setting *s = find_in(p->settings, p->setting_count, head, type);
+    if (s || !create || p->setting_count == SETTINGS)
+        return s;
     snprintf(p->settings[p->setting_count].head, 3, "%s", head);
     p->settings[p->setting_count].type = type;
     strcpy(p->settings[p->setting_count].value, "0");
@@ -107,7 +113,6 @@ static void settings_frame(int id, struct printer *p, const unsigned char *frame
     const unsigned char *data = frame + 12;
     unsigned n = length - 2;
     struct setting *s;
-    int k;
 
     if (kind == 1) {
         s = find_setting(p, head, type, 1);
@@ -127,10 +132,8 @@ static void settings_frame(int id, struct printer *p, const unsigned char *frame
         }
         stub_log("SPSWL_API set %s %d = %s", head, type, s->value);
     } else {
-        s = kind == 0 ? find_setting(p, head, type, 0) : NULL;
-        for (k = 0; s == NULL && kind == 0xFF && k < p->factory_count; k++)
-            if (p->factory[k].type == type && strcmp(p->factory[k].head, head) == 0)
-                s = &p->factory[k];
+        s = kind == 0 ? find_setting(p, head, type, 0)
+            : kind == 0xFF ? find_in(p->factory, p->factory_count, head, type) : NULL;
         reply(id, s ? s->value : is_text(head, type) ? "" : "0");
     }
 }
