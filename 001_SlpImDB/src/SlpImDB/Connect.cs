@@ -7,6 +7,7 @@ using System.Runtime.InteropServices;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
+using System.Globalization;
 using System.Reflection;
 using System.Reflection.Emit;
 
@@ -137,17 +138,17 @@ namespace SlpImDB
                 strTemp = (string)Clipboard.GetDataObject().GetData(DataFormats.Text);
                 clipboardText = Clipboard.GetText(TextDataFormat.UnicodeText);
 
-                // The limit is tested before the result, so only the first nine reads can succeed.
-                // The tenth read returns with [8004] even if text arrived.
+                // The result is tested before the limit, so text that arrives on the tenth read is
+                // still used. Only a tenth read without text returns with [8004].
+                if (strTemp != null)
+                {
+                    break;
+                }
                 RepeatNum += 1;
                 if (RepeatNum >= 10)
                 {
                     SlpOutputLog_ERR_RegCheck(SoftwareID.kIdAddinEXCEL, "[8004] Fail to access clipboard", "", "Connect.cs", 0, 0, false, false, true);
                     return;
-                }
-                if (strTemp != null)
-                {
-                    break;
                 }
                 System.Threading.Thread.Sleep(20);
             } while (CellsWaveFlag && strTemp == null);
@@ -199,9 +200,9 @@ namespace SlpImDB
                 {
                     pro.Start();
                     pro.WaitForInputIdle();
-                    // This waits until the new process has a main window with a title, checking
-                    // once a second. DoEvents keeps Excel's UI pumping while it waits.
-                    while ((pro.MainWindowHandle == IntPtr.Zero && !pro.HasExited) || pro.MainWindowTitle == "")
+                    // This waits until the new process has a main window with a title, or has
+                    // exited, checking once a second. DoEvents keeps Excel's UI pumping while it waits.
+                    while ((pro.MainWindowHandle == IntPtr.Zero || pro.MainWindowTitle == "") && !pro.HasExited)
                     {
                         System.Windows.Forms.Application.DoEvents();
                         System.Threading.Thread.Sleep(1000);
@@ -218,6 +219,7 @@ namespace SlpImDB
                     int num;
                     int.TryParse(line[index - 1], out num);
                     SlpOutputLog_ERR_RegCheck(SoftwareID.kIdAddinEXCEL, "[8001] Failed to Launch App", "", "Connect.cs", num, 0, false, false, true);
+                    return;
                 }
 
                 hwnd = new HandleRef(pro, pro.MainWindowHandle);
@@ -273,7 +275,7 @@ namespace SlpImDB
 	        // The version is read through late binding, so the object only needs a Version
 	        // property. Excel returns strings such as "15.0".
 	        string pStrVer = applicationObject.GetType().InvokeMember("Version", BindingFlags.GetProperty, null,applicationObject, null).ToString();
-	        if (!Double.TryParse(pStrVer, out d))
+	        if (!Double.TryParse(pStrVer, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out d))
 	        {
 		        return OfficeVersion.None;
 	        }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Reflection;
 using Extensibility;
 using Microsoft.Office.Core;
@@ -94,10 +95,10 @@ namespace SlpImDB
             object customizationContext = _WordApplication.CustomizationContext;
             CommandBar myCmdBar = _WordApplication.CommandBars["Standard"];
             object Missing = System.Reflection.Missing.Value;
-            // The button is looked up in the "Standard" bar by its tag "SlpImDB". Delete needs
-            // that lookup to have found it.
+            // The button is looked up in the "Standard" bar by its tag "SlpImDB". When the user
+            // already removed it, the lookup finds nothing and there is nothing to delete.
             MyButton = myCmdBar.FindControl(MsoControlType.msoControlButton, Missing, "SlpImDB", Missing, Missing) as CommandBarButton;
-            MyButton.Delete(Missing);
+            MyButton?.Delete(Missing);
             MyButton = null;
             // The Normal template is saved so that the button's removal persists into the next
             // Word session.
@@ -118,29 +119,28 @@ namespace SlpImDB
             int counter = 0;
             do
             {
-                _selectedText.Copy();
-                // An empty selection leaves clipboardStr null, so the click ends with the 8000 log
-                // below.
+                // An empty selection is not copied and leaves clipboardStr null, so the click ends
+                // with the 8000 log below.
                 if (_selectedText.Text == "")
                     break;
+                _selectedText.Copy();
 
                 // clipboardStr is only used to tell whether the read worked. The text written to
                 // the file is the Unicode read into clipboardText.
                 clipboardStr = (string)Clipboard.GetDataObject().GetData(System.Windows.Forms.DataFormats.Text);
                 clipboardText = Clipboard.GetText(System.Windows.Forms.TextDataFormat.UnicodeText);
 
-                // Up to 10 copy attempts, 20 ms apart. The count is checked before the success
-                // test, so the tenth pass logs 8004 and leaves the loop even if that read returned
-                // text. clipboardStr then keeps whatever it read.
+                // Up to 10 copy attempts, 20 ms apart. The success test comes before the count,
+                // so only a tenth pass that read no text logs 8004 and leaves the loop.
+                if (clipboardStr != null)
+                    break;
+
                 counter++;
                 if (counter >= 10)
                 {
                     SlpOutputLog_ERR_RegCheck(SoftwareID.kIdAddinWORD, "[8004] Fail to access clipboard", "", "Connect.cs", 0, 0, false, false, true);
                     break;
                 }
-
-                if (clipboardStr != null)
-                    break;
 
                 System.Threading.Thread.Sleep(20);
             }
@@ -184,9 +184,9 @@ namespace SlpImDB
                     SlpApp.WaitForInputIdle();
 
                     // Poll once a second until the new process has a main window with a non-empty
-                    // title. DoEvents keeps Word's own messages pumping during the wait. A missing
-                    // window alone ends the wait only if the process has exited.
-                    while ((SlpApp.MainWindowHandle == IntPtr.Zero && !SlpApp.HasExited) || SlpApp.MainWindowTitle == "")
+                    // title. DoEvents keeps Word's own messages pumping during the wait. The wait
+                    // ends too once the process has exited.
+                    while ((SlpApp.MainWindowHandle == IntPtr.Zero || SlpApp.MainWindowTitle == "") && !SlpApp.HasExited)
                     {
                         System.Windows.Forms.Application.DoEvents();
                         System.Threading.Thread.Sleep(1000);
@@ -204,6 +204,7 @@ namespace SlpImDB
                     if (!int.TryParse(sep[sepCount - 1], out lineNo))
                         lineNo = 0;
                     SlpOutputLog_ERR_RegCheck(SoftwareID.kIdAddinWORD, "[8001] Failed to Launch App", "", "Connect.cs", lineNo, 0, false, false, true);
+                    return;
                 }
 
                 IntPtr mainHandle = (IntPtr)SlpApp.MainWindowHandle;
@@ -255,7 +256,7 @@ namespace SlpImDB
            applicationObject,                            //プロパティを取得するオブジェクト
            null).ToString();
 
-            bool isDoubleType = Double.TryParse(strOfficeVersion, out officeVersion);
+            bool isDoubleType = Double.TryParse(strOfficeVersion, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out officeVersion);
             if (!isDoubleType)
             {
                 return Connect.OfficeVersion.None;
