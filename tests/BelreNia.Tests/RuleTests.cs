@@ -65,6 +65,19 @@ public class RuleTests : IClassFixture<QuietForm>
         Assert.Equal("1a", received.typeID);
         Assert.Equal("1.1", received.FWVersion);
         Assert.Empty(h.MessagesShown());
+
+        // An SLP printer's Bluetooth flags follow their frame: bit 0x04 is the inquiry response,
+        // bit 0x02 the association model.
+        Assert.True(Parse(new byte[] { 0x02, (byte)'0', 0x00, 0x04 }, "BtSettingFlags"));
+        Assert.Equal("On", h.Field<ReceivedData>("receivedData").inquiryReponse);
+        Assert.Equal("Off", h.Field<ReceivedData>("receivedData").associationModel);
+    }
+
+    [Fact]
+    public void APortsListTextGivesItsNameWithoutParentheses()
+    {
+        Assert.Equal("COM3", h.Call("TrimPortSuffix", "(COM3)\t(Serial)"));
+        Assert.Equal("USB001", h.Call("TrimPortSuffix", "USB001\t(USB printer port)"));
     }
 
     [Fact]

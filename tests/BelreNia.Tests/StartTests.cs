@@ -74,6 +74,22 @@ public class StartTests
     }
 
     [Fact]
+    public void ARefreshThatFindsNoPortLeavesNoPrinterDetected()
+    {
+        using (FormHarness h = new FormHarness("4 | BT001 | BT printer | 65 | 0 | 2.50 | A1B2C3D4 | ok"))
+        {
+            FormHarness.WaitFor(() => h.OnUi(() => h.Field<Button>("ScanButton").Enabled));
+            h.Click("ScanButton");
+            Assert.True(h.Field<bool>("AutoDetect"));
+            FormHarness.UsePorts();
+            h.OnUi(() => h.Field<Button>("ConnectButton").PerformClick());
+            FormHarness.WaitFor(() => h.MessagesShown().Length > 0, 25000);
+            Assert.Equal(new[] { "No printer port was found." }, h.MessagesShown());
+            FormHarness.WaitFor(() => !h.Field<bool>("AutoDetect"));
+        }
+    }
+
+    [Fact]
     public void ClosingTheFormStopsTheSearchOnce()
     {
         FormHarness h = new FormHarness(Usb);

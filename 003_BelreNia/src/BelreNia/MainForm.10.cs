@@ -73,6 +73,7 @@ namespace BelreNia
                         PrinterId = PreviousVersionText;
                         SavedLabel = PreviousLabel;
                         CurrentState = SavedPrinterModel;
+                        CurrentVersion = PreviousVersion;
                         string errMsg = string.Format(Properties.Resources.ERR_MSG_CANNOT_APPLY);
                         ShowMessage(errMsg, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                         return false;

@@ -159,7 +159,7 @@ namespace BelreNia {
 							else {
 								receivedData.inquiryReponse = Resources.TERM_ON;
 							}
-							if ((securityMode & 0x04) == 0x00) {
+							if ((securityMode & 0x02) == 0x00) {
 								receivedData.associationModel = Resources.TERM_OFF;
 							}
 							else {

@@ -95,12 +95,16 @@ namespace BelreNia
                 }
 
                 // FindString returns -1 when nothing matches, and that becomes the first item, so
-                // SelectedIndex is always valid if the list has items.
+                // SelectedIndex is always valid if the list has items. An empty list gets no
+                // selection, and its controls stay as DisablePortControls left them.
                 if (selection.ComboIndex < 0)
                 {
                     selection.ComboIndex = 0;
                 }
-                Owner.Invoke(new UiAction(selection.ApplySelection));
+                if (Owner.ItemSelector.Items.Count > 0)
+                {
+                    Owner.Invoke(new UiAction(selection.ApplySelection));
+                }
                 Owner.AutoDetect = portFound;
             }
 
@@ -203,13 +207,13 @@ namespace BelreNia
             internal ushort XoffLimit;
             //   number of bits/byte, 4-8
             internal byte ByteSize;
-            // System.IO.Ports parity, 0-PARITY_NONE, 1-PARITY_ODD, 2-PARITY_EVEN, 3-PARITY_MARK, 4-PARITY_SPACE
-            internal System.IO.Ports.Parity Parity;
+            // Win32 parity, 0-PARITY_NONE, 1-PARITY_ODD, 2-PARITY_EVEN, 3-PARITY_MARK, 4-PARITY_SPACE
+            internal byte Parity;
             /// <summary>
-            /// Parity and StopBits are int-backed enums, so these fields are 4 bytes each and not
-            /// the single bytes Win32 uses; any size taken from this struct follows these types.
+            /// Parity and StopBitMode are single bytes, as Win32 has them, so the fields after
+            /// them and the size taken from this struct match the Win32 DCB.
             /// </summary>
-            internal System.IO.Ports.StopBits StopBitMode;
+            internal byte StopBitMode;
             /// <summary>
             /// Sets the character used to xon.
             /// </summary>

@@ -426,10 +426,11 @@ namespace BelreNia
             this.currentSerialRadio.Enabled = DeviceInfo.usbInfo.settingCurrent.itemEnabled;
             this.inputSerialRadio.Enabled = DeviceInfo.usbInfo.settingUsePrinterSerialNum.itemEnabled;
             this.dhcpOnRadio.Enabled = DeviceInfo.usbInfo.settingInput.itemEnabled;
+            // The input box is emptied, and pre-filled with the device default only when the
+            // manual input option is enabled.
+            this.inputSerialTextBox.Text = "";
             if (DeviceInfo.usbInfo.settingInput.itemEnabled == true)
             {
-                // The input box is only pre-filled with the device default when the manual input
-                // option is enabled.
                 this.inputSerialTextBox.Text = DeviceInfo.usbInfo.settingInput.defaultVal;
             }
             this.clearSerialRadio.Enabled = DeviceInfo.usbInfo.settingClear.itemEnabled;
@@ -439,9 +440,6 @@ namespace BelreNia
             this.currentSerialRadio.Checked = false;
             this.dhcpOnRadio.Checked = false;
             this.inputSerialRadio.Checked = false;
-            // This runs after the default value was written to inputSerialTextBox above, so the
-            // box always ends up empty when this method returns.
-            this.inputSerialTextBox.Text = "";
             this.currentSerialLabel.Text = "";
             this.keyLabel.Text = "";
 

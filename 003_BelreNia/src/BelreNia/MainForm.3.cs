@@ -111,7 +111,7 @@ namespace BelreNia
                     EncryptionTypeComboBox.DataSource = null;
                 }
                 //WEPKeyIndex
-                if (DeviceInfo.lanInfo.typeEncord.itemEnabled)
+                if (DeviceInfo.lanInfo.WEPKeyIndex.itemEnabled)
                 {
                     WepKeyIndexComboBox.DataSource = new BindingSource(DeviceInfo.lanInfo.WEPKeyIndex.items, null);
                     WepKeyIndexComboBox.DisplayMember = "Value";
@@ -582,7 +582,7 @@ namespace BelreNia
                         ParseReceivedBuffer();
                         if (LastResponse == TextLookup.ResourceStrings.GetString(1360))
                         {
-                            CurrentState = Catalog.EntrySlot.Unknown;
+                            CurrentState = Catalog.EntrySlot.BootMode;
                         }
                         else
                             CurrentState = Catalog.EntrySlot.NormalMode;

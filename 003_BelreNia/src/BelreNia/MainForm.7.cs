@@ -385,8 +385,8 @@ namespace BelreNia
                         if(EncryptionTypeComboBox.SelectedIndex == 1)
                         {
                             // The length is checked before IsValidInput(6) runs. That method reads
-                            // the text in two-character steps and does not catch parse errors, so
-                            // it relies on an even, fixed length being confirmed first.
+                            // the text in two-character steps and reports a pair that is not hex
+                            // as invalid.
                             if (((securityTypeComboBox.SelectedIndex == 0) && (dnsTextBox.Text.Length == 10)) ||
                                 ((securityTypeComboBox.SelectedIndex == 1) && (dnsTextBox.Text.Length == 26)))
                             {
@@ -588,13 +588,20 @@ namespace BelreNia
 
                 //WEP key (hex)
                 case 6: 
-                    // Reads two hex characters at a time. An odd length, or a pair that is not
-                    // hex, throws an exception here instead of returning false. Each decoded byte
-                    // must be printable ASCII other than the backquote and dollar sign.
+                    // Reads two hex characters at a time. As in case 7, an odd length or a pair
+                    // that is not hex is reported as invalid input. Each decoded byte must be
+                    // printable ASCII other than the backquote and dollar sign.
                     for (int i = 0; i < str.Length; i=i+2)
                     {
-                        Byte temp = Convert.ToByte(str.Substring(i, 2), 16);
-                        if ((temp < 0x20) || (temp > 0x7e) || (temp == '`') || (temp == '$'))
+                        try
+                        {
+                            Byte temp = Convert.ToByte(str.Substring(i, 2), 16);
+                            if ((temp < 0x20) || (temp > 0x7e) || (temp == '`') || (temp == '$'))
+                            {
+                                return false;
+                            }
+                        }
+                        catch
                         {
                             return false;
                         }
@@ -875,8 +882,7 @@ namespace BelreNia
                     byte[] command = BuildBluetoothInfoCommand(255, 36, param).ToArray();
                     QueueCommand(command, CommandId.GET_BT_PROFILE);
                 }
-                // The PIN code read depends on the device-name flag, not on the pinCode flag.
-                if(DeviceInfo.btInfo.deviceName.itemEnabled)
+                if(DeviceInfo.btInfo.pinCode.itemEnabled)
                 {
                     byte[] command = BuildBluetoothInfoCommand(255, 128, param).ToArray();
                     QueueCommand(command, CommandId.GET_BT_PIN_CODE);

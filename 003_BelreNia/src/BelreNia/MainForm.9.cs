@@ -623,11 +623,11 @@ namespace BelreNia
         {
             string statusText = "";
 
-            // An empty status leaves only the base title. The text added has an opening
-            // parenthesis and no closing one.
+            // An empty status leaves only the base title. Any other status is added in
+            // parentheses.
             if (status != "")
             {
-                statusText = " - (" + status;
+                statusText = " - (" + status + ")";
             }
 
             this.Text = this.baseTitle + statusText;
@@ -771,12 +771,12 @@ namespace BelreNia
         /// <returns >The bluetooth address</returns>
         private string TrimPortSuffix(string combobox)
         {
-            // Keeps the text before the first separator. If it is wrapped in parentheses, only the
-            // closing one is removed, and the leading "(" stays.
+            // Keeps the text before the first separator. If it is wrapped in parentheses, both are
+            // removed.
             string result = combobox.Split(separators)[0];
             if (result.StartsWith("(") && result.EndsWith(")"))
             {
-                result = result.Substring(0, result.Length - 1);
+                result = result.Substring(1, result.Length - 2);
             }
 
             return result;
@@ -929,12 +929,15 @@ namespace BelreNia
                 }
                 this.receivedData.connectType = this.PortType;
                 // For connection 1, the device name is looked up through WMI from the port text.
-                // This path does not clear deviceName for other connections, unlike
-                // ReadSettingsFrom.
+                // Other connections clear it, as in ReadSettingsFrom.
                 if (this.PortType == 1)
                 {
                     KeyValuePair<string, int> selectedItem = (KeyValuePair<string, int>)this.ItemSelector.SelectedItem;
                     deviceName = QueryWmiProperty(this.TrimPortSuffix(selectedItem.Key.ToString()));
+                }
+                else
+                {
+                    deviceName = "";
                 }
                 ApplyInterfaceMode(InterfaceMode.Print);
 

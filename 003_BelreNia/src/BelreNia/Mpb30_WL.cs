@@ -64,8 +64,8 @@ namespace BelreNia
             lanInfo.NetworkKey.defaultVal = "";
 
             lanInfo.Authentication.itemEnabled = true;      // SPQ300
-            // The default "2" matches no key in the items list, whose keys are only 0 and 1.
-            lanInfo.Authentication.defaultVal = "2";
+            // The default "1" selects PEAP, as in the other wireless LAN profiles.
+            lanInfo.Authentication.defaultVal = "1";
             lanInfo.Authentication.items = new System.Collections.Generic.Dictionary<int, string>();
             lanInfo.Authentication.items.Add(0, Resources.EAPTTLS);
             lanInfo.Authentication.items.Add(1, Resources.PEAP);

@@ -55,8 +55,8 @@ namespace BelreNia
         /// </summary>
         public void InitSettings()
         {
-            // Several Wi-Fi and USB network fields are not reset here and keep null or earlier
-            // values.
+            // The Wi-Fi and USB network fields go back to null, which the form reads as "not
+            // received" and answers with the model's defaults.
             connectType = (int)MainForm.ConnectType.NotSet;
             printerID = "";
             typeID = "";
@@ -72,6 +72,15 @@ namespace BelreNia
             saveDHCPInfo = "";
             receiveTimeout = "";
             ipAddress = "";
+            OperationMode = null;
+            SSID = null;
+            GHzChannel = null;
+            SecurityProtocols = null;
+            WEPKeyIndex = null;
+            DHCP = null;
+            USBipAddress = null;
+            SubnetMask = null;
+            DefaultGateway = null;
             currentiSerialNumber = "";
             printerSerialNumber = "";
             inputiSerialNumber = "";

@@ -91,15 +91,16 @@ namespace PortInterop
 		/// </summary>
 		public static void StopDiscovery()
 		{
-			// Both fields are cleared before the native unregister call, so any notification still
-			// arriving returns early in OnPortFound.
-			callback = null;
+			// The handler is cleared before the native unregister call, so any notification still
+			// arriving returns early in OnPortFound. The delegate is let go only after the native
+			// side has dropped its pointer.
 			foundHandler = null;
 			// 検索通知削除
 			SetCallbackFoundAllDeviceList(PORTMANAGE_WIN_ALLDEVICE_EVENTTYPE_PARAMREOUEST, null, PARAM_EVENTTYPE_END, 0);
 
 			// USBポート検索終了
 			CancelFoundDevice();
+			callback = null;
 		}
 
 		/// <summary>

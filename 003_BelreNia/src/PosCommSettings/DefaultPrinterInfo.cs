@@ -82,8 +82,8 @@ namespace PosCommSettings
             //	For B-FW/SPS1.5: I / F SW initial value: [Network Configuration Utility]
             serialInfo.HwdipBaudrate.items = new Dictionary<int, string> {
                         {129,  BelreNia.Properties.Resources.BAUDRATE_115200},
-                        {131,  BelreNia.Properties.Resources.BAUDRATE_19200},
-                        {132,  BelreNia.Properties.Resources.BAUDRATE_38400},
+                        {131,  BelreNia.Properties.Resources.BAUDRATE_38400},
+                        {132,  BelreNia.Properties.Resources.BAUDRATE_19200},
                         {133,  BelreNia.Properties.Resources.BAUDRATE_9600},
                     };
         }

@@ -66,11 +66,17 @@ namespace SingleInstance
             {
                 if (process.Id != current.Id)
                 {
-                    // Reading MainModule of another process can throw if access is denied, and
-                    // Main's catch then shows the error.
-                    if (String.Compare(process.MainModule.FileName, current.MainModule.FileName, true) == 0)
+                    // Reading MainModule of another process throws if access is denied (another
+                    // user or bitness); such a process is not this copy and is skipped.
+                    try
                     {
-                        return process;
+                        if (String.Compare(process.MainModule.FileName, current.MainModule.FileName, true) == 0)
+                        {
+                            return process;
+                        }
+                    }
+                    catch (System.ComponentModel.Win32Exception)
+                    {
                     }
                 }
             }
