@@ -9,12 +9,11 @@ using System.IO;
 using System.Text;
 using System.Globalization;
 using System.Reflection;
-using System.Reflection.Emit;
 
 namespace SlpImDB
 {
     [GuidAttribute("E41DD9DC-D7F5-4A23-837A-25527A0BB245"), ProgIdAttribute("SlpImDB_Excel.Connect")]
-    public partial class Connect : Object, Extensibility.IDTExtensibility2
+    public partial class Connect : Extensibility.IDTExtensibility2
     {
         private Microsoft.Office.Core.CommandBarButton MyButton;
         private object applicationObject;
@@ -104,7 +103,7 @@ namespace SlpImDB
             Microsoft.Office.Interop.Excel.Range SelectedCell = (Microsoft.Office.Interop.Excel.Range)((Microsoft.Office.Interop.Excel.Application)applicationObject).Selection;
             // The copy-and-read loop runs at most ten times with a 20 ms pause between reads,
             // giving the clipboard time to fill after Copy.
-            bool CellsWaveFlag = false;
+            bool CellsHaveValue = false;
             string strTemp = null;
             int RepeatNum = 0;
             int tableBorderCut = 0;
@@ -116,21 +115,21 @@ namespace SlpImDB
                     {
                         if (cellTemp.Value2 != null)
                         {
-                            CellsWaveFlag = true;
+                            CellsHaveValue = true;
                             break;
                         }
                     }
                     // If every selected cell is empty, nothing is copied and strTemp stays null,
                     // so this ends up logged as [8000].
-                    if (!CellsWaveFlag)
+                    if (!CellsHaveValue)
                     {
                         break;
                     }
                     SelectedCell.Copy(System.Reflection.Missing.Value);
                 }
-                catch (Exception decTryCatch)
+                catch (Exception ex)
                 {
-                    SlpOutputLog_ERR_RegCheck(SoftwareID.kIdAddinEXCEL, "[8003] Detect exception: " + decTryCatch.ToString(), "", "Connect.cs", 0, 0, false, false, true);
+                    SlpOutputLog_ERR_RegCheck(SoftwareID.kIdAddinEXCEL, "[8003] Detect exception: " + ex.ToString(), "", "Connect.cs", 0, 0, false, false, true);
                     return;
                 }
                 // strTemp only shows whether the clipboard holds text yet. The CSV is built from
@@ -151,7 +150,7 @@ namespace SlpImDB
                     return;
                 }
                 System.Threading.Thread.Sleep(20);
-            } while (CellsWaveFlag && strTemp == null);
+            } while (CellsHaveValue && strTemp == null);
 
             if (strTemp == null)
             {
@@ -211,14 +210,12 @@ namespace SlpImDB
                 }
                 catch (Exception excptn)
                 {
-                    excptn.ToString();
                     // The last space-separated token of the stack trace is taken as the line
-                    // number. If it does not parse, num stays 0.
-                    string[] line = excptn.StackTrace.Split(' ');
-                    int index = line.GetLength(0);
-                    int num;
-                    int.TryParse(line[index - 1], out num);
-                    SlpOutputLog_ERR_RegCheck(SoftwareID.kIdAddinEXCEL, "[8001] Failed to Launch App", "", "Connect.cs", num, 0, false, false, true);
+                    // number. If it does not parse, lineNo stays 0.
+                    string[] tokens = excptn.StackTrace.Split(' ');
+                    int lineNo;
+                    int.TryParse(tokens[tokens.Length - 1], out lineNo);
+                    SlpOutputLog_ERR_RegCheck(SoftwareID.kIdAddinEXCEL, "[8001] Failed to Launch App", "", "Connect.cs", lineNo, 0, false, false, true);
                     return;
                 }
 
@@ -230,12 +227,10 @@ namespace SlpImDB
                 // signalled.
                 hwnd = new HandleRef(targetProcesses[0], targetProcesses[0].MainWindowHandle);
             }
-            IntPtr wp = new System.IntPtr(0);
-            IntPtr lp = new System.IntPtr(0);
 
             // The message carries no data. The receiver gets only the signal, and the CSV sits at
             // a fixed temp path.
-            PostMessage(hwnd, WM_USER, wp, lp);
+            PostMessage(hwnd, WM_USER, IntPtr.Zero, IntPtr.Zero);
         }
 
         /// <summary>
