@@ -92,7 +92,6 @@ namespace SlpImDB
             applicationObject,                            //プロパティを取得するオブジェクト
             null);
 
-            object customizationContext = _WordApplication.CustomizationContext;
             CommandBar myCmdBar = _WordApplication.CommandBars["Standard"];
             object Missing = System.Reflection.Missing.Value;
             // The button is looked up in the "Standard" bar by its tag "SlpImDB". When the user
@@ -166,7 +165,6 @@ namespace SlpImDB
             System.Diagnostics.Process[] processes = System.Diagnostics.Process.GetProcessesByName("SlpApp");
             if (processes.Length != 0)
             {
-                IntPtr mainWinHndl = processes[0].MainWindowHandle;
                 WindowHandle = new HandleRef(processes[0], processes[0].MainWindowHandle);
             }
             else
@@ -195,28 +193,23 @@ namespace SlpImDB
                 }
                 catch (Exception ex)
                 {
-                    ex.ToString();
                     // The line number for the log is taken from the last space-separated token of
                     // the stack trace. If that token is not numeric, 0 is logged.
-                    string[] sep = (ex.StackTrace ?? "").Split(' ');
-                    int sepCount = sep.GetLength(0);
+                    string[] tokens = (ex.StackTrace ?? "").Split(' ');
                     int lineNo;
-                    if (!int.TryParse(sep[sepCount - 1], out lineNo))
+                    if (!int.TryParse(tokens[tokens.Length - 1], out lineNo))
                         lineNo = 0;
                     SlpOutputLog_ERR_RegCheck(SoftwareID.kIdAddinWORD, "[8001] Failed to Launch App", "", "Connect.cs", lineNo, 0, false, false, true);
                     return;
                 }
 
-                IntPtr mainHandle = (IntPtr)SlpApp.MainWindowHandle;
                 WindowHandle = new HandleRef(SlpApp, SlpApp.MainWindowHandle);
             }
 
             // The companion window receives WM_USER with wParam 3 and lParam 0 as its import
             // signal. PostMessage queues it and returns without waiting for the window to handle
             // it.
-            IntPtr wParam = new IntPtr((int)3);
-            IntPtr lParam = new IntPtr((int)0);
-            PostMessage(WindowHandle, WM_USER, wParam, lParam);
+            PostMessage(WindowHandle, WM_USER, new IntPtr(3), IntPtr.Zero);
 
           
         }
@@ -225,7 +218,7 @@ namespace SlpImDB
         /// </summary>
         private void GetAppVer()
         {
-            Connect.OfficeVersion version = GetOfficeVersion();
+            OfficeVersion version = GetOfficeVersion();
             string errMessage;
             switch (version)
             {
@@ -245,7 +238,7 @@ namespace SlpImDB
                     break;
             }
         }
-        public Connect.OfficeVersion GetOfficeVersion()
+        public OfficeVersion GetOfficeVersion()
         {
             double officeVersion;
 
@@ -259,7 +252,7 @@ namespace SlpImDB
             bool isDoubleType = Double.TryParse(strOfficeVersion, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out officeVersion);
             if (!isDoubleType)
             {
-                return Connect.OfficeVersion.None;
+                return OfficeVersion.None;
             }
 
             // Checked from highest to lowest: "15.0" gives Office2013, "14.0" gives Office2010,
@@ -267,17 +260,17 @@ namespace SlpImDB
             // parse as a number gives None.
             if(officeVersion >= 15)
             {
-                return Connect.OfficeVersion.Office2013;
+                return OfficeVersion.Office2013;
             }
             else if(officeVersion >= 14)
             {
-                return Connect.OfficeVersion.Office2010;
+                return OfficeVersion.Office2010;
             }
             else if(officeVersion >= 12)
             {
-                return Connect.OfficeVersion.Office2007;
+                return OfficeVersion.Office2007;
             }
-            return Connect.OfficeVersion.NotSupportedVersion;
+            return OfficeVersion.NotSupportedVersion;
         }
         /// <summary>
         /// This value stays in place until a click reads text from the clipboard.
