@@ -110,7 +110,7 @@ namespace BelreNia
             this.ApplyDeviceSettings();
             this.ApplyLanSettings(connectKind);
             this.BuildSerialNumberData();
-            this.gicYeiPdIC();
+            this.ApplySerialSettings();
         }
         /// <summary>
         /// Writes the file version, the total size, the model IDs and the interface into whichever

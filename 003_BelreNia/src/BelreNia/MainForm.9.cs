@@ -718,7 +718,7 @@ namespace BelreNia
                     info = new Mpb30_WL();
                     break;
                 case DeviceApi.LabelCatalog.EntrySlot.Mpb30C_BT:
-                    info = new P9KJnZOrBiO5RGmTQj.FullInterfaceDeviceInfo();
+                    info = new DeviceProfiles.FullInterfaceDeviceInfo();
                     break;
                 case DeviceApi.LabelCatalog.EntrySlot.Mpb30C_WL:
                     info = new LegacyDeviceProfiles.LegacyFullInterfaceDeviceInfo();

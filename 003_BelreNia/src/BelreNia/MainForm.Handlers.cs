@@ -69,7 +69,7 @@ namespace BelreNia
         /// back; the other families write each enabled choice into its field of the file image.
         /// Legacy files keep their serial flags in LegacyFunction, which the Bluetooth step writes.
         /// </summary>
-        private void gicYeiPdIC()
+        private void ApplySerialSettings()
         {
             try
             {

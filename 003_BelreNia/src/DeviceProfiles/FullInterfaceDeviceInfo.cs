@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using BelreNia.Properties;
 
-namespace P9KJnZOrBiO5RGmTQj
+namespace DeviceProfiles
 {
     /// <summary>
     /// Profile for a model offering Bluetooth, LAN, USB and serial; every interface flag is set
