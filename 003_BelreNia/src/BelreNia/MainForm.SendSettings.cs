@@ -669,7 +669,7 @@ namespace BelreNia
         /// Applies the model-specific defaults for each interface in the same order and stops at
         /// the first failure.
         /// </summary>
-        private bool setinfo_isSuccess()
+        private bool ApplyAllDefaults()
         {
             if (!ApplyDefaultBluetoothSettings())
                 return false;

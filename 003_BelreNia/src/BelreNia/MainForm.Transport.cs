@@ -138,7 +138,7 @@ namespace BelreNia
                         }
                         else
                         {
-                            setinfo_isSuccess();
+                            ApplyAllDefaults();
                         }
                         break;
 
@@ -160,7 +160,7 @@ namespace BelreNia
                             }
                             else
                             {
-                                setinfo_isSuccess();
+                                ApplyAllDefaults();
                             }
                         }
                         break;
