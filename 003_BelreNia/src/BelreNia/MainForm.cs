@@ -15,7 +15,6 @@ namespace BelreNia
     {
         #region Member Variable
         private string deviceName = "";
-        private int deviceId;
         private string PrinterId = "";
         private string SavedLabel = "";
         private string CurrentVersion = "";
@@ -39,7 +38,6 @@ namespace BelreNia
         private uint ResponseLength;
         private string LastResponse;
         private int PrinterSelection;
-        private bool settingsChanged;
         private byte dhcpFlag;
         private byte wirelessMode;
         private byte securityMode;
@@ -95,7 +93,6 @@ namespace BelreNia
         private Label securityLabel;
         private Label dhcpLabel;
         private RadioButton dhcpOnRadio;
-        private RadioButton dhcpOffRadio;
         private TabControl InterfaceTabControl;
         private TabPage LanTab;
         private TabPage SerialTab;
@@ -113,7 +110,6 @@ namespace BelreNia
         private Button resetButton;
         private GroupBox accessPointGroup;
         private RadioButton currentSerialRadio;
-        private Panel lanPanel;
         private GroupBox securityGroup;
         private Label keyLabel;
         private Label currentSerialLabel;
@@ -128,14 +124,10 @@ namespace BelreNia
         private ComboBox BusyConditionsComboBox;
         private Label parityLabel2;
         private Label bandLabel;
-        private Label hostBusyLabel;
         private Label printerBusyLabel;
         private Label flowControlLabel;
-        private ComboBox authModeCombo;
-        private ComboBox encryptModeCombo;
         private ComboBox securityModeCombo;
         private Label keyIndexLabel;
-        private TextBox pinCodeTextBox;
         private ComboBox profileModeCombo;
         private Label pinLabel;
         private TextBox deviceNameBox;
@@ -147,9 +139,7 @@ namespace BelreNia
         private Label iosAutoConnectLabel;
         private Label inquiryResponseLabel;
         private Label hostLabel;
-        private Label portLabel;
         private Panel btPanel;
-        private Panel usbPanel;
         private Panel buttonPanel;
         private Panel serialPanel;
         private Button ConnectButton;
@@ -161,7 +151,6 @@ namespace BelreNia
         private Label passwordStatusLabel;
         private Panel logPanel;
         private Label logLabel;
-        private TextBox ssidTextBox;
         private Label networkNameLabel;
         private Label passphraseLabel;
         private ComboBox SecurityProtocolComboBox;
@@ -178,7 +167,6 @@ namespace BelreNia
         private ComboBox WepKeyIndexComboBox;
         private ComboBox AuthenticationComboBox;
         private ComboBox EncryptionTypeComboBox;
-        private ComboBox CountryComboBox;
         private TextBox ipAddressTextBox;
         private TextBox netmaskTextBox;
         private TextBox gatewayTextBox;
@@ -206,7 +194,6 @@ namespace BelreNia
         private TextBox OctetBox5;
         private Label bandFieldLabel;
         private TextBox OctetBox4;
-        private Label ssidFieldLabel;
         private TextBox OctetBox3;
         private Label regionFieldLabel;
         private TextBox OctetBox2;
@@ -214,8 +201,6 @@ namespace BelreNia
         private TextBox OctetBox1;
         private Label versionFieldLabel;
         private TextBox ConfigValueBox;
-        private Label keyFieldLabel;
-        private ComboBox ModeComboBox;
         private Label modeFieldLabel;
         private GroupBox optionsGroup;
         private TextBox passkeyTextBox;
