@@ -7,7 +7,7 @@ namespace BelreNia
 {
     public partial class MainForm : Form
     {
-        private void SelectAllOnEnter(Object e, EventArgs o)
+        private void SelectAllOnEnter(Object sender, EventArgs e)
         {
             if (ConfigValueBox.Text == "192.168.XXX.XXX")
             {
@@ -15,103 +15,103 @@ namespace BelreNia
             }
         }
 
-        private void RestrictToDigitsKeyPress1(Object e, KeyPressEventArgs o)
+        private void RestrictToDigitsKeyPress1(Object sender, KeyPressEventArgs e)
         {
-            if (o.KeyChar < 48 || o.KeyChar > 57)
+            if (e.KeyChar < 48 || e.KeyChar > 57)
             {
-                if (o.KeyChar != 8) { o.Handled = true; }
+                if (e.KeyChar != 8) { e.Handled = true; }
             }
         }
 
-        private void RestrictToDigitsKeyPress2(Object e, KeyPressEventArgs o)
+        private void RestrictToDigitsKeyPress2(Object sender, KeyPressEventArgs e)
         {
-            if (o.KeyChar < 48 || o.KeyChar > 57)
+            if (e.KeyChar < 48 || e.KeyChar > 57)
             {
-                if (o.KeyChar != 8) { o.Handled = true; }
+                if (e.KeyChar != 8) { e.Handled = true; }
             }
         }
 
-        private void RestrictToDigitsKeyPress3(Object e, KeyPressEventArgs o)
+        private void RestrictToDigitsKeyPress3(Object sender, KeyPressEventArgs e)
         {
-            if (o.KeyChar < 48 || o.KeyChar > 57)
+            if (e.KeyChar < 48 || e.KeyChar > 57)
             {
-                if (o.KeyChar != 8) { o.Handled = true; }
+                if (e.KeyChar != 8) { e.Handled = true; }
             }
         }
 
-        private void RestrictToDigitsKeyPress4(Object e, KeyPressEventArgs o)
+        private void RestrictToDigitsKeyPress4(Object sender, KeyPressEventArgs e)
         {
-            if (o.KeyChar < 48 || o.KeyChar > 57)
+            if (e.KeyChar < 48 || e.KeyChar > 57)
             {
-                if (o.KeyChar != 8) { o.Handled = true; }
+                if (e.KeyChar != 8) { e.Handled = true; }
             }
         }
 
-        private void RestrictToDigitsKeyPress5(Object e, KeyPressEventArgs o)
+        private void RestrictToDigitsKeyPress5(Object sender, KeyPressEventArgs e)
         {
-            if (o.KeyChar < 48 || o.KeyChar > 57)
+            if (e.KeyChar < 48 || e.KeyChar > 57)
             {
-                if (o.KeyChar != 8) { o.Handled = true; }
+                if (e.KeyChar != 8) { e.Handled = true; }
             }
         }
 
-        private void RestrictToDigitsKeyPress6(Object e, KeyPressEventArgs o)
+        private void RestrictToDigitsKeyPress6(Object sender, KeyPressEventArgs e)
         {
-            if (o.KeyChar < 48 || o.KeyChar > 57)
+            if (e.KeyChar < 48 || e.KeyChar > 57)
             {
-                if (o.KeyChar != 8) { o.Handled = true; }
+                if (e.KeyChar != 8) { e.Handled = true; }
             }
         }
 
-        private void RestrictToDigitsKeyPress7(Object e, KeyPressEventArgs o)
+        private void RestrictToDigitsKeyPress7(Object sender, KeyPressEventArgs e)
         {
-            if (o.KeyChar < 48 || o.KeyChar > 57)
+            if (e.KeyChar < 48 || e.KeyChar > 57)
             {
-                if (o.KeyChar != 8) { o.Handled = true; }
+                if (e.KeyChar != 8) { e.Handled = true; }
             }
         }
 
-        private void RestrictToDigitsKeyPress8(Object e, KeyPressEventArgs o)
+        private void RestrictToDigitsKeyPress8(Object sender, KeyPressEventArgs e)
         {
-            if (o.KeyChar < 48 || o.KeyChar > 57)
+            if (e.KeyChar < 48 || e.KeyChar > 57)
             {
-                if (o.KeyChar != 8) { o.Handled = true; }
+                if (e.KeyChar != 8) { e.Handled = true; }
             }
         }
 
-        private void RestrictToDigitsKeyPress9(Object e, KeyPressEventArgs o)
+        private void RestrictToDigitsKeyPress9(Object sender, KeyPressEventArgs e)
         {
-            if (o.KeyChar < 48 || o.KeyChar > 57)
+            if (e.KeyChar < 48 || e.KeyChar > 57)
             {
-                if (o.KeyChar != 8) { o.Handled = true; }
+                if (e.KeyChar != 8) { e.Handled = true; }
             }
         }
 
-        private void RestrictToDigitsKeyPress10(Object e, KeyPressEventArgs o)
+        private void RestrictToDigitsKeyPress10(Object sender, KeyPressEventArgs e)
         {
-            if (o.KeyChar < 48 || o.KeyChar > 57)
+            if (e.KeyChar < 48 || e.KeyChar > 57)
             {
-                if (o.KeyChar != 8) { o.Handled = true; }
+                if (e.KeyChar != 8) { e.Handled = true; }
             }
         }
 
-        private void RestrictToDigitsKeyPress11(Object e, KeyPressEventArgs o)
+        private void RestrictToDigitsKeyPress11(Object sender, KeyPressEventArgs e)
         {
-            if (o.KeyChar < 48 || o.KeyChar > 57)
+            if (e.KeyChar < 48 || e.KeyChar > 57)
             {
-                if (o.KeyChar != 8) { o.Handled = true; }
+                if (e.KeyChar != 8) { e.Handled = true; }
             }
         }
 
-        private void RestrictToDigitsKeyPress12(Object e, KeyPressEventArgs o)
+        private void RestrictToDigitsKeyPress12(Object sender, KeyPressEventArgs e)
         {
-            if (o.KeyChar < 48 || o.KeyChar > 57)
+            if (e.KeyChar < 48 || e.KeyChar > 57)
             {
-                if (o.KeyChar != 8) { o.Handled = true; }
+                if (e.KeyChar != 8) { e.Handled = true; }
             }
         }
 
-        private void ClampOctetBox1(Object e, EventArgs o)
+        private void ClampOctetBox1(Object sender, EventArgs e)
         {
             Int32 num;
 
@@ -125,7 +125,7 @@ namespace BelreNia
             }
         }
 
-        private void ClampOctetBox2(Object e, EventArgs o)
+        private void ClampOctetBox2(Object sender, EventArgs e)
         {
             Int32 num;
 
@@ -139,7 +139,7 @@ namespace BelreNia
             }
         }
 
-        private void ClampOctetBox3(Object e, EventArgs o)
+        private void ClampOctetBox3(Object sender, EventArgs e)
         {
             Int32 num;
 
@@ -153,7 +153,7 @@ namespace BelreNia
             }
         }
 
-        private void ClampOctetBox4(Object e, EventArgs o)
+        private void ClampOctetBox4(Object sender, EventArgs e)
         {
             Int32 num;
 
@@ -167,7 +167,7 @@ namespace BelreNia
             }
         }
 
-        private void ClampOctetBox5(Object e, EventArgs o)
+        private void ClampOctetBox5(Object sender, EventArgs e)
         {
             Int32 num;
 
@@ -181,7 +181,7 @@ namespace BelreNia
             }
         }
 
-        private void ClampOctetBox6(Object e, EventArgs o)
+        private void ClampOctetBox6(Object sender, EventArgs e)
         {
             Int32 num;
 
@@ -195,7 +195,7 @@ namespace BelreNia
             }
         }
 
-        private void ClampOctetBox7(Object e, EventArgs o)
+        private void ClampOctetBox7(Object sender, EventArgs e)
         {
             Int32 num;
 
@@ -209,7 +209,7 @@ namespace BelreNia
             }
         }
 
-        private void ClampOctetBox8(Object e, EventArgs o)
+        private void ClampOctetBox8(Object sender, EventArgs e)
         {
             Int32 num;
 
@@ -223,7 +223,7 @@ namespace BelreNia
             }
         }
 
-        private void ClampOctetBox9(Object e, EventArgs o)
+        private void ClampOctetBox9(Object sender, EventArgs e)
         {
             Int32 num;
 
@@ -237,7 +237,7 @@ namespace BelreNia
             }
         }
 
-        private void ClampOctetBox10(Object e, EventArgs o)
+        private void ClampOctetBox10(Object sender, EventArgs e)
         {
             Int32 num;
 
@@ -251,7 +251,7 @@ namespace BelreNia
             }
         }
 
-        private void ClampOctetBox11(Object e, EventArgs o)
+        private void ClampOctetBox11(Object sender, EventArgs e)
         {
             Int32 num;
 
@@ -265,7 +265,7 @@ namespace BelreNia
             }
         }
 
-        private void ClampOctetBox12(Object e, EventArgs o)
+        private void ClampOctetBox12(Object sender, EventArgs e)
         {
             Int32 num;
             
@@ -279,7 +279,7 @@ namespace BelreNia
             }
         }
 
-        private void RefreshItemSelector(Object e, EventArgs o)
+        private void RefreshItemSelector(Object sender, EventArgs e)
         {
             if (ItemSelector.Items.Count != ItemCodes.Count)
             {
@@ -287,7 +287,7 @@ namespace BelreNia
 
                 if (ItemSelector.DataSource != null)
                 {
-                    previousKey = ((KeyValuePair<String, Int32>)ItemSelector.SelectedItem).Key.ToString().Split(new[] { '(' })[0];
+                    previousKey = ((KeyValuePair<String, Int32>)ItemSelector.SelectedItem).Key.Split(new[] { '(' })[0];
                 }
 
                 ItemSelector.DataSource = new BindingSource(ItemCodes, null);
