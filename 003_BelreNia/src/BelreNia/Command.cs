@@ -18,7 +18,7 @@ namespace BelreNia
         {
             get { return new byte[]{ 0x16, 0x1B, (byte)'I', (byte)'F', (byte)'W', (byte)'L' }; }
         }
-        public static byte[] HERDWARE_RESET
+        public static byte[] HARDWARE_RESET
         {
             get { return new byte[] { 0x12, (byte)'@' }; }
         }
@@ -101,7 +101,7 @@ namespace BelreNia
 		/// </summary>
 		public const int FW_SETTING_NUM_BT_IOSAUTO                       = 32;          // Auto Connect function setting
 		public const int FW_SETTING_NUM_BT_PROFILE                       = 36;
-		public const int FW_SETTING_NUM_BT_INQUIRYRESPONCE               = 34;          // Device discoverable setting, cod setting (Class)
+		public const int FW_SETTING_NUM_BT_INQUIRYRESPONSE               = 34;          // Device discoverable setting, cod setting (Class)
 		public const int FW_SETTING_NUM_BT_SECURITYMODE                  = 33;          // PIN Code setting
 		public const int FW_SETTING_NUM_BT_DEVICENAME                    = 35;
 		public const int FW_SETTING_NUM_BT_PINCODE                       = 128;
@@ -121,7 +121,7 @@ namespace BelreNia
 		public const int FW_SETTING_NUM_WL_DHCP                          = 67;          // Acquire IP address using DHCP
 		public const int FW_SETTING_NUM_WL_WEPKEY                        = 128;
 		public const int FW_SETTING_NUM_WL_NetworkKey                    = 129;
-		public const int FW_SETTING_NUM_WL_USRENAME                      = 130;
+		public const int FW_SETTING_NUM_WL_USERNAME                      = 130;
 		public const int FW_SETTING_NUM_WL_PASSWORD                      = 131;
 		public const int FW_SETTING_NUM_WL_DHCPTIMEOUT                   = 68;
 		public const int FW_SETTING_NUM_WL_SAVEDHCP                      = 69;

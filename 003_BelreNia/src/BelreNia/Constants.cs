@@ -1,8 +1,5 @@
 namespace BelreNia
 {
-    // Constants that the code names and no file of the first commit defines; each holds the
-    // plainest value its name states.
-
     /// <summary>Texts appended to messages, device names compared with defDeviceName, switch values.</summary>
     internal static class StrMsg
     {

@@ -199,7 +199,7 @@ namespace BelreNia {
                             byte[] terminated = new byte[nameBytes.Length + 1];
                             Array.Copy(nameBytes, terminated, nameBytes.Length);
                             terminated[terminated.Length - 1] = 0x00;
-                            byte[] command = BuildBluetoothInfoCommand(0x35, terminated).ToArray();
+                            byte[] command = BuildBluetoothInfoCommand(Command_SLP.FW_SETTING_NUM_SLP_BT_SETDEVICENAME, terminated).ToArray();
                             OutgoingBuffer.AddRange(command);
                         }
                     }
@@ -210,7 +210,7 @@ namespace BelreNia {
                             byte[] terminated = new byte[pinBytes.Length + 1];
                             Array.Copy(pinBytes, terminated, pinBytes.Length);
                             terminated[terminated.Length - 1] = 0x00;
-                            byte[] command = BuildBluetoothInfoCommand(0x38, terminated).ToArray();
+                            byte[] command = BuildBluetoothInfoCommand(Command_SLP.FW_SETTING_NUM_SLP_BT_SETPINCODE, terminated).ToArray();
                             OutgoingBuffer.AddRange(command);
                         }
                     }
@@ -241,7 +241,7 @@ namespace BelreNia {
                             byte[] nameBytes = System.Text.Encoding.ASCII.GetBytes(deviceNameBox.Text);
                             // This overload takes a decimal function code, while the legacy and
                             // SLP paths above pass hex codes such as 0x35.
-                            BuildBluetoothInfoCommand(1, 35, nameBytes).CopyTo(FileCommandData.btDeviceName);
+                            BuildBluetoothInfoCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_BT_DEVICENAME, nameBytes).CopyTo(FileCommandData.btDeviceName);
                         }
                     }
 
@@ -250,38 +250,38 @@ namespace BelreNia {
                         // The combo key is cast straight to a byte, so keys above 255 would be
                         // truncated.
                         byte[] value = { (byte)selected.Key, };
-                        BuildBluetoothInfoCommand(1, 33, value).CopyTo(FileCommandData.securityMode);
+                        BuildBluetoothInfoCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_BT_SECURITYMODE, value).CopyTo(FileCommandData.securityMode);
                     }
 
                     if (DeviceInfo.btInfo.associationModel.itemEnabled) {
                         KeyValuePair<int, string> selected = (KeyValuePair<int, string>)(associationModelCombo.SelectedItem);
                         byte[] value = { (byte)selected.Key, };
-                        BuildBluetoothInfoCommand(1, 37, value).CopyTo(FileCommandData.associationModel);
+                        BuildBluetoothInfoCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_BT_ASSOCIATION, value).CopyTo(FileCommandData.associationModel);
                     }
 
                     if (DeviceInfo.btInfo.profileMode.itemEnabled) {
                         KeyValuePair<int, string> selected = (KeyValuePair<int, string>)(profileModeCombo.SelectedItem);
                         byte[] value = { (byte)selected.Key, };
-                        BuildBluetoothInfoCommand(1, 36, value).CopyTo(FileCommandData.profileMode);
+                        BuildBluetoothInfoCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_BT_PROFILE, value).CopyTo(FileCommandData.profileMode);
                     }
 
                     if (DeviceInfo.btInfo.pinCode.itemEnabled) {
                         if (passkeyTextBox.Text.Length != 0) {
                             byte[] pinBytes = System.Text.Encoding.ASCII.GetBytes(passkeyTextBox.Text);
-                            BuildBluetoothInfoCommand(1, 128, pinBytes).CopyTo(FileCommandData.pinCode);
+                            BuildBluetoothInfoCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_BT_PINCODE, pinBytes).CopyTo(FileCommandData.pinCode);
                         }
                     }
 
                     if (DeviceInfo.btInfo.inquiryResponse.itemEnabled) {
                         KeyValuePair<int, string> selected = (KeyValuePair<int, string>)(inquiryResponseCombo.SelectedItem);
                         byte[] value = { (byte)selected.Key, };
-                        BuildBluetoothInfoCommand(1, 34, value).CopyTo(FileCommandData.inquiryResponse);
+                        BuildBluetoothInfoCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_BT_INQUIRYRESPONSE, value).CopyTo(FileCommandData.inquiryResponse);
                     }
 
                     if (DeviceInfo.btInfo.iOSAutoConnection.itemEnabled) {
                         KeyValuePair<int, string> selected = (KeyValuePair<int, string>)(iosAutoConnectCombo.SelectedItem);
                         byte[] value = { (byte)selected.Key, };
-                        BuildBluetoothInfoCommand(1, 32, value).CopyTo(FileCommandData.iOSAutConnection);
+                        BuildBluetoothInfoCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_BT_IOSAUTO, value).CopyTo(FileCommandData.iOSAutConnection);
                     }
                 }
             } catch {
@@ -435,11 +435,11 @@ namespace BelreNia {
                 } else if (DeviceInfo.SLPCommandPrinter) {
                     // SLP printers return their Bluetooth flags in one request, so only the device
                     // name needs a request of its own.
-                    byte[] command = CreateBluetoothNewSettingCommand(3).ToArray();
+                    byte[] command = CreateBluetoothNewSettingCommand(Command_SLP.FW_SETTING_NUM_SLP_BT_GETFUNCTIONSETTING).ToArray();
                     QueueCommand(command, CommandId.GetSlpBtSettings);
 
                     if (DeviceInfo.btInfo.deviceName.itemEnabled) {
-                        byte[] nameCommand = BuildBluetoothInfoCommand(0x34, empty).ToArray();
+                        byte[] nameCommand = BuildBluetoothInfoCommand(Command_SLP.FW_SETTING_NUM_SLP_BT_GETDEVICENAME, empty).ToArray();
                         QueueCommand(nameCommand, CommandId.GetBtDeviceName);
                     }
                 } else {
@@ -447,32 +447,32 @@ namespace BelreNia {
                     if (DeviceInfo.btInfo.deviceName.itemEnabled) {
                         // The first argument 0 marks a read request; the apply path uses 1 with
                         // the same function codes to write.
-                        byte[] command = BuildBluetoothInfoCommand(0, 35, empty).ToArray();
+                        byte[] command = BuildBluetoothInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_BT_DEVICENAME, empty).ToArray();
                         QueueCommand(command, CommandId.GetBtDeviceName);
                     }
 
                     if (DeviceInfo.btInfo.securityMode.itemEnabled) {
-                        byte[] command = BuildBluetoothInfoCommand(0, 33, empty).ToArray();
+                        byte[] command = BuildBluetoothInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_BT_SECURITYMODE, empty).ToArray();
                         QueueCommand(command, CommandId.GetBtSecurityMode);
                     }
 
                     if (DeviceInfo.btInfo.associationModel.itemEnabled) {
-                        byte[] command = BuildBluetoothInfoCommand(0, 37, empty).ToArray();
+                        byte[] command = BuildBluetoothInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_BT_ASSOCIATION, empty).ToArray();
                         QueueCommand(command, CommandId.GetBtAssociationModel);
                     }
 
                     if (DeviceInfo.btInfo.profileMode.itemEnabled) {
-                        byte[] command = BuildBluetoothInfoCommand(0, 36, empty).ToArray();
+                        byte[] command = BuildBluetoothInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_BT_PROFILE, empty).ToArray();
                         QueueCommand(command, CommandId.GetBtProfileMode);
                     }
 
                     if (DeviceInfo.btInfo.inquiryResponse.itemEnabled) {
-                        byte[] command = BuildBluetoothInfoCommand(0, 34, empty).ToArray();
+                        byte[] command = BuildBluetoothInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_BT_INQUIRYRESPONSE, empty).ToArray();
                         QueueCommand(command, CommandId.GetBtInquiryResponse);
                     }
 
                     if (DeviceInfo.btInfo.iOSAutoConnection.itemEnabled) {
-                        byte[] command = BuildBluetoothInfoCommand(0, 32, empty).ToArray();
+                        byte[] command = BuildBluetoothInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_BT_IOSAUTO, empty).ToArray();
                         QueueCommand(command, CommandId.GetBtIosAutoConnect);
                     }
                 }
@@ -502,7 +502,7 @@ namespace BelreNia {
                 if (DeviceInfo.lanInfo.saveDHCPinfo.itemEnabled) {
                     KeyValuePair<int, string> selected = (KeyValuePair<int, string>)(SaveDhcpComboBox.SelectedItem);
                     byte[] value = { (byte)selected.Key, };
-                    BuildLanInfoCommand(1, 69, value).CopyTo(FileCommandData.saveDHCP);
+                    BuildLanInfoCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_WL_SAVEDHCP, value).CopyTo(FileCommandData.saveDHCP);
                 }
                 
                 if (DeviceInfo.lanInfo.DHCPTimeout.itemEnabled) {
@@ -514,7 +514,7 @@ namespace BelreNia {
                         // for example 300 becomes 2C 01, and values above 65535 lose their upper
                         // bits.
                         Array.Resize(ref value, 2);
-                        BuildLanInfoCommand(1, 68, value).CopyTo(FileCommandData.DHCPTimeout);
+                        BuildLanInfoCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_WL_DHCPTIMEOUT, value).CopyTo(FileCommandData.DHCPTimeout);
                     }
                 }
 
@@ -522,7 +522,7 @@ namespace BelreNia {
                     if (receiveTimeoutTextBox.Text.Length != 0) {
                         byte[] value = BitConverter.GetBytes(int.Parse(receiveTimeoutTextBox.Text));
                         Array.Resize(ref value, 2);
-                        BuildLanInfoCommand(1, 70, value).CopyTo(FileCommandData.receiveTimeout);
+                        BuildLanInfoCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_WL_RECEIVETIMEOUT, value).CopyTo(FileCommandData.receiveTimeout);
                     }
                 }
 
@@ -530,14 +530,14 @@ namespace BelreNia {
                     if (DeviceInfo.lanInfo.OperationMode.itemEnabled) {
                         KeyValuePair<int, string> selected = (KeyValuePair<int, string>)(OperationModeComboBox.SelectedItem);
                         byte[] value = { (byte)selected.Key, };
-                        byte[] command = BuildLanInfoCommand(1, 34, value).ToArray();
+                        byte[] command = BuildLanInfoCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_WL_MODE, value).ToArray();
                         OutgoingBuffer.AddRange(command);
                     }
 
                     if (DeviceInfo.lanInfo.SSID.itemEnabled) {
                         if (networkNameTextBox.Text.Length != 0) {
                             byte[] value = System.Text.Encoding.ASCII.GetBytes(networkNameTextBox.Text);
-                            byte[] command = BuildLanInfoCommand(1, 35, value).ToArray();
+                            byte[] command = BuildLanInfoCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_WL_SSID, value).ToArray();
                             OutgoingBuffer.AddRange(command);
                         }
                     }
@@ -545,7 +545,7 @@ namespace BelreNia {
                     if (DeviceInfo.lanInfo.GHzChannel.itemEnabled) {
                         KeyValuePair<int, string> selected = (KeyValuePair<int, string>)(GhzChannelComboBox.SelectedItem);
                         byte[] value = { (byte)selected.Key, };
-                        byte[] command = BuildLanInfoCommand(1, 32, value).ToArray();
+                        byte[] command = BuildLanInfoCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_WL_GHZCHANNEL, value).ToArray();
                         OutgoingBuffer.AddRange(command);
                     }
 
@@ -586,7 +586,7 @@ namespace BelreNia {
                             break;
                         }
 
-                        byte[] command = BuildLanInfoCommand(1, 36, value).ToArray();
+                        byte[] command = BuildLanInfoCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_WL_SECURITY, value).ToArray();
                         OutgoingBuffer.AddRange(command);
                     }
 
@@ -596,7 +596,7 @@ namespace BelreNia {
                             // user has not retyped stays unchanged on the device.
                             if (ConfigValueBox.Text != Resources.RO_TEXT_PROTECTED_KEY) {
                                 byte[] value = System.Text.Encoding.ASCII.GetBytes(ConfigValueBox.Text);
-                                byte[] command = BuildLanInfoCommand(1, 129, value).ToArray();
+                                byte[] command = BuildLanInfoCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_WL_NetworkKey, value).ToArray();
                                 OutgoingBuffer.AddRange(command);
                             }
                         }
@@ -605,7 +605,7 @@ namespace BelreNia {
                     if (DeviceInfo.lanInfo.User.itemEnabled) {
                         if (gatewayTextBox.Visible) {
                             byte[] value = System.Text.Encoding.ASCII.GetBytes(gatewayTextBox.Text);
-                            byte[] command = BuildLanInfoCommand(1, 130, value).ToArray();
+                            byte[] command = BuildLanInfoCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_WL_USERNAME, value).ToArray();
                             OutgoingBuffer.AddRange(command);
                         }
                     }
@@ -613,7 +613,7 @@ namespace BelreNia {
                     if (DeviceInfo.lanInfo.Password.itemEnabled) {
                         if (netmaskTextBox.Visible) {
                             byte[] value = System.Text.Encoding.ASCII.GetBytes(netmaskTextBox.Text);
-                            byte[] command = BuildLanInfoCommand(1, 131, value).ToArray();
+                            byte[] command = BuildLanInfoCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_WL_PASSWORD, value).ToArray();
                             OutgoingBuffer.AddRange(command);
                         }
                     }
@@ -628,7 +628,7 @@ namespace BelreNia {
                             byte[] value = new byte[prefix.Length + keyBytes.Length];
                             Buffer.BlockCopy(prefix, 0, value, 0, prefix.Length);
                             Buffer.BlockCopy(keyBytes, 0, value, prefix.Length, keyBytes.Length);
-                            byte[] command = BuildLanInfoCommand(1, 128, value).ToArray();
+                            byte[] command = BuildLanInfoCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_WL_WEPKEY, value).ToArray();
                             OutgoingBuffer.AddRange(command);
                         }
                     }
@@ -637,7 +637,7 @@ namespace BelreNia {
                         if (DhcpModeComboBox.Visible) {
                             KeyValuePair<int, string> selected = (KeyValuePair<int, string>)(DhcpModeComboBox.SelectedItem);
                             byte[] value = { (byte)selected.Key, };
-                            byte[] command = BuildLanInfoCommand(1, 67, value).ToArray();
+                            byte[] command = BuildLanInfoCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_WL_DHCP, value).ToArray();
                             OutgoingBuffer.AddRange(command);
                         }
                     }
@@ -650,7 +650,7 @@ namespace BelreNia {
                         if (OctetBox1.Visible) {
                             byte octet1 = byte.Parse(OctetBox1.Text), octet2 = byte.Parse(OctetBox2.Text), octet3 = byte.Parse(OctetBox3.Text), octet4 = byte.Parse(OctetBox4.Text);
                             byte[] address = { octet1, octet2, octet3, octet4 };
-                            byte[] command = BuildLanInfoCommand(1, 64, address).ToArray();
+                            byte[] command = BuildLanInfoCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_WL_SETTINGIPADDRESS, address).ToArray();
                             OutgoingBuffer.AddRange(command);
                         }
                     }
@@ -659,7 +659,7 @@ namespace BelreNia {
                         if (OctetBox5.Visible) {
                             byte octet1 = byte.Parse(OctetBox5.Text), octet2 = byte.Parse(OctetBox6.Text), octet3 = byte.Parse(OctetBox7.Text), octet4 = byte.Parse(OctetBox8.Text);
                             byte[] address = { octet1, octet2, octet3, octet4, };
-                            byte[] command = BuildLanInfoCommand(1, 65, address).ToArray();
+                            byte[] command = BuildLanInfoCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_WL_SETTINGSUBNETMASK, address).ToArray();
                             OutgoingBuffer.AddRange(command);
                         }
                     }
@@ -668,7 +668,7 @@ namespace BelreNia {
                         if (OctetBox9.Visible) {
                             byte octet1 = byte.Parse(OctetBox9.Text), octet2 = byte.Parse(OctetBox10.Text), octet3 = byte.Parse(OctetBox11.Text), octet4 = byte.Parse(OctetBox12.Text);
                             byte[] address = { octet1, octet2, octet3, octet4 };
-                            byte[] command = BuildLanInfoCommand(1, 66, address).ToArray();
+                            byte[] command = BuildLanInfoCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_WL_SETTINGDEFAULTGATEWAY, address).ToArray();
                             OutgoingBuffer.AddRange(command);
                         }
                     }

@@ -371,73 +371,73 @@ namespace BelreNia
                 if (DeviceInfo.lanInfo.saveDHCPinfo.itemEnabled)
                 {
                     // The payload is empty, so the command carries only the item code, here 0x45.
-                    byte[] writeSaveDHCPinfoVal = (byte[])BuildLanInfoCommand(0, 0x45, emptyBytes).ToArray();
+                    byte[] writeSaveDHCPinfoVal = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_SAVEDHCP, emptyBytes).ToArray();
                     QueueCommand(writeSaveDHCPinfoVal, CommandId.WLANSaveDHCPInfo);
                 }
 
                 if (DeviceInfo.lanInfo.DHCPTimeout.itemEnabled)
                 {
-                    byte[] writeDHCPTimeout = (byte[])BuildLanInfoCommand(0, 0x44, emptyBytes).ToArray();
+                    byte[] writeDHCPTimeout = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_DHCPTIMEOUT, emptyBytes).ToArray();
                     QueueCommand(writeDHCPTimeout, CommandId.WLANDHCPTimeout);
                 }
 
                 if (DeviceInfo.lanInfo.receiveTimeout.itemEnabled)
                 {
-                    byte[] receiveTimeout = (byte[])BuildLanInfoCommand(0, 0x46, emptyBytes).ToArray();
+                    byte[] receiveTimeout = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_RECEIVETIMEOUT, emptyBytes).ToArray();
                     QueueCommand(receiveTimeout, CommandId.WLANReceiveTimeout);
                 }
 
                 if (DeviceInfo.lanInfo.OperationMode.itemEnabled)
                 {
-                    byte[] writeOperationMode = (byte[])BuildLanInfoCommand(0, 0x22, emptyBytes).ToArray();
+                    byte[] writeOperationMode = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_MODE, emptyBytes).ToArray();
                     QueueCommand(writeOperationMode, CommandId.WLANWriteOperationMode);
                 }
 
                 if (DeviceInfo.lanInfo.SSID.itemEnabled)
                 {
-                    byte[] writeSSID = (byte[])BuildLanInfoCommand(0, 0x23, emptyBytes).ToArray();
+                    byte[] writeSSID = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_SSID, emptyBytes).ToArray();
                     QueueCommand(writeSSID, CommandId.WLANWriteSSID);
                 }
 
                 if (DeviceInfo.lanInfo.GHzChannel.itemEnabled)
                 {
-                    byte[] writeGHzChannel = (byte[])BuildLanInfoCommand(0, 0x20, emptyBytes).ToArray();
+                    byte[] writeGHzChannel = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_GHZCHANNEL, emptyBytes).ToArray();
                     QueueCommand(writeGHzChannel, CommandId.WLANWriteGHzChannel);
                 }
 
                 if (DeviceInfo.lanInfo.SecurityProtocols.itemEnabled)
                 {
-                    byte[] writeSecurityProtocols = (byte[])BuildLanInfoCommand(0, 0x24, emptyBytes).ToArray();
+                    byte[] writeSecurityProtocols = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_SECURITY, emptyBytes).ToArray();
                     QueueCommand(writeSecurityProtocols, CommandId.WLANWriteSecurityProtocols);
                 }
 
                 if (DeviceInfo.lanInfo.DHCP.itemEnabled)
                 {
-                    byte[] writeDHCP = (byte[])BuildLanInfoCommand(0, 0x43, emptyBytes).ToArray();
+                    byte[] writeDHCP = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_DHCP, emptyBytes).ToArray();
                     QueueCommand(writeDHCP, CommandId.WLANWriteDHCP);
                 }
 
                 if (DeviceInfo.lanInfo.USBipAddress.itemEnabled)
                 {
-                    byte[] writeIpAdress = (byte[])BuildLanInfoCommand(0, 0x40, emptyBytes).ToArray();
+                    byte[] writeIpAdress = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_SETTINGIPADDRESS, emptyBytes).ToArray();
                     QueueCommand(writeIpAdress, CommandId.WLANUsbIpAddress);
                 }
 
                 if (DeviceInfo.lanInfo.SubnetMask.itemEnabled)
                 {
-                    byte[] writeSubnetMask = (byte[])BuildLanInfoCommand(0, 0x41, emptyBytes).ToArray();
+                    byte[] writeSubnetMask = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_SETTINGSUBNETMASK, emptyBytes).ToArray();
                     QueueCommand(writeSubnetMask, CommandId.WLANSubnetMask);
                 }
 
                 if (DeviceInfo.lanInfo.DefaultGateway.itemEnabled)
                 {
-                    byte[] writeDefaultGateway = (byte[])BuildLanInfoCommand(0, 0x42, emptyBytes).ToArray();
+                    byte[] writeDefaultGateway = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_SETTINGDEFAULTGATEWAY, emptyBytes).ToArray();
                     QueueCommand(writeDefaultGateway, CommandId.WLANDefaultGateway);
                 }
 
                 if (DeviceInfo.lanInfo.WEPKeyIndex.itemEnabled)
                 {
-                    byte[] writeWEPKeyIndex = (byte[])BuildLanInfoCommand(0, 0x25, emptyBytes).ToArray();
+                    byte[] writeWEPKeyIndex = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_WEPKEYINDEX, emptyBytes).ToArray();
                     QueueCommand(writeWEPKeyIndex, CommandId.WLANWEPKeyIndex);
                 }
 

@@ -541,7 +541,7 @@ namespace BelreNia
                 {
                     List<byte> byteList = new List<byte>();
 
-                    byteList.AddRange(BuildLanInfoCommand(255, 70, new byte[0]));
+                    byteList.AddRange(BuildLanInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_RECEIVETIMEOUT, new byte[0]));
 
                     getPrinterId[2] = 66;
                     byteList.AddRange(getPrinterId);
@@ -571,7 +571,7 @@ namespace BelreNia
                     List<byte> byteList = new List<byte>();
                     // For port type 2, a Bluetooth info command is sent ahead of the same ID query
                     // 66.
-                    byteList.AddRange(BuildBluetoothInfoCommand(0, 32, new byte[0]));
+                    byteList.AddRange(BuildBluetoothInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_BT_IOSAUTO, new byte[0]));
 
                     getPrinterId[2] = 66;
                     byteList.AddRange(getPrinterId);

@@ -703,12 +703,12 @@ namespace BelreNia
 
                 if(DeviceInfo.serialInfo.HwdipBaudrate.itemEnabled)
                 {
-                    byte[] command = BuildSerialInfoCommand(0, 8, param).ToArray();
+                    byte[] command = BuildSerialInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_SC_BAUDRATE, param).ToArray();
                     QueueCommand(command, CommandId.GET_HWDIP_BAUDRATE);
                 }
                 if(DeviceInfo.serialInfo.HwdipParity.itemEnabled)
                 {
-                    byte[] command = BuildSerialInfoCommand(0, 9, param).ToArray();
+                    byte[] command = BuildSerialInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_SC_PARITY, param).ToArray();
                     QueueCommand(command, CommandId.GET_HWDIP_PARITY);
                 }
 
@@ -762,77 +762,77 @@ namespace BelreNia
        
                 if(DeviceInfo.lanInfo.saveDHCPinfo.itemEnabled)
                 {
-                    byte[] command = BuildLanInfoCommand(255, 69, param).ToArray();
+                    byte[] command = BuildLanInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_SAVEDHCP, param).ToArray();
                     QueueCommand(command, CommandId.GET_LAN_SAVE_DHCP_INFO);
                 }			
                 if(DeviceInfo.lanInfo.DHCPTimeout.itemEnabled)
                 {
-                    byte[] command = BuildLanInfoCommand(255, 68, param).ToArray();
+                    byte[] command = BuildLanInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_DHCPTIMEOUT, param).ToArray();
                     QueueCommand(command, CommandId.GET_LAN_DHCP_TIMEOUT);
                 }
                 if(DeviceInfo.lanInfo.receiveTimeout.itemEnabled)
                 {
-                    byte[] command = BuildLanInfoCommand(255, 70, param).ToArray();
+                    byte[] command = BuildLanInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_RECEIVETIMEOUT, param).ToArray();
                     QueueCommand(command, CommandId.GET_LAN_RECEIVE_TIMEOUT);
                 }
                 if(DeviceInfo.lanInfo.OperationMode.itemEnabled)
                 {
-                    byte[] command = BuildLanInfoCommand(255, 34, param).ToArray();
+                    byte[] command = BuildLanInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_MODE, param).ToArray();
                     QueueCommand(command, CommandId.GET_WLAN_OPERATION_MODE);
                 }
                 if(DeviceInfo.lanInfo.SSID.itemEnabled)
                 {
-                    byte[] command = BuildLanInfoCommand(255, 35, param).ToArray();
+                    byte[] command = BuildLanInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_SSID, param).ToArray();
                     QueueCommand(command, CommandId.GET_WLAN_SSID);
                 }
                 if (DeviceInfo.lanInfo.GHzChannel.itemEnabled)
                 {
-                    byte[] command = BuildLanInfoCommand(255, 32, param).ToArray();
+                    byte[] command = BuildLanInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_GHZCHANNEL, param).ToArray();
                     QueueCommand(command, CommandId.GET_WLAN_CHANNEL);
                 }
                 if(DeviceInfo.lanInfo.SecurityProtocols.itemEnabled)
                 {
-                    byte[] command = BuildLanInfoCommand(255, 36, param).ToArray();
+                    byte[] command = BuildLanInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_SECURITY, param).ToArray();
                     QueueCommand(command, CommandId.GET_WLAN_SECURITY_PROTOCOLS);
                 }
                 if(DeviceInfo.lanInfo.DHCP.itemEnabled)
                 {
-                    byte[] command = BuildLanInfoCommand(255, 67, param).ToArray();
+                    byte[] command = BuildLanInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_DHCP, param).ToArray();
                     QueueCommand(command, CommandId.GET_WLAN_DHCP);
                 }
                 if(DeviceInfo.lanInfo.USBipAddress.itemEnabled)
                 {
-                    byte[] command = BuildLanInfoCommand(255, 64, param).ToArray();
+                    byte[] command = BuildLanInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_SETTINGIPADDRESS, param).ToArray();
                     QueueCommand(command, CommandId.GET_WLAN_IP_ADDRESS);
                 }
                 if(DeviceInfo.lanInfo.SubnetMask.itemEnabled)
                 {
-                    byte[] command = BuildLanInfoCommand(255, 65, param).ToArray();
+                    byte[] command = BuildLanInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_SETTINGSUBNETMASK, param).ToArray();
                     QueueCommand(command, CommandId.GET_WLAN_SUBNET_MASK);
                 }
                 if(DeviceInfo.lanInfo.DefaultGateway.itemEnabled)
                 {
-                    byte[] command = BuildLanInfoCommand(255, 66, param).ToArray();
+                    byte[] command = BuildLanInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_SETTINGDEFAULTGATEWAY, param).ToArray();
                     QueueCommand(command, CommandId.GET_WLAN_DEFAULT_GATEWAY);
                 }
                 if(DeviceInfo.lanInfo.WEPKeyIndex.itemEnabled)
                 {
-                    byte[] command = BuildLanInfoCommand(255, 37, param).ToArray();
+                    byte[] command = BuildLanInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_WEPKEYINDEX, param).ToArray();
                     QueueCommand(command, CommandId.GET_WLAN_WEP_KEY_INDEX);
                 }
                 if(DeviceInfo.lanInfo.WEPKey.itemEnabled)
                 {
-                    byte[] command = BuildLanInfoCommand(255, 128, param).ToArray();
+                    byte[] command = BuildLanInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_WEPKEY, param).ToArray();
                     QueueCommand(command, CommandId.GET_WLAN_WEP_KEY);
                 }
                 if(DeviceInfo.lanInfo.User.itemEnabled)
                 {
-                    byte[] command = BuildLanInfoCommand(255, 130, param).ToArray();
+                    byte[] command = BuildLanInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_USERNAME, param).ToArray();
                     QueueCommand(command, CommandId.GET_WLAN_USER);
                 }
                 if(DeviceInfo.lanInfo.Password.itemEnabled)
                 {
-                    byte[] command = BuildLanInfoCommand(255, 131, param).ToArray();
+                    byte[] command = BuildLanInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_PASSWORD, param).ToArray();
                     QueueCommand(command, CommandId.GET_WLAN_PASSWORD);
                 }
                 
@@ -864,37 +864,37 @@ namespace BelreNia
        
                 if(DeviceInfo.btInfo.deviceName.itemEnabled)
                 {
-                    byte[] command = BuildBluetoothInfoCommand(255, 35, param).ToArray();
+                    byte[] command = BuildBluetoothInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_BT_DEVICENAME, param).ToArray();
                     QueueCommand(command, CommandId.GET_BT_DEVICE_NAME);
                 }
                 if(DeviceInfo.btInfo.securityMode.itemEnabled)
                 {
-                    byte[] command = BuildBluetoothInfoCommand(255, 33, param).ToArray();
+                    byte[] command = BuildBluetoothInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_BT_SECURITYMODE, param).ToArray();
                     QueueCommand(command, CommandId.GET_BT_SECURITY_MODE);
                 }
                 if(DeviceInfo.btInfo.associationModel.itemEnabled)
                 {
-                    byte[] command = BuildBluetoothInfoCommand(255, 37, param).ToArray();
+                    byte[] command = BuildBluetoothInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_BT_ASSOCIATION, param).ToArray();
                     QueueCommand(command, CommandId.GET_BT_ASSOCIATION_MODEL);
                 }
                 if(DeviceInfo.btInfo.profileMode.itemEnabled)
                 {
-                    byte[] command = BuildBluetoothInfoCommand(255, 36, param).ToArray();
+                    byte[] command = BuildBluetoothInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_BT_PROFILE, param).ToArray();
                     QueueCommand(command, CommandId.GET_BT_PROFILE);
                 }
                 if(DeviceInfo.btInfo.pinCode.itemEnabled)
                 {
-                    byte[] command = BuildBluetoothInfoCommand(255, 128, param).ToArray();
+                    byte[] command = BuildBluetoothInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_BT_PINCODE, param).ToArray();
                     QueueCommand(command, CommandId.GET_BT_PIN_CODE);
                 }
                 if(DeviceInfo.btInfo.inquiryResponse.itemEnabled)
                 {
-                    byte[] command = BuildBluetoothInfoCommand(255, 34, param).ToArray();
+                    byte[] command = BuildBluetoothInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_BT_INQUIRYRESPONSE, param).ToArray();
                     QueueCommand(command, CommandId.GET_BT_INQUIRY_RESPONSE);
                 }
                 if(DeviceInfo.btInfo.iOSAutoConnection.itemEnabled)
                 {
-                    byte[] command = BuildBluetoothInfoCommand(255, 32, param).ToArray();
+                    byte[] command = BuildBluetoothInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_BT_IOSAUTO, param).ToArray();
                     QueueCommand(command, CommandId.GET_BT_IOS_AUTO_CONNECTION);
                 }
 

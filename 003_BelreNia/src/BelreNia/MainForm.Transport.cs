@@ -247,7 +247,7 @@ namespace BelreNia
                     {
                         System.Threading.Thread.Sleep(1000);
                         List<byte> cmd = new List<byte>();
-                        cmd.AddRange(Command.HERDWARE_RESET);
+                        cmd.AddRange(Command.HARDWARE_RESET);
 
                         byte[] respBuf = cmd.ToArray();
                         OutgoingBuffer.AddRange(respBuf);
