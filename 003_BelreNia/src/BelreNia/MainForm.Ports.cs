@@ -405,7 +405,7 @@ namespace BelreNia
             }
         }
 
-        private bool OpenSelectedPort(int sleepTime)
+        private bool OpenSelectedPort(OpenType openType)
         {
             try
             {
@@ -418,11 +418,11 @@ namespace BelreNia
                 }
                 SelectedPort = (KeyValuePair<string, int>)ItemSelector.SelectedItem;
                 int ret;
-                string portName = TrimPortSuffix(SelectedPort.Key.ToString());
+                string portName = TrimPortSuffix(SelectedPort.Key);
                 // PortType comes from the value stored with the list entry. Later steps depend on
                 // it: the boot-mode check, the control feature and the tab choice.
                 PortType = SelectedPort.Value;
-                ret = ApiOpen(sleepTime, portName);
+                ret = ApiOpen((int)openType, portName);
                 if (ret != 0)
                 {
                     string error = string.Format(Properties.Resources.ERR_MSG_OPENPRINTER + "\r\n[{0}]", ret);

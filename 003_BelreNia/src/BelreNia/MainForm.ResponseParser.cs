@@ -143,7 +143,7 @@ namespace BelreNia {
 								securityMode = buffer[pos];
 							}
 							else {
-								// Puts back the count taken at line 56, since no flag byte came
+								// Puts back the count taken when the record closed, since no flag byte came
 								// with this record.
 								CommandCount++;
 							}

@@ -32,9 +32,9 @@ namespace BelreNia
                 int error = -1;
 
                 // The connection is opened in this first mode only to read the model and firmware.
-                // Line 96 closes it and it is reopened in a mode chosen by the model's command
-                // type.
-                if (!OpenSelectedPort(145))
+                // The ClosePort after the snapshot below closes it, and it is reopened in a mode
+                // chosen by the model's command type.
+                if (!OpenSelectedPort(OpenType.NoASBPort))
                 {
                     return false;
                 }
@@ -46,7 +46,7 @@ namespace BelreNia
                 if (!ReadPrinterInfo())
                 {
                     #region MS
-                    // On failure during ApplyAndReset, the values snapshotted at line 90 on an
+                    // On failure during ApplyAndReset, the values snapshotted below on an
                     // earlier successful run are restored, so the fields keep the last confirmed
                     // printer.
                     if (mode == ExecuteMode.ApplyAndReset)
@@ -113,12 +113,12 @@ namespace BelreNia
 
                 if ((true == DeviceInfo.SLPCommandPrinter))
                 {
-                    if (!OpenSelectedPort(161))
+                    if (!OpenSelectedPort(OpenType.SLPPort))
                     {
                         return false;
                     }
                 }
-                else if (!OpenSelectedPort(1))
+                else if (!OpenSelectedPort(OpenType.ESCPort))
                 {
                     return false;
                 }
@@ -148,7 +148,7 @@ namespace BelreNia
                             return false;
                         }
                         // Settings are sent only when AutoDetect is false. On a first contact with
-                        // a new printer, line 70 has already set it false.
+                        // a new printer, the IsSameConnection branch above has already set it false.
                         if (false == AutoDetect)
                         {
                             if ((false == (DeviceInfo.defDeviceName == "SLP020"))
