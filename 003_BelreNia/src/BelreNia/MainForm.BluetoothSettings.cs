@@ -427,20 +427,20 @@ namespace BelreNia {
                     // Issue request of retrieving current BT configuration
                     if (DeviceInfo.btInfo.deviceName.itemEnabled) {
                         byte[] command = BuildLegacyBluetoothInfoCommand(0x34, empty).ToArray();
-                        QueueCommand(command, CommandId.GetBtDeviceName);
+                        QueueCommand(command, CommandId.BtDeviceName);
                     }
 
                     byte[] functionCommand = BuildGetFunctionSettingsCommand().ToArray();
-                    QueueCommand(functionCommand, CommandId.GetLegacyFunctionSettings);
+                    QueueCommand(functionCommand, CommandId.BtApplicationData);
                 } else if (DeviceInfo.SLPCommandPrinter) {
                     // SLP printers return their Bluetooth flags in one request, so only the device
                     // name needs a request of its own.
                     byte[] command = CreateBluetoothNewSettingCommand(Command_SLP.FW_SETTING_NUM_SLP_BT_GETFUNCTIONSETTING).ToArray();
-                    QueueCommand(command, CommandId.GetSlpBtSettings);
+                    QueueCommand(command, CommandId.BtSettingFlags);
 
                     if (DeviceInfo.btInfo.deviceName.itemEnabled) {
                         byte[] nameCommand = BuildBluetoothInfoCommand(Command_SLP.FW_SETTING_NUM_SLP_BT_GETDEVICENAME, empty).ToArray();
-                        QueueCommand(nameCommand, CommandId.GetBtDeviceName);
+                        QueueCommand(nameCommand, CommandId.BtDeviceName);
                     }
                 } else {
                     // Issue request of retrieving current BT configuration
@@ -448,32 +448,32 @@ namespace BelreNia {
                         // The first argument 0 marks a read request; the apply path uses 1 with
                         // the same function codes to write.
                         byte[] command = BuildBluetoothInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_BT_DEVICENAME, empty).ToArray();
-                        QueueCommand(command, CommandId.GetBtDeviceName);
+                        QueueCommand(command, CommandId.BtDeviceName);
                     }
 
                     if (DeviceInfo.btInfo.securityMode.itemEnabled) {
                         byte[] command = BuildBluetoothInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_BT_SECURITYMODE, empty).ToArray();
-                        QueueCommand(command, CommandId.GetBtSecurityMode);
+                        QueueCommand(command, CommandId.BtSecurityMode);
                     }
 
                     if (DeviceInfo.btInfo.associationModel.itemEnabled) {
                         byte[] command = BuildBluetoothInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_BT_ASSOCIATION, empty).ToArray();
-                        QueueCommand(command, CommandId.GetBtAssociationModel);
+                        QueueCommand(command, CommandId.BtAssociationModel);
                     }
 
                     if (DeviceInfo.btInfo.profileMode.itemEnabled) {
                         byte[] command = BuildBluetoothInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_BT_PROFILE, empty).ToArray();
-                        QueueCommand(command, CommandId.GetBtProfileMode);
+                        QueueCommand(command, CommandId.BtProfileMode);
                     }
 
                     if (DeviceInfo.btInfo.inquiryResponse.itemEnabled) {
                         byte[] command = BuildBluetoothInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_BT_INQUIRYRESPONSE, empty).ToArray();
-                        QueueCommand(command, CommandId.GetBtInquiryResponse);
+                        QueueCommand(command, CommandId.BtInquiryResponse);
                     }
 
                     if (DeviceInfo.btInfo.iOSAutoConnection.itemEnabled) {
                         byte[] command = BuildBluetoothInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_BT_IOSAUTO, empty).ToArray();
-                        QueueCommand(command, CommandId.GetBtIosAutoConnect);
+                        QueueCommand(command, CommandId.BtIosAutoConnect);
                     }
                 }
 

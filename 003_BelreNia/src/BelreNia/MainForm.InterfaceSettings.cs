@@ -371,74 +371,74 @@ namespace BelreNia
                 if (DeviceInfo.lanInfo.saveDHCPinfo.itemEnabled)
                 {
                     // The payload is empty, so the command carries only the item code, here 0x45.
-                    byte[] writeSaveDHCPinfoVal = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_SAVEDHCP, emptyBytes).ToArray();
-                    QueueCommand(writeSaveDHCPinfoVal, CommandId.WLANSaveDHCPInfo);
+                    byte[] command = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_SAVEDHCP, emptyBytes).ToArray();
+                    QueueCommand(command, CommandId.LanSaveDhcpInfo);
                 }
 
                 if (DeviceInfo.lanInfo.DHCPTimeout.itemEnabled)
                 {
-                    byte[] writeDHCPTimeout = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_DHCPTIMEOUT, emptyBytes).ToArray();
-                    QueueCommand(writeDHCPTimeout, CommandId.WLANDHCPTimeout);
+                    byte[] command = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_DHCPTIMEOUT, emptyBytes).ToArray();
+                    QueueCommand(command, CommandId.LanDhcpTimeout);
                 }
 
                 if (DeviceInfo.lanInfo.receiveTimeout.itemEnabled)
                 {
-                    byte[] receiveTimeout = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_RECEIVETIMEOUT, emptyBytes).ToArray();
-                    QueueCommand(receiveTimeout, CommandId.WLANReceiveTimeout);
+                    byte[] command = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_RECEIVETIMEOUT, emptyBytes).ToArray();
+                    QueueCommand(command, CommandId.LanReceiveTimeout);
                 }
 
                 if (DeviceInfo.lanInfo.OperationMode.itemEnabled)
                 {
-                    byte[] writeOperationMode = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_MODE, emptyBytes).ToArray();
-                    QueueCommand(writeOperationMode, CommandId.WLANWriteOperationMode);
+                    byte[] command = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_MODE, emptyBytes).ToArray();
+                    QueueCommand(command, CommandId.WlanOperationMode);
                 }
 
                 if (DeviceInfo.lanInfo.SSID.itemEnabled)
                 {
-                    byte[] writeSSID = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_SSID, emptyBytes).ToArray();
-                    QueueCommand(writeSSID, CommandId.WLANWriteSSID);
+                    byte[] command = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_SSID, emptyBytes).ToArray();
+                    QueueCommand(command, CommandId.WlanSsid);
                 }
 
                 if (DeviceInfo.lanInfo.GHzChannel.itemEnabled)
                 {
-                    byte[] writeGHzChannel = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_GHZCHANNEL, emptyBytes).ToArray();
-                    QueueCommand(writeGHzChannel, CommandId.WLANWriteGHzChannel);
+                    byte[] command = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_GHZCHANNEL, emptyBytes).ToArray();
+                    QueueCommand(command, CommandId.WlanChannel);
                 }
 
                 if (DeviceInfo.lanInfo.SecurityProtocols.itemEnabled)
                 {
-                    byte[] writeSecurityProtocols = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_SECURITY, emptyBytes).ToArray();
-                    QueueCommand(writeSecurityProtocols, CommandId.WLANWriteSecurityProtocols);
+                    byte[] command = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_SECURITY, emptyBytes).ToArray();
+                    QueueCommand(command, CommandId.WlanSecurityProtocols);
                 }
 
                 if (DeviceInfo.lanInfo.DHCP.itemEnabled)
                 {
-                    byte[] writeDHCP = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_DHCP, emptyBytes).ToArray();
-                    QueueCommand(writeDHCP, CommandId.WLANWriteDHCP);
+                    byte[] command = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_DHCP, emptyBytes).ToArray();
+                    QueueCommand(command, CommandId.WlanDhcp);
                 }
 
                 if (DeviceInfo.lanInfo.USBipAddress.itemEnabled)
                 {
-                    byte[] writeIpAdress = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_SETTINGIPADDRESS, emptyBytes).ToArray();
-                    QueueCommand(writeIpAdress, CommandId.WLANUsbIpAddress);
+                    byte[] command = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_SETTINGIPADDRESS, emptyBytes).ToArray();
+                    QueueCommand(command, CommandId.WlanIpAddress);
                 }
 
                 if (DeviceInfo.lanInfo.SubnetMask.itemEnabled)
                 {
-                    byte[] writeSubnetMask = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_SETTINGSUBNETMASK, emptyBytes).ToArray();
-                    QueueCommand(writeSubnetMask, CommandId.WLANSubnetMask);
+                    byte[] command = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_SETTINGSUBNETMASK, emptyBytes).ToArray();
+                    QueueCommand(command, CommandId.WlanSubnetMask);
                 }
 
                 if (DeviceInfo.lanInfo.DefaultGateway.itemEnabled)
                 {
-                    byte[] writeDefaultGateway = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_SETTINGDEFAULTGATEWAY, emptyBytes).ToArray();
-                    QueueCommand(writeDefaultGateway, CommandId.WLANDefaultGateway);
+                    byte[] command = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_SETTINGDEFAULTGATEWAY, emptyBytes).ToArray();
+                    QueueCommand(command, CommandId.WlanDefaultGateway);
                 }
 
                 if (DeviceInfo.lanInfo.WEPKeyIndex.itemEnabled)
                 {
-                    byte[] writeWEPKeyIndex = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_WEPKEYINDEX, emptyBytes).ToArray();
-                    QueueCommand(writeWEPKeyIndex, CommandId.WLANWEPKeyIndex);
+                    byte[] command = BuildLanInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_WL_WEPKEYINDEX, emptyBytes).ToArray();
+                    QueueCommand(command, CommandId.WlanWepKeyIndex);
                 }
 
                 return true;
@@ -624,13 +624,13 @@ namespace BelreNia
                 if (DeviceInfo.usbInfo.iSerialNumber.itemEnabled)
                 {
                     byte[] getPrinterSerialChar = Command.GET_PRINTER_SERIALNUM;
-                    QueueCommand(getPrinterSerialChar, CommandId.USBGetPrinterSerialNum);
+                    QueueCommand(getPrinterSerialChar, CommandId.UsbPrinterSerialNumber);
 
                     List<byte> wlist = new List<byte>();
                     wlist.AddRange(Command.ISERIAL_NUM);  //select item of iSerialNum
                     wlist.Add(0x02);
                     byte[] iSerialItem = (byte[])wlist.ToArray();
-                    QueueCommand(iSerialItem, CommandId.USBiSerialItem);
+                    QueueCommand(iSerialItem, CommandId.UsbCurrentSerialNumber);
                 }
 
                 return true;

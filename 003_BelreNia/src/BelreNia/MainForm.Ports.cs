@@ -473,13 +473,13 @@ namespace BelreNia
                 // byte 2 picks the query (1, 2, then 65).
                 byte[] getPrinterId = Command.GET_PRINTER_ID;
                 getPrinterId[2] = 1;
-                QueueCommand(getPrinterId, CommandId.GetMainInfo);
+                QueueCommand(getPrinterId, CommandId.PrinterId);
 
                 getPrinterId[2] = 2;
-                QueueCommand(getPrinterId, CommandId.GetMainState);
+                QueueCommand(getPrinterId, CommandId.TypeId);
 
                 getPrinterId[2] = 65;
-                QueueCommand(getPrinterId, CommandId.GetSubInfo);
+                QueueCommand(getPrinterId, CommandId.FirmwareVersion);
 
                 int ret;
                 // The three queued queries are read back together as one response.
@@ -546,7 +546,7 @@ namespace BelreNia
                     getPrinterId[2] = 66;
                     byteList.AddRange(getPrinterId);
 
-                    QueueCommand(byteList.ToArray(), CommandId.CheckBootMode);
+                    QueueCommand(byteList.ToArray(), CommandId.Response);
                     // If there is no reply within this read, the state stays Unknown.
                     if (ReadResponse(out ret, 2))
                     {
@@ -576,7 +576,7 @@ namespace BelreNia
                     getPrinterId[2] = 66;
                     byteList.AddRange(getPrinterId);
 
-                    QueueCommand(byteList.ToArray(), CommandId.CheckBootMode);
+                    QueueCommand(byteList.ToArray(), CommandId.Response);
                     if (ReadResponse(out ret, 2))
                     {
                         ParseReceivedBuffer();

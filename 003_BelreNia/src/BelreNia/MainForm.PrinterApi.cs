@@ -348,11 +348,11 @@ namespace BelreNia
                 {
                     // call GetPrinterModelID
                     getPrinterId[2] = 1;
-                    QueueCommand(getPrinterId, CommandId.PrinterModelId);
+                    QueueCommand(getPrinterId, CommandId.PrinterId);
                     getPrinterId[2] = 2;
-                    QueueCommand(getPrinterId, CommandId.PrinterDeviceId);
+                    QueueCommand(getPrinterId, CommandId.TypeId);
                     getPrinterId[2] = 65;
-                    QueueCommand(getPrinterId, CommandId.PrinterSerialNumber);
+                    QueueCommand(getPrinterId, CommandId.FirmwareVersion);
 
                     int response;
                     // Any exception ends the wait as a failure rather than retrying.

@@ -699,17 +699,17 @@ namespace BelreNia
 
                 // The default SWDIP read is always queued ahead of the optional HWDIP baud-rate
                 // and parity reads.
-                QueueCommand(Command.GET_DEFAULT_SWDIP, CommandId.GET_DEFAULT_SWDIP);
+                QueueCommand(Command.GET_DEFAULT_SWDIP, CommandId.SerialDefaultSettings);
 
                 if(DeviceInfo.serialInfo.HwdipBaudrate.itemEnabled)
                 {
                     byte[] command = BuildSerialInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_SC_BAUDRATE, param).ToArray();
-                    QueueCommand(command, CommandId.GET_HWDIP_BAUDRATE);
+                    QueueCommand(command, CommandId.SerialBaudrate);
                 }
                 if(DeviceInfo.serialInfo.HwdipParity.itemEnabled)
                 {
                     byte[] command = BuildSerialInfoCommand(Command.PARAM_GET, Command.FW_SETTING_NUM_SC_PARITY, param).ToArray();
-                    QueueCommand(command, CommandId.GET_HWDIP_PARITY);
+                    QueueCommand(command, CommandId.SerialParity);
                 }
 
                 return true;
@@ -732,7 +732,7 @@ namespace BelreNia
                     return true;
                 }
 
-                QueueCommand(Command.GET_DEFAULT_ISERIALNUM, CommandId.GET_DEFAULT_ISERIALNUM);
+                QueueCommand(Command.GET_DEFAULT_ISERIALNUM, CommandId.UsbDefaultSettingInput);
 
                 return true;
             }
@@ -763,77 +763,77 @@ namespace BelreNia
                 if(DeviceInfo.lanInfo.saveDHCPinfo.itemEnabled)
                 {
                     byte[] command = BuildLanInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_SAVEDHCP, param).ToArray();
-                    QueueCommand(command, CommandId.GET_LAN_SAVE_DHCP_INFO);
+                    QueueCommand(command, CommandId.LanDefaultSaveDhcpInfo);
                 }			
                 if(DeviceInfo.lanInfo.DHCPTimeout.itemEnabled)
                 {
                     byte[] command = BuildLanInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_DHCPTIMEOUT, param).ToArray();
-                    QueueCommand(command, CommandId.GET_LAN_DHCP_TIMEOUT);
+                    QueueCommand(command, CommandId.LanDefaultDhcpTimeout);
                 }
                 if(DeviceInfo.lanInfo.receiveTimeout.itemEnabled)
                 {
                     byte[] command = BuildLanInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_RECEIVETIMEOUT, param).ToArray();
-                    QueueCommand(command, CommandId.GET_LAN_RECEIVE_TIMEOUT);
+                    QueueCommand(command, CommandId.LanDefaultReceiveTimeout);
                 }
                 if(DeviceInfo.lanInfo.OperationMode.itemEnabled)
                 {
                     byte[] command = BuildLanInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_MODE, param).ToArray();
-                    QueueCommand(command, CommandId.GET_WLAN_OPERATION_MODE);
+                    QueueCommand(command, CommandId.WlanDefaultOperationMode);
                 }
                 if(DeviceInfo.lanInfo.SSID.itemEnabled)
                 {
                     byte[] command = BuildLanInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_SSID, param).ToArray();
-                    QueueCommand(command, CommandId.GET_WLAN_SSID);
+                    QueueCommand(command, CommandId.WlanDefaultSsid);
                 }
                 if (DeviceInfo.lanInfo.GHzChannel.itemEnabled)
                 {
                     byte[] command = BuildLanInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_GHZCHANNEL, param).ToArray();
-                    QueueCommand(command, CommandId.GET_WLAN_CHANNEL);
+                    QueueCommand(command, CommandId.WlanDefaultChannel);
                 }
                 if(DeviceInfo.lanInfo.SecurityProtocols.itemEnabled)
                 {
                     byte[] command = BuildLanInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_SECURITY, param).ToArray();
-                    QueueCommand(command, CommandId.GET_WLAN_SECURITY_PROTOCOLS);
+                    QueueCommand(command, CommandId.WlanDefaultSecurityProtocols);
                 }
                 if(DeviceInfo.lanInfo.DHCP.itemEnabled)
                 {
                     byte[] command = BuildLanInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_DHCP, param).ToArray();
-                    QueueCommand(command, CommandId.GET_WLAN_DHCP);
+                    QueueCommand(command, CommandId.WlanDefaultDhcp);
                 }
                 if(DeviceInfo.lanInfo.USBipAddress.itemEnabled)
                 {
                     byte[] command = BuildLanInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_SETTINGIPADDRESS, param).ToArray();
-                    QueueCommand(command, CommandId.GET_WLAN_IP_ADDRESS);
+                    QueueCommand(command, CommandId.WlanDefaultIpAddress);
                 }
                 if(DeviceInfo.lanInfo.SubnetMask.itemEnabled)
                 {
                     byte[] command = BuildLanInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_SETTINGSUBNETMASK, param).ToArray();
-                    QueueCommand(command, CommandId.GET_WLAN_SUBNET_MASK);
+                    QueueCommand(command, CommandId.WlanDefaultSubnetMask);
                 }
                 if(DeviceInfo.lanInfo.DefaultGateway.itemEnabled)
                 {
                     byte[] command = BuildLanInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_SETTINGDEFAULTGATEWAY, param).ToArray();
-                    QueueCommand(command, CommandId.GET_WLAN_DEFAULT_GATEWAY);
+                    QueueCommand(command, CommandId.WlanDefaultDefaultGateway);
                 }
                 if(DeviceInfo.lanInfo.WEPKeyIndex.itemEnabled)
                 {
                     byte[] command = BuildLanInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_WEPKEYINDEX, param).ToArray();
-                    QueueCommand(command, CommandId.GET_WLAN_WEP_KEY_INDEX);
+                    QueueCommand(command, CommandId.WlanDefaultWepKeyIndex);
                 }
                 if(DeviceInfo.lanInfo.WEPKey.itemEnabled)
                 {
                     byte[] command = BuildLanInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_WEPKEY, param).ToArray();
-                    QueueCommand(command, CommandId.GET_WLAN_WEP_KEY);
+                    QueueCommand(command, CommandId.WlanDefaultWepKey);
                 }
                 if(DeviceInfo.lanInfo.User.itemEnabled)
                 {
                     byte[] command = BuildLanInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_USERNAME, param).ToArray();
-                    QueueCommand(command, CommandId.GET_WLAN_USER);
+                    QueueCommand(command, CommandId.WlanDefaultUser);
                 }
                 if(DeviceInfo.lanInfo.Password.itemEnabled)
                 {
                     byte[] command = BuildLanInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_WL_PASSWORD, param).ToArray();
-                    QueueCommand(command, CommandId.GET_WLAN_PASSWORD);
+                    QueueCommand(command, CommandId.WlanDefaultPassword);
                 }
                 
                 return true;
@@ -865,37 +865,37 @@ namespace BelreNia
                 if(DeviceInfo.btInfo.deviceName.itemEnabled)
                 {
                     byte[] command = BuildBluetoothInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_BT_DEVICENAME, param).ToArray();
-                    QueueCommand(command, CommandId.GET_BT_DEVICE_NAME);
+                    QueueCommand(command, CommandId.BtDefaultDeviceName);
                 }
                 if(DeviceInfo.btInfo.securityMode.itemEnabled)
                 {
                     byte[] command = BuildBluetoothInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_BT_SECURITYMODE, param).ToArray();
-                    QueueCommand(command, CommandId.GET_BT_SECURITY_MODE);
+                    QueueCommand(command, CommandId.BtDefaultSecurityMode);
                 }
                 if(DeviceInfo.btInfo.associationModel.itemEnabled)
                 {
                     byte[] command = BuildBluetoothInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_BT_ASSOCIATION, param).ToArray();
-                    QueueCommand(command, CommandId.GET_BT_ASSOCIATION_MODEL);
+                    QueueCommand(command, CommandId.BtDefaultAssociationModel);
                 }
                 if(DeviceInfo.btInfo.profileMode.itemEnabled)
                 {
                     byte[] command = BuildBluetoothInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_BT_PROFILE, param).ToArray();
-                    QueueCommand(command, CommandId.GET_BT_PROFILE);
+                    QueueCommand(command, CommandId.BtDefaultProfileMode);
                 }
                 if(DeviceInfo.btInfo.pinCode.itemEnabled)
                 {
                     byte[] command = BuildBluetoothInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_BT_PINCODE, param).ToArray();
-                    QueueCommand(command, CommandId.GET_BT_PIN_CODE);
+                    QueueCommand(command, CommandId.BtDefaultPinCode);
                 }
                 if(DeviceInfo.btInfo.inquiryResponse.itemEnabled)
                 {
                     byte[] command = BuildBluetoothInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_BT_INQUIRYRESPONSE, param).ToArray();
-                    QueueCommand(command, CommandId.GET_BT_INQUIRY_RESPONSE);
+                    QueueCommand(command, CommandId.BtDefaultInquiryResponse);
                 }
                 if(DeviceInfo.btInfo.iOSAutoConnection.itemEnabled)
                 {
                     byte[] command = BuildBluetoothInfoCommand(Command.PARAM_DEFAULT, Command.FW_SETTING_NUM_BT_IOSAUTO, param).ToArray();
-                    QueueCommand(command, CommandId.GET_BT_IOS_AUTO_CONNECTION);
+                    QueueCommand(command, CommandId.BtDefaultIosAutoConnection);
                 }
 
                 return true;

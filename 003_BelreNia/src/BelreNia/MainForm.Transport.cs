@@ -191,13 +191,13 @@ namespace BelreNia
                             else
                             {
                                 cmd.AddRange(getPrinterId);
-                                QueueCommand(cmd.ToArray(), CommandId.GET_PRINTER_ID);
+                                QueueCommand(cmd.ToArray(), CommandId.CheckPrinterId);
                             }
                         }
                         else if ((true == DeviceInfo.SLPCommandPrinter))
                         {
                             BuildForCreateFile(1);
-                            QueueCommand(getPrinterId, CommandId.GET_PRINTER_ID);
+                            QueueCommand(getPrinterId, CommandId.CheckPrinterId);
                         }
                         else
                         {
@@ -211,7 +211,7 @@ namespace BelreNia
                                 cmd.AddRange((byte[])fi.GetValue(FileCommandData));
                             }
                             cmd.AddRange(getPrinterId);
-                            QueueCommand(cmd.ToArray(), CommandId.GET_PRINTER_ID);
+                            QueueCommand(cmd.ToArray(), CommandId.CheckPrinterId);
                         }
                         break;
 
