@@ -112,12 +112,12 @@ namespace BelreNia
         }
 
         /// <summary>
-        /// The serial step of ValidateAllSettings: queues the reads of the current serial settings
+        /// The serial step of RequestAllSettings: queues the reads of the current serial settings
         /// whose replies ParseReceivedBuffer handles (the Serial* ids), in the three ways the
         /// Bluetooth step reads its settings. Returns true with nothing queued when serial is not
         /// available.
         /// </summary>
-        private bool CompleteSettingsCheck()
+        private bool RequestSerialSettings()
         {
             try
             {

@@ -355,7 +355,7 @@ namespace BelreNia
         #region ユーザ設定
 
         /// <returns>正常:true, エラー:false</returns>
-        private bool SendSettingsCommands()
+        private bool RequestLanSettings()
         {
             try
             {

@@ -652,13 +652,13 @@ namespace BelreNia
             return description;
         }
 
-        private bool ValidateAllSettings()
+        private bool RequestAllSettings()
         {
             // The steps run in this order, and the first failure stops the rest.
             if (!RequestDeviceInfo()) return false;
-            if (!SendSettingsCommands()) return false;
+            if (!RequestLanSettings()) return false;
             if (!RequestPrinterSerialNumber()) return false;
-            if (!CompleteSettingsCheck()) return false;
+            if (!RequestSerialSettings()) return false;
 
             return true;
         }

@@ -915,7 +915,7 @@ namespace BelreNia
                 EnableControls(false);
                 // On a failed read, the form is reset, the title suffix is cleared and DeviceInfo
                 // is set to null. Later code must therefore not assume DeviceInfo is set.
-                if (!ExecutePrinterCommand(ExecuteMode.ValidateAndSend))
+                if (!ExecutePrinterCommand(ExecuteMode.Read))
                 {
                     this.receivedData.InitSettings();
                     ResetModifiedState();
@@ -989,7 +989,7 @@ namespace BelreNia
 
                     EnableControls(false);
 
-                    if (!ExecutePrinterCommand(ExecuteMode.SendSettings))
+                    if (!ExecutePrinterCommand(ExecuteMode.DefaultRead))
                     {
                         this.receivedData.InitSettings();
                         ResetModifiedState();
@@ -1069,7 +1069,7 @@ namespace BelreNia
 
                 // On a failed write, only the received settings are re-initialized. The modified
                 // state, the AutoDetect flag and the labels are left as they were.
-                if (!ExecutePrinterCommand(ExecuteMode.ApplyAndReset))
+                if (!ExecutePrinterCommand(ExecuteMode.Write))
                 {
                     this.receivedData.InitSettings();
                     return;

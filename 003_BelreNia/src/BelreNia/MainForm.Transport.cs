@@ -15,9 +15,9 @@ namespace BelreNia
     {
         enum ExecuteMode: int
         {
-            SendSettings = 0,
-            ValidateAndSend = 1,
-            ApplyAndReset = 2,
+            DefaultRead = 0,
+            Read = 1,
+            Write = 2,
         }
 
         /// <summary>
@@ -46,10 +46,10 @@ namespace BelreNia
                 if (!ReadPrinterInfo())
                 {
                     #region MS
-                    // On failure during ApplyAndReset, the values snapshotted below on an
+                    // On failure during a write, the values snapshotted below on an
                     // earlier successful run are restored, so the fields keep the last confirmed
                     // printer.
-                    if (mode == ExecuteMode.ApplyAndReset)
+                    if (mode == ExecuteMode.Write)
                     {
                         PortType = ModeIndex;
                         PrinterId = PreviousVersionText;
@@ -65,9 +65,9 @@ namespace BelreNia
                 if (!IsSameConnection())
                 {
                     #region MS
-                    // ApplyAndReset is refused on a changed printer. The saved values are put back
+                    // A write is refused on a changed printer. The saved values are put back
                     // first, and the error is shown here.
-                    if (mode == ExecuteMode.ApplyAndReset)
+                    if (mode == ExecuteMode.Write)
                     {
                         PortType = ModeIndex;
                         PrinterId = PreviousVersionText;
@@ -126,15 +126,15 @@ namespace BelreNia
 
                 switch (mode)
                 {
-                    case ExecuteMode.SendSettings:
-                        // SLP020, SLP221, SLP320 and SRP-Q300 take the other sending routine;
-                        // every other model gets SendAllSettings.
+                    case ExecuteMode.DefaultRead:
+                        // SLP020, SLP221, SLP320 and SRP-Q300 get ApplyAllDefaults instead;
+                        // every other model gets RequestAllDefaults.
                         if ((false == (DeviceInfo.defDeviceName == "SLP020"))
                             && (false == (DeviceInfo.defDeviceName == "SLP221"))
                             && (false == (DeviceInfo.defDeviceName == "SLP320"))
                             && (false == (DeviceInfo.defDeviceName == "SRP-Q300")))
                         {
-                            SendAllSettings();
+                            RequestAllDefaults();
                         }
                         else
                         {
@@ -142,8 +142,8 @@ namespace BelreNia
                         }
                         break;
 
-                    case ExecuteMode.ValidateAndSend:
-                        if (!ValidateAllSettings())
+                    case ExecuteMode.Read:
+                        if (!RequestAllSettings())
                         {
                             return false;
                         }
@@ -156,7 +156,7 @@ namespace BelreNia
                                 && (false == (DeviceInfo.defDeviceName == "SLP320"))
                                 && (false == (DeviceInfo.defDeviceName == "SRP-Q300")))
                             {
-                                SendAllSettings();
+                                RequestAllDefaults();
                             }
                             else
                             {
@@ -165,7 +165,7 @@ namespace BelreNia
                         }
                         break;
 
-                    case ExecuteMode.ApplyAndReset:
+                    case ExecuteMode.Write:
                         byte[] getPrinterId = Command.GET_PRINTER_ID;
                         getPrinterId[2] = 0x01;
                         if ((true == DeviceInfo.LegacyCommandPrinter))
@@ -238,7 +238,7 @@ namespace BelreNia
                     return false;
                 }
 
-                if (ExecuteMode.ApplyAndReset == mode)
+                if (ExecuteMode.Write == mode)
                 {
                     error = 0;
                     // With LAN operation mode enabled, the reset is sent as a raw command after a

@@ -652,15 +652,15 @@ namespace BelreNia
         /// serial. It stops at the first failure, so later interfaces are not queued after an
         /// error.
         /// </summary>
-        private bool SendAllSettings()
+        private bool RequestAllDefaults()
         {
-            if (!SendBluetoothSettings())
+            if (!RequestBluetoothDefaults())
                 return false;
-            if (!SendLanSettings())
+            if (!RequestLanDefaults())
                 return false;
-            if (!SendUsbSerialNumber())
+            if (!RequestUsbDefaults())
                 return false;
-            if (!SendSerialHwdipSettings())
+            if (!RequestSerialDefaults())
                 return false;
             return true;
         }
@@ -686,7 +686,7 @@ namespace BelreNia
         /// Returns true without queuing anything when interface 3 is absent. Any exception is shown
         /// to the user and returns false.
         /// </summary>
-        private bool SendSerialHwdipSettings()
+        private bool RequestSerialDefaults()
         {
             byte[] param = new byte[0];
 
@@ -723,7 +723,7 @@ namespace BelreNia
             }
         }
 
-        private bool SendUsbSerialNumber()
+        private bool RequestUsbDefaults()
         {
             try
             {
@@ -749,7 +749,7 @@ namespace BelreNia
         /// Queues one read command per enabled LAN or wireless item, all with the same first
         /// argument and an empty parameter. Items that are not enabled send no command.
         /// </summary>
-        private bool SendLanSettings()
+        private bool RequestLanDefaults()
         {
             try
             {
@@ -851,7 +851,7 @@ namespace BelreNia
         /// Queues the Bluetooth read commands for the enabled items, with an empty parameter, in
         /// the order shown.
         /// </summary>
-        private bool SendBluetoothSettings()
+        private bool RequestBluetoothDefaults()
         {
             try
             {
