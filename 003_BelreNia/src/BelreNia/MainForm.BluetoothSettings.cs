@@ -167,7 +167,7 @@ namespace BelreNia {
                     // bits 0 to 2, so each bit is set again below only when its option is selected
                     // with key 0.
                     byte flags = 0xF8;
-                    flags = (byte)(dhcpFlag & flags);
+                    flags = (byte)(legacyBtFlags & flags);
 
                     if (DeviceInfo.btInfo.securityMode.itemEnabled) {
                         KeyValuePair<int, string> selected = (KeyValuePair<int, string>)(securityModeCombo.SelectedItem);
@@ -215,10 +215,10 @@ namespace BelreNia {
                         }
                     }
 
-                    // 0xFA clears bits 0 and 2 only; bit 1 stays as it was in securityMode, since
+                    // 0xFA clears bits 0 and 2 only; bit 1 stays as it was in slpBtFlags, since
                     // this path has no security-mode combo of its own.
                     byte flags = 0xFA;
-                    flags = (byte)(securityMode & flags);
+                    flags = (byte)(slpBtFlags & flags);
 
                     if (DeviceInfo.btInfo.inquiryResponse.itemEnabled) {
                         KeyValuePair<int, string> selected = (KeyValuePair<int, string>)(inquiryResponseCombo.SelectedItem);

@@ -84,7 +84,7 @@ namespace BelreNia
                     {
                         string[] baudRates = { Resources.BAUDRATE_9600, Resources.BAUDRATE_19200, Resources.BAUDRATE_38400, Resources.BAUDRATE_57600, Resources.BAUDRATE_115200 };
                         KeyValuePair<int, string> selected = (KeyValuePair<int, string>)(BaudRateComboBox.SelectedItem);
-                        byte flags = (byte)((channelNumber & 0xF8) | (Array.IndexOf(baudRates, selected.Value) + 1));
+                        byte flags = (byte)((slpSerialFlags & 0xF8) | (Array.IndexOf(baudRates, selected.Value) + 1));
                         OutgoingBuffer.AddRange(BuildSerialSettingsCommand(new byte[] { flags }));
                     }
                     return;

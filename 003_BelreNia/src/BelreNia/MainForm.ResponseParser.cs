@@ -112,21 +112,21 @@ namespace BelreNia {
 							// The record must be at least 78 bytes long, or the index throws.
 							tmpValue = (UInt64)(items[76] & 0x0F);
 							tmpValue += (UInt64)((items[77] & 0x0F) << 4);
-							dhcpFlag = (Byte)tmpValue;
+							legacyBtFlags = (Byte)tmpValue;
 
-							if ((dhcpFlag & 0x01) == 0x00) {
+							if ((legacyBtFlags & 0x01) == 0x00) {
 								receivedData.iOSAutoConnect = Resources.TERM_OFF;
 							}
 							else {
 								receivedData.iOSAutoConnect = Resources.TERM_ON;
 							}
-							if ((dhcpFlag & 0x02) == 0x00) {
+							if ((legacyBtFlags & 0x02) == 0x00) {
 								receivedData.securityMode = Resources.TERM_OFF;
 							}
 							else {
 								receivedData.securityMode = Resources.TERM_ON;
 							}
-							if ((dhcpFlag & 0x04) == 0x00) {
+							if ((legacyBtFlags & 0x04) == 0x00) {
 								receivedData.inquiryReponse = Resources.TERM_OFF;
 							}
 							else {
@@ -140,26 +140,26 @@ namespace BelreNia {
 							// the command count is given back.
 							if ((buffer[pos + 1] != 0 && buffer[pos + 1] != 2) || buffer[pos + 1] == 14) {
 								pos++;
-								securityMode = buffer[pos];
+								slpBtFlags = buffer[pos];
 							}
 							else {
 								// Puts back the count taken when the record closed, since no flag byte came
 								// with this record.
 								CommandCount++;
 							}
-							if ((securityMode & 0x01) == 0x00) {
+							if ((slpBtFlags & 0x01) == 0x00) {
 								receivedData.iOSAutoConnect = Resources.TERM_OFF;
 							}
 							else {
 								receivedData.iOSAutoConnect = Resources.TERM_ON;
 							}
-							if ((securityMode & 0x04) == 0x00) {
+							if ((slpBtFlags & 0x04) == 0x00) {
 								receivedData.inquiryReponse = Resources.TERM_OFF;
 							}
 							else {
 								receivedData.inquiryReponse = Resources.TERM_ON;
 							}
-							if ((securityMode & 0x02) == 0x00) {
+							if ((slpBtFlags & 0x02) == 0x00) {
 								receivedData.associationModel = Resources.TERM_OFF;
 							}
 							else {
@@ -376,39 +376,39 @@ namespace BelreNia {
 							// 79. For example, 0x34 and 0x32 give 0x24.
 							tmpValue = (UInt64)(items[78] & 0x0F);
 							tmpValue += (UInt64)((items[79] & 0x0F) << 4);
-							wirelessMode = (Byte)tmpValue;
+							legacySerialFlags = (Byte)tmpValue;
 
-							if ((wirelessMode & 0x04) == 0x04) {
+							if ((legacySerialFlags & 0x04) == 0x04) {
 								receivedData.busyConditions = Resources.TERM_ON;
 							}
 							else {
 								receivedData.busyConditions = Resources.TERM_OFF;
 							}
-							if ((wirelessMode & 0x10) == 0x10) {
+							if ((legacySerialFlags & 0x10) == 0x10) {
 								receivedData.flowControl = Resources.TERM_ON;
 							}
 							else {
 								receivedData.flowControl = Resources.TERM_OFF;
 							}
-							if ((wirelessMode & 0x20) == 0x20) {
+							if ((legacySerialFlags & 0x20) == 0x20) {
 								receivedData.printerBusy = Resources.TERM_ON;
 							}
 							else {
 								receivedData.printerBusy = Resources.TERM_OFF;
 							}
-							if ((wirelessMode & 0x40) == 0x40) {
+							if ((legacySerialFlags & 0x40) == 0x40) {
 								receivedData.hostBusy = Resources.TERM_ON;
 							}
 							else {
 								receivedData.hostBusy = Resources.TERM_OFF;
 							}
-							if ((wirelessMode & 0x80) == 0x80) {
+							if ((legacySerialFlags & 0x80) == 0x80) {
 								receivedData.Break = Resources.TERM_ON;
 							}
 							else {
 								receivedData.Break = Resources.TERM_OFF;
 							}
-							if ((wirelessMode & 0x08) == 0x08) {
+							if ((legacySerialFlags & 0x08) == 0x08) {
 								receivedData.busyThreshold = Resources.TERM_ON;
 							}
 							else {
@@ -418,26 +418,26 @@ namespace BelreNia {
 						case CommandId.SerialSettingFlags:
 							if ((buffer[pos + 1] != 0 && buffer[pos + 1] != 2) || buffer[pos + 1] == 14) {
 								pos++;
-								channelNumber = buffer[pos];
+								slpSerialFlags = buffer[pos];
 							}
 							else {
 								CommandCount++;
 							}
 							// Only the low 3 bits choose the baud rate. Values 0, 6 and 7 fall
 							// back to 9600.
-							if ((channelNumber & 0x07) == 0x01) {
+							if ((slpSerialFlags & 0x07) == 0x01) {
 								receivedData.baudrate = Resources.BAUDRATE_9600;
 							}
-							else if ((channelNumber & 0x07) == 0x02) {
+							else if ((slpSerialFlags & 0x07) == 0x02) {
 								receivedData.baudrate = Resources.BAUDRATE_19200;
 							}
-							else if ((channelNumber & 0x07) == 0x03) {
+							else if ((slpSerialFlags & 0x07) == 0x03) {
 								receivedData.baudrate = Resources.BAUDRATE_38400;
 							}
-							else if ((channelNumber & 0x07) == 0x04) {
+							else if ((slpSerialFlags & 0x07) == 0x04) {
 								receivedData.baudrate = Resources.BAUDRATE_57600;
 							}
-							else if ((channelNumber & 0x07) == 0x05) {
+							else if ((slpSerialFlags & 0x07) == 0x05) {
 								receivedData.baudrate = Resources.BAUDRATE_115200;
 							}
 							else {

@@ -629,7 +629,7 @@ namespace BelreNia
                 // Byte 3 of LegacyFunction is a bit field. Bits 0x01, 0x02 and 0x04 map to iOS
                 // auto-connect, security mode and inquiry response. The serial flags use bits 0x04
                 // through 0x80, so bit 0x04 also drives busyConditions, inverted.
-                dhcpFlag = fIOData.LegacyFunction[3];
+                legacyBtFlags = fIOData.LegacyFunction[3];
 
                 if ((fIOData.LegacyFunction[3] & 0x01) == 0x01)
                 {
@@ -743,7 +743,7 @@ namespace BelreNia
                     this.receivedData.usb_radioButtonPos = 0;
                 }
 
-                wirelessMode = fIOData.LegacyFunction[3];
+                legacySerialFlags = fIOData.LegacyFunction[3];
 
 
                 // The legacy format stores no baud rate or parity, so both get fixed values.

@@ -38,10 +38,10 @@ namespace BelreNia
         private uint ResponseLength;
         private string LastResponse;
         private int PrinterSelection;
-        private byte dhcpFlag;
-        private byte wirelessMode;
-        private byte securityMode;
-        private byte channelNumber;
+        private byte legacyBtFlags;
+        private byte legacySerialFlags;
+        private byte slpBtFlags;
+        private byte slpSerialFlags;
         private long LastScanTicks;
         /// <summary>Interface code of the selected port: 0 Bluetooth, 1 LAN/WLAN, 2 USB, 3 serial.</summary>
         private int PortType;
