@@ -1,11 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
-using System.Management;
-using System.Net.Sockets;
 using BelreNia.Properties;
 
 namespace BelreNia {

@@ -1,8 +1,4 @@
-using System.Text;
 using System.Windows.Forms;
-using System.IO.Ports;
-using System.Security.Cryptography.X509Certificates;
-using System.Management;
 using System.Net.Sockets;
 using System.Net.NetworkInformation;
 

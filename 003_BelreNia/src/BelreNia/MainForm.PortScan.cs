@@ -1,10 +1,7 @@
 // Ignore Spelling: pb usb
 using System;
 using System.Windows.Forms;
-using System.Management;
 using System.Runtime.InteropServices;
-using System.IO.Ports;
-using System.Diagnostics.Eventing.Reader;
 using BelreNia.Properties;
 
 namespace BelreNia

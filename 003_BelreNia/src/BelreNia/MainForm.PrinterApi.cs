@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Windows.Forms;
-using BelreNia.Properties;
-using System.Threading;
 
 namespace BelreNia
 {

@@ -2,10 +2,7 @@ namespace BelreNia {
 	using System;
 	using System.Collections.Generic;
 	using System.Linq;
-	using System.Management;
-	using System.Resources;
 	using System.Runtime.InteropServices;
-	using System.Text;
 	using System.Threading;
 	using System.Windows.Forms;
 	using BelreNia.Properties;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Forms;
 using System.IO;
-using System.Text;
 
 namespace BelreNia
 {

@@ -1,9 +1,5 @@
 using System;
-using System.IO.Ports;
 using System.Windows.Forms;
-using System.Management;
-using System.Linq;
-using System.Net.Sockets;
 using System.Resources;
 using Microsoft.Win32;
 

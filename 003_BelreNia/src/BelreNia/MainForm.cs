@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.InteropServices;
-using System.Management;
 using System.Text;
 using Sps.Net.Port.Win32Sdk;
 using DeviceApi;

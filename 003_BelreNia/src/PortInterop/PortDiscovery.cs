@@ -1,6 +1,5 @@
 using System;
 
-using System.Security.Permissions;
 using System.Runtime.InteropServices;
 
 namespace PortInterop

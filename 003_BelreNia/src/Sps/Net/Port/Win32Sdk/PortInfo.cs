@@ -1,4 +1,3 @@
-using System;
 
 namespace Sps.Net.Port.Win32Sdk
 {
