@@ -1,7 +1,4 @@
 using System;
-using Microsoft.Office.Core;
-using Microsoft.Office.Interop.Excel;
-using Extensibility;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.Diagnostics;
