@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Reflection;
 using Extensibility;
 using Microsoft.Office.Core;
-using Microsoft.Office.Interop.Word;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
