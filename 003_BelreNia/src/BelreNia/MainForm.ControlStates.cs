@@ -418,10 +418,10 @@ namespace BelreNia
             }
             // The USB settings are applied whether or not the device reports USB support, because
             // this block sits outside any IFSupported check.
-            this.accessPointGroup.Enabled = DeviceInfo.usbInfo.iSerialNumber.itemEnabled;
+            this.iSerialGroup.Enabled = DeviceInfo.usbInfo.iSerialNumber.itemEnabled;
             this.currentSerialRadio.Enabled = DeviceInfo.usbInfo.settingCurrent.itemEnabled;
-            this.inputSerialRadio.Enabled = DeviceInfo.usbInfo.settingUsePrinterSerialNum.itemEnabled;
-            this.dhcpOnRadio.Enabled = DeviceInfo.usbInfo.settingInput.itemEnabled;
+            this.printerSerialRadio.Enabled = DeviceInfo.usbInfo.settingUsePrinterSerialNum.itemEnabled;
+            this.inputSerialRadio.Enabled = DeviceInfo.usbInfo.settingInput.itemEnabled;
             // The input box is emptied, and pre-filled with the device default only when the
             // manual input option is enabled.
             this.inputSerialTextBox.Text = "";
@@ -434,8 +434,8 @@ namespace BelreNia
             // is selected after a refresh until the user picks one.
             this.clearSerialRadio.Checked = false;
             this.currentSerialRadio.Checked = false;
-            this.dhcpOnRadio.Checked = false;
             this.inputSerialRadio.Checked = false;
+            this.printerSerialRadio.Checked = false;
             this.currentSerialLabel.Text = "";
             this.keyLabel.Text = "";
 

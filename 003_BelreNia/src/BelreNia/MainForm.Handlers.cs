@@ -251,25 +251,25 @@ namespace BelreNia
             e.Handled = !DeviceInfo.OKchar_ISERIAL.Contains(e.KeyChar.ToString()) && e.KeyChar != '\b';
         }
 
-        // The iSerial box takes input only while the input choice (dhcpOnRadio) is selected.
-        private void DhcpOnRadioChanged(object sender, EventArgs e)
+        // The iSerial box takes input only while the input choice (inputSerialRadio) is selected.
+        private void InputSerialRadioChanged(object sender, EventArgs e)
         {
-            inputSerialTextBox.Enabled = dhcpOnRadio.Checked;
+            inputSerialTextBox.Enabled = inputSerialRadio.Checked;
         }
 
         private void ClearSerialRadioChanged(object sender, EventArgs e)
         {
-            inputSerialTextBox.Enabled = dhcpOnRadio.Checked;
+            inputSerialTextBox.Enabled = inputSerialRadio.Checked;
         }
 
         private void CurrentSerialRadioChanged(object sender, EventArgs e)
         {
-            inputSerialTextBox.Enabled = dhcpOnRadio.Checked;
+            inputSerialTextBox.Enabled = inputSerialRadio.Checked;
         }
 
-        private void InputSerialRadioChanged(object sender, EventArgs e)
+        private void PrinterSerialRadioChanged(object sender, EventArgs e)
         {
-            inputSerialTextBox.Enabled = dhcpOnRadio.Checked;
+            inputSerialTextBox.Enabled = inputSerialRadio.Checked;
         }
 
         // A changed choice marks the settings modified (IsSettingsModified).

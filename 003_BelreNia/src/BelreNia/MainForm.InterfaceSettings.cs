@@ -485,11 +485,11 @@ namespace BelreNia
                         // After the ISERIAL_NUM prefix, 0x00 selects the printer serial number and
                         // 0x01 is followed by the ASCII text of the input. Entered characters
                         // outside ASCII become '?' under Encoding.ASCII.
-                        if (inputSerialRadio.Checked)
+                        if (printerSerialRadio.Checked)
                         {
                             wlist.Add(0x00);
                         }
-                        else if (dhcpOnRadio.Checked && inputSerialTextBox.Text.Length > 0)
+                        else if (inputSerialRadio.Checked && inputSerialTextBox.Text.Length > 0)
                         {
                             wlist.Add(0x01);
                             wlist.AddRange(Encoding.ASCII.GetBytes(inputSerialTextBox.Text));
@@ -553,7 +553,7 @@ namespace BelreNia
                         case (int)BaseInfo.iSerialSettingType.PRN_SERIAL:
                             if (DeviceInfo.usbInfo.settingUsePrinterSerialNum.itemEnabled)
                             {
-                                inputSerialRadio.Checked = true;
+                                printerSerialRadio.Checked = true;
                             }
                             else
                             {
@@ -563,7 +563,7 @@ namespace BelreNia
                         case (int)BaseInfo.iSerialSettingType.INPUT:
                             if (DeviceInfo.usbInfo.settingInput.itemEnabled)
                             {
-                                dhcpOnRadio.Checked = true;
+                                inputSerialRadio.Checked = true;
                             }
                             else
                             {

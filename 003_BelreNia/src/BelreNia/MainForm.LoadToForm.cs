@@ -538,7 +538,7 @@ namespace BelreNia
                             // If there is a Use printer serial number
                             if (DeviceInfo.usbInfo.settingUsePrinterSerialNum.itemEnabled != false)
                             {
-                                inputSerialRadio.Checked = true;
+                                printerSerialRadio.Checked = true;
                             }
                             else
                             {
@@ -550,9 +550,9 @@ namespace BelreNia
                             // If there is a field input
                             if (DeviceInfo.usbInfo.settingInput.itemEnabled != false)
                             {
-                                // Mode 2 checks the free input radio, named dhcpOnRadio, and shows
-                                // the stored input text.
-                                dhcpOnRadio.Checked = true;
+                                // Mode 2 checks the free input radio and shows the stored input
+                                // text.
+                                inputSerialRadio.Checked = true;
                                 inputSerialTextBox.Text = DeviceInfo.usbInfo.settingInput.defaultVal;
                             }
                             else

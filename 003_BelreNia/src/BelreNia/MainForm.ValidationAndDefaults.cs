@@ -429,9 +429,9 @@ namespace BelreNia
             {
                 if(DeviceInfo.usbInfo.iSerialNumber.itemEnabled)
                 {
-                    // When dhcpOnRadio is checked, an empty serial number is rejected. Otherwise
+                    // When inputSerialRadio is checked, an empty serial number is rejected. Otherwise
                     // an empty value passes, because the character check accepts an empty string.
-                    if(((dhcpOnRadio.Checked) && (inputSerialTextBox.Text.Length == 0))||
+                    if(((inputSerialRadio.Checked) && (inputSerialTextBox.Text.Length == 0))||
                         (IsValidInput(2, inputSerialTextBox.Text) == false))
                     {
                         textbox = inputSerialTextBox;

@@ -91,7 +91,7 @@ namespace BelreNia
         private Label channelLabel;
         private Label securityLabel;
         private Label dhcpLabel;
-        private RadioButton dhcpOnRadio;
+        private RadioButton inputSerialRadio;
         private TabControl InterfaceTabControl;
         private TabPage LanTab;
         private TabPage SerialTab;
@@ -107,7 +107,7 @@ namespace BelreNia
         private Label versionLabel;
         private Label titleLabel;
         private Button resetButton;
-        private GroupBox accessPointGroup;
+        private GroupBox iSerialGroup;
         private RadioButton currentSerialRadio;
         private GroupBox securityGroup;
         private Label keyLabel;
@@ -210,7 +210,7 @@ namespace BelreNia
         private Label configValueLabel;
         private TextBox networkNameTextBox;
         private ComboBox securityTypeComboBox;
-        private RadioButton inputSerialRadio;
+        private RadioButton printerSerialRadio;
         private Panel inputSerialPanel;
         private ComboBox BaudRateComboBox;
         private ComboBox DataLengthComboBox;
