@@ -77,7 +77,7 @@ public class JobTests
         {
             // Over USB the WLAN tab shows the wireless fields, their lists among them.
             h.OnUi(() => h.Field<TabControl>("InterfaceTabControl").SelectedIndex = 1);
-            Type(h, "networkNameTextBox", "Warehouse");
+            Type(h, "ssidTextBox", "Warehouse");
             Type(h, "dhcpTimeTextBox", "301");
             File.Delete(FormHarness.Log);
             h.Click("applyButton");
@@ -90,10 +90,10 @@ public class JobTests
                 h.MessagesShown().Skip(1));
             Assert.Matches("set WL 35 = Warehouse\n(.*\n)*.*set WL 68 = 45\n(.*\n)*.*reset command\n", FormHarness.Logged());
 
-            Type(h, "networkNameTextBox", "");
+            Type(h, "ssidTextBox", "");
             Type(h, "dhcpTimeTextBox", "");
             h.Click("ScanButton");
-            Assert.Equal("Warehouse", Text(h, "networkNameTextBox"));
+            Assert.Equal("Warehouse", Text(h, "ssidTextBox"));
             Assert.Equal("45", Text(h, "dhcpTimeTextBox"));
             Assert.Equal(new string[0], h.MessagesShown().Skip(3));
         }
@@ -159,7 +159,7 @@ public class JobTests
         using (FormHarness h = Read("4 | BT001 | BT printer | 65 | 0 | 2.50 | A1B2C3D4 | ok | BT128=4321"))
         {
             Type(h, "passkeyTextBox", "9999");
-            h.Click("scanButton");
+            h.Click("deviceScanButton");
             Assert.Equal("4321", Text(h, "passkeyTextBox"));
             Assert.Empty(h.MessagesShown());
         }
@@ -245,7 +245,7 @@ public class JobTests
             // the apply button and the settings tabs that hold the other two are disabled.
             Assert.False(h.OnUi(() => h.Field<Button>("applyButton").Enabled));
             Assert.False(h.OnUi(() => h.Field<TabControl>("InterfaceTabControl").Enabled));
-            Assert.False(h.OnUi(() => h.Field<Button>("resetButton").CanSelect || h.Field<Button>("scanButton").CanSelect));
+            Assert.False(h.OnUi(() => h.Field<Button>("resetButton").CanSelect || h.Field<Button>("deviceScanButton").CanSelect));
         }
     }
 

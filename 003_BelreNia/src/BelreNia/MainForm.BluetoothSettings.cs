@@ -530,8 +530,8 @@ namespace BelreNia {
                     }
 
                     if (DeviceInfo.lanInfo.SSID.itemEnabled) {
-                        if (networkNameTextBox.Text.Length != 0) {
-                            byte[] value = System.Text.Encoding.ASCII.GetBytes(networkNameTextBox.Text);
+                        if (ssidTextBox.Text.Length != 0) {
+                            byte[] value = System.Text.Encoding.ASCII.GetBytes(ssidTextBox.Text);
                             byte[] command = BuildLanInfoCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_WL_SSID, value).ToArray();
                             OutgoingBuffer.AddRange(command);
                         }
@@ -559,7 +559,7 @@ namespace BelreNia {
                             break;
                         case 2:     // WPA-PSK
                         case 3:     // WPA2-PSK
-                            KeyValuePair<int, string> encryption = (KeyValuePair<int, string>)(optionCombo.SelectedItem);
+                            KeyValuePair<int, string> encryption = (KeyValuePair<int, string>)(cipherTypeComboBox.SelectedItem);
                             if (protocol.Key == 2) {
                                 // Encryption key 1 chooses the first code of each pair; any other
                                 // key chooses the second.
@@ -586,11 +586,11 @@ namespace BelreNia {
                     }
 
                     if (DeviceInfo.lanInfo.NetworkKey.itemEnabled) {
-                        if (ConfigValueBox.Visible) {
+                        if (NetworkKeyTextBox.Visible) {
                             // The placeholder text for a protected key is not sent, so a key the
                             // user has not retyped stays unchanged on the device.
-                            if (ConfigValueBox.Text != Resources.RO_TEXT_PROTECTED_KEY) {
-                                byte[] value = System.Text.Encoding.ASCII.GetBytes(ConfigValueBox.Text);
+                            if (NetworkKeyTextBox.Text != Resources.RO_TEXT_PROTECTED_KEY) {
+                                byte[] value = System.Text.Encoding.ASCII.GetBytes(NetworkKeyTextBox.Text);
                                 byte[] command = BuildLanInfoCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_WL_NetworkKey, value).ToArray();
                                 OutgoingBuffer.AddRange(command);
                             }
@@ -598,28 +598,28 @@ namespace BelreNia {
                     }
 
                     if (DeviceInfo.lanInfo.User.itemEnabled) {
-                        if (gatewayTextBox.Visible) {
-                            byte[] value = System.Text.Encoding.ASCII.GetBytes(gatewayTextBox.Text);
+                        if (userTextBox.Visible) {
+                            byte[] value = System.Text.Encoding.ASCII.GetBytes(userTextBox.Text);
                             byte[] command = BuildLanInfoCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_WL_USERNAME, value).ToArray();
                             OutgoingBuffer.AddRange(command);
                         }
                     }
 
                     if (DeviceInfo.lanInfo.Password.itemEnabled) {
-                        if (netmaskTextBox.Visible) {
-                            byte[] value = System.Text.Encoding.ASCII.GetBytes(netmaskTextBox.Text);
+                        if (passwordTextBox.Visible) {
+                            byte[] value = System.Text.Encoding.ASCII.GetBytes(passwordTextBox.Text);
                             byte[] command = BuildLanInfoCommand(Command.PARAM_SET, Command.FW_SETTING_NUM_WL_PASSWORD, value).ToArray();
                             OutgoingBuffer.AddRange(command);
                         }
                     }
 
                     if (DeviceInfo.lanInfo.WEPKey.itemEnabled) {
-                        if (dnsTextBox.Visible) {
+                        if (wepKeyTextBox.Visible) {
                             // The value starts with the operation-mode key, followed by the text
                             // of the key box.
                             KeyValuePair<int, string> selected = (KeyValuePair<int, string>)(OperationModeComboBox.SelectedItem);
                             byte[] prefix = { (byte)selected.Key, };
-                            byte[] keyBytes = System.Text.Encoding.ASCII.GetBytes(dnsTextBox.Text);
+                            byte[] keyBytes = System.Text.Encoding.ASCII.GetBytes(wepKeyTextBox.Text);
                             byte[] value = new byte[prefix.Length + keyBytes.Length];
                             Buffer.BlockCopy(prefix, 0, value, 0, prefix.Length);
                             Buffer.BlockCopy(keyBytes, 0, value, prefix.Length, keyBytes.Length);

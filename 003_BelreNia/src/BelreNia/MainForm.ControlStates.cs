@@ -26,13 +26,13 @@ namespace BelreNia
                 // to a disabled input.
                 this.deviceNameBox.Enabled = DeviceInfo.btInfo.deviceName.itemEnabled;
                 this.settingLabel.Enabled = DeviceInfo.btInfo.deviceName.itemEnabled;
-                this.protocolLabel.Enabled = DeviceInfo.btInfo.deviceName.itemEnabled;
+                this.deviceNameNoteLabel.Enabled = DeviceInfo.btInfo.deviceName.itemEnabled;
                 if (DeviceInfo.btInfo.deviceName.itemEnabled == false)
                 {
                     this.deviceNameBox.Text = "";
                 }
                 this.securityModeCombo.Enabled = DeviceInfo.btInfo.securityMode.itemEnabled;
-                this.keyIndexLabel.Enabled = DeviceInfo.btInfo.securityMode.itemEnabled;
+                this.securityModeLabel.Enabled = DeviceInfo.btInfo.securityMode.itemEnabled;
                 if (DeviceInfo.btInfo.securityMode.itemEnabled == false)
                 {
                     // Setting DataSource to null empties the list. BindBluetoothLists rebinds it
@@ -41,8 +41,8 @@ namespace BelreNia
                 }
                 this.passkeyTextBox.Enabled = DeviceInfo.btInfo.pinCode.itemEnabled;
                 this.pinLabel.Enabled = DeviceInfo.btInfo.pinCode.itemEnabled;
-                this.deviceNameLabel.Enabled = DeviceInfo.btInfo.pinCode.itemEnabled;
-                this.scanButton.Enabled = DeviceInfo.btInfo.pinCode.itemEnabled;
+                this.pinCodeNoteLabel.Enabled = DeviceInfo.btInfo.pinCode.itemEnabled;
+                this.deviceScanButton.Enabled = DeviceInfo.btInfo.pinCode.itemEnabled;
                 if (DeviceInfo.btInfo.pinCode.itemEnabled == false)
                 {
                     this.passkeyTextBox.Text = "";
@@ -60,7 +60,7 @@ namespace BelreNia
                     this.iosAutoConnectCombo.DataSource = null;
                 }
                 this.profileModeCombo.Enabled = DeviceInfo.btInfo.profileMode.itemEnabled;
-                this.hostLabel.Enabled = DeviceInfo.btInfo.profileMode.itemEnabled;
+                this.profileModeLabel.Enabled = DeviceInfo.btInfo.profileMode.itemEnabled;
                 if (DeviceInfo.btInfo.profileMode.itemEnabled == false)
                 {
                     this.profileModeCombo.DataSource = null;
@@ -78,7 +78,7 @@ namespace BelreNia
             {
 
                 this.SaveDhcpComboBox.Enabled = DeviceInfo.lanInfo.saveDHCPinfo.itemEnabled;
-                this.dhcpLabel.Enabled = DeviceInfo.lanInfo.saveDHCPinfo.itemEnabled;
+                this.saveDhcpLabel.Enabled = DeviceInfo.lanInfo.saveDHCPinfo.itemEnabled;
                 if (DeviceInfo.lanInfo.saveDHCPinfo.itemEnabled == false)
                 {
                     // SelectedIndex -1 leaves the combo box with no selection while keeping its
@@ -88,14 +88,14 @@ namespace BelreNia
                 }
                 this.dhcpTimeTextBox.Enabled = DeviceInfo.lanInfo.DHCPTimeout.itemEnabled;
                 this.dhcpTimeoutLabel.Enabled = DeviceInfo.lanInfo.DHCPTimeout.itemEnabled;
-                this.dhcpLabel2.Enabled = DeviceInfo.lanInfo.DHCPTimeout.itemEnabled;
+                this.dhcpTimeoutNoteLabel.Enabled = DeviceInfo.lanInfo.DHCPTimeout.itemEnabled;
                 if (DeviceInfo.lanInfo.DHCPTimeout.itemEnabled == false)
                 {
                     this.dhcpTimeTextBox.Text = "";
                 }
                 this.receiveTimeoutTextBox.Enabled = DeviceInfo.lanInfo.receiveTimeout.itemEnabled;
-                this.channelLabel.Enabled = DeviceInfo.lanInfo.receiveTimeout.itemEnabled;
-                this.securityLabel.Enabled = DeviceInfo.lanInfo.receiveTimeout.itemEnabled;
+                this.receiveTimeoutLabel.Enabled = DeviceInfo.lanInfo.receiveTimeout.itemEnabled;
+                this.receiveTimeoutNoteLabel.Enabled = DeviceInfo.lanInfo.receiveTimeout.itemEnabled;
                 if (DeviceInfo.lanInfo.receiveTimeout.itemEnabled == false)
                 {
                     this.receiveTimeoutTextBox.Text = "";
@@ -109,35 +109,35 @@ namespace BelreNia
                     // therefore hidden as well as greyed out, and each label follows the same flag
                     // as its input.
                     this.OperationModeComboBox.Visible = DeviceInfo.lanInfo.OperationMode.itemEnabled;
-                    this.logLabel.Visible = DeviceInfo.lanInfo.OperationMode.itemEnabled;
-                    this.networkNameTextBox.Visible = DeviceInfo.lanInfo.SSID.itemEnabled;
-                    this.passphraseLabel.Visible = DeviceInfo.lanInfo.SSID.itemEnabled;
+                    this.operationModeLabel.Visible = DeviceInfo.lanInfo.OperationMode.itemEnabled;
+                    this.ssidTextBox.Visible = DeviceInfo.lanInfo.SSID.itemEnabled;
+                    this.ssidLabel.Visible = DeviceInfo.lanInfo.SSID.itemEnabled;
                     this.GhzChannelComboBox.Visible = DeviceInfo.lanInfo.GHzChannel.itemEnabled;
-                    this.accessKeyLabel.Visible = DeviceInfo.lanInfo.GHzChannel.itemEnabled;
+                    this.ghzChannelLabel.Visible = DeviceInfo.lanInfo.GHzChannel.itemEnabled;
                     this.SecurityProtocolComboBox.Visible = DeviceInfo.lanInfo.SecurityProtocols.itemEnabled;
-                    this.networkNameLabel.Visible = DeviceInfo.lanInfo.SecurityProtocols.itemEnabled;
-                    this.optionCombo.Visible = DeviceInfo.lanInfo.Cliphertype.itemEnabled;
-                    this.optionLabel.Visible = DeviceInfo.lanInfo.Cliphertype.itemEnabled;
-                    this.ConfigValueBox.Visible = DeviceInfo.lanInfo.NetworkKey.itemEnabled;
-                    this.configValueLabel.Visible = DeviceInfo.lanInfo.NetworkKey.itemEnabled;
+                    this.securityProtocolLabel.Visible = DeviceInfo.lanInfo.SecurityProtocols.itemEnabled;
+                    this.cipherTypeComboBox.Visible = DeviceInfo.lanInfo.Cliphertype.itemEnabled;
+                    this.cipherTypeLabel.Visible = DeviceInfo.lanInfo.Cliphertype.itemEnabled;
+                    this.NetworkKeyTextBox.Visible = DeviceInfo.lanInfo.NetworkKey.itemEnabled;
+                    this.networkKeyLabel.Visible = DeviceInfo.lanInfo.NetworkKey.itemEnabled;
                     this.AuthenticationComboBox.Visible = DeviceInfo.lanInfo.Authentication.itemEnabled;
-                    this.portFieldLabel.Visible = DeviceInfo.lanInfo.Authentication.itemEnabled;
-                    this.gatewayTextBox.Visible = DeviceInfo.lanInfo.User.itemEnabled;
-                    this.dnsFieldLabel.Visible = DeviceInfo.lanInfo.User.itemEnabled;
-                    this.netmaskTextBox.Visible = DeviceInfo.lanInfo.Password.itemEnabled;
-                    this.gatewayFieldLabel.Visible = DeviceInfo.lanInfo.Password.itemEnabled;
-                    this.ipAddressTextBox.Visible = DeviceInfo.lanInfo.AnonymousID.itemEnabled;
-                    this.ipAddressLabel.Visible = DeviceInfo.lanInfo.AnonymousID.itemEnabled;
-                    this.securityTypeComboBox.Visible = DeviceInfo.lanInfo.typeWEP.itemEnabled;
-                    this.baudLabel.Visible = DeviceInfo.lanInfo.typeWEP.itemEnabled;
+                    this.authenticationLabel.Visible = DeviceInfo.lanInfo.Authentication.itemEnabled;
+                    this.userTextBox.Visible = DeviceInfo.lanInfo.User.itemEnabled;
+                    this.userLabel.Visible = DeviceInfo.lanInfo.User.itemEnabled;
+                    this.passwordTextBox.Visible = DeviceInfo.lanInfo.Password.itemEnabled;
+                    this.passwordLabel.Visible = DeviceInfo.lanInfo.Password.itemEnabled;
+                    this.anonymousIdTextBox.Visible = DeviceInfo.lanInfo.AnonymousID.itemEnabled;
+                    this.anonymousIdLabel.Visible = DeviceInfo.lanInfo.AnonymousID.itemEnabled;
+                    this.wepTypeComboBox.Visible = DeviceInfo.lanInfo.typeWEP.itemEnabled;
+                    this.wepTypeLabel.Visible = DeviceInfo.lanInfo.typeWEP.itemEnabled;
                     this.EncryptionTypeComboBox.Visible = DeviceInfo.lanInfo.typeEncord.itemEnabled;
-                    this.stopBitsLabel.Visible = DeviceInfo.lanInfo.typeEncord.itemEnabled;
+                    this.encryptionTypeLabel.Visible = DeviceInfo.lanInfo.typeEncord.itemEnabled;
                     this.WepKeyIndexComboBox.Visible = DeviceInfo.lanInfo.WEPKeyIndex.itemEnabled;
-                    this.parityLabel.Visible = DeviceInfo.lanInfo.WEPKeyIndex.itemEnabled;
-                    this.dnsTextBox.Visible = DeviceInfo.lanInfo.WEPKey.itemEnabled;
-                    this.dataBitsLabel.Visible = DeviceInfo.lanInfo.WEPKey.itemEnabled;
+                    this.wepKeyIndexLabel.Visible = DeviceInfo.lanInfo.WEPKeyIndex.itemEnabled;
+                    this.wepKeyTextBox.Visible = DeviceInfo.lanInfo.WEPKey.itemEnabled;
+                    this.wepKeyLabel.Visible = DeviceInfo.lanInfo.WEPKey.itemEnabled;
                     this.DhcpModeComboBox.Visible = DeviceInfo.lanInfo.DHCP.itemEnabled;
-                    this.securityTypeLabel.Visible = DeviceInfo.lanInfo.DHCP.itemEnabled;
+                    this.dhcpModeLabel.Visible = DeviceInfo.lanInfo.DHCP.itemEnabled;
                     // Each of the three octet groups is shown or hidden as a whole by its own
                     // helper. The Enabled and Text changes for the four boxes in each group follow
                     // further down.
@@ -152,91 +152,91 @@ namespace BelreNia
                     resetButton.Visible = false;
 
                     this.OperationModeComboBox.Enabled = DeviceInfo.lanInfo.OperationMode.itemEnabled;
-                    this.logLabel.Enabled = DeviceInfo.lanInfo.OperationMode.itemEnabled;
+                    this.operationModeLabel.Enabled = DeviceInfo.lanInfo.OperationMode.itemEnabled;
                     if (DeviceInfo.lanInfo.OperationMode.itemEnabled == false)
                     {
                         this.OperationModeComboBox.DataSource = null;
                     }
-                    this.networkNameTextBox.Enabled = DeviceInfo.lanInfo.SSID.itemEnabled;
-                    this.passphraseLabel.Enabled = DeviceInfo.lanInfo.SSID.itemEnabled;
+                    this.ssidTextBox.Enabled = DeviceInfo.lanInfo.SSID.itemEnabled;
+                    this.ssidLabel.Enabled = DeviceInfo.lanInfo.SSID.itemEnabled;
                     if (DeviceInfo.lanInfo.SSID.itemEnabled == false)
                     {
-                        this.networkNameTextBox.Text = "";
+                        this.ssidTextBox.Text = "";
                     }
                     this.GhzChannelComboBox.Enabled = DeviceInfo.lanInfo.GHzChannel.itemEnabled;
-                    this.accessKeyLabel.Enabled = DeviceInfo.lanInfo.GHzChannel.itemEnabled;
+                    this.ghzChannelLabel.Enabled = DeviceInfo.lanInfo.GHzChannel.itemEnabled;
                     if (DeviceInfo.lanInfo.GHzChannel.itemEnabled == false)
                     {
                         this.GhzChannelComboBox.DataSource = null;
                     }
                     this.SecurityProtocolComboBox.Enabled = DeviceInfo.lanInfo.SecurityProtocols.itemEnabled;
-                    this.networkNameLabel.Enabled = DeviceInfo.lanInfo.SecurityProtocols.itemEnabled;
+                    this.securityProtocolLabel.Enabled = DeviceInfo.lanInfo.SecurityProtocols.itemEnabled;
                     if (DeviceInfo.lanInfo.SecurityProtocols.itemEnabled == false)
                     {
                         this.SecurityProtocolComboBox.DataSource = null;
                     }
-                    this.optionCombo.Enabled = DeviceInfo.lanInfo.Cliphertype.itemEnabled;
-                    this.optionLabel.Enabled = DeviceInfo.lanInfo.Cliphertype.itemEnabled;
+                    this.cipherTypeComboBox.Enabled = DeviceInfo.lanInfo.Cliphertype.itemEnabled;
+                    this.cipherTypeLabel.Enabled = DeviceInfo.lanInfo.Cliphertype.itemEnabled;
                     if (DeviceInfo.lanInfo.Cliphertype.itemEnabled == false)
                     {
-                        this.optionCombo.DataSource = null;
+                        this.cipherTypeComboBox.DataSource = null;
                     }
-                    this.ConfigValueBox.Enabled = DeviceInfo.lanInfo.NetworkKey.itemEnabled;
-                    this.configValueLabel.Enabled = DeviceInfo.lanInfo.NetworkKey.itemEnabled;
+                    this.NetworkKeyTextBox.Enabled = DeviceInfo.lanInfo.NetworkKey.itemEnabled;
+                    this.networkKeyLabel.Enabled = DeviceInfo.lanInfo.NetworkKey.itemEnabled;
                     if (DeviceInfo.lanInfo.NetworkKey.itemEnabled == false)
                     {
-                        this.ConfigValueBox.Text = "";
+                        this.NetworkKeyTextBox.Text = "";
                     }
                     this.AuthenticationComboBox.Enabled = DeviceInfo.lanInfo.Authentication.itemEnabled;
-                    this.portFieldLabel.Enabled = DeviceInfo.lanInfo.Authentication.itemEnabled;
+                    this.authenticationLabel.Enabled = DeviceInfo.lanInfo.Authentication.itemEnabled;
                     if (DeviceInfo.lanInfo.Authentication.itemEnabled == false)
                     {
                         this.AuthenticationComboBox.DataSource = null;
                     }
-                    this.gatewayTextBox.Enabled = DeviceInfo.lanInfo.User.itemEnabled;
-                    this.dnsFieldLabel.Enabled = DeviceInfo.lanInfo.User.itemEnabled;
+                    this.userTextBox.Enabled = DeviceInfo.lanInfo.User.itemEnabled;
+                    this.userLabel.Enabled = DeviceInfo.lanInfo.User.itemEnabled;
                     if (DeviceInfo.lanInfo.User.itemEnabled == false)
                     {
-                        this.gatewayTextBox.Text = "";
+                        this.userTextBox.Text = "";
                     }
-                    this.netmaskTextBox.Enabled = DeviceInfo.lanInfo.Password.itemEnabled;
-                    this.gatewayFieldLabel.Enabled = DeviceInfo.lanInfo.Password.itemEnabled;
+                    this.passwordTextBox.Enabled = DeviceInfo.lanInfo.Password.itemEnabled;
+                    this.passwordLabel.Enabled = DeviceInfo.lanInfo.Password.itemEnabled;
                     if (DeviceInfo.lanInfo.Password.itemEnabled == false)
                     {
-                        this.netmaskTextBox.Text = "";
+                        this.passwordTextBox.Text = "";
                     }
-                    this.ipAddressTextBox.Enabled = DeviceInfo.lanInfo.AnonymousID.itemEnabled;
-                    this.ipAddressLabel.Enabled = DeviceInfo.lanInfo.AnonymousID.itemEnabled;
+                    this.anonymousIdTextBox.Enabled = DeviceInfo.lanInfo.AnonymousID.itemEnabled;
+                    this.anonymousIdLabel.Enabled = DeviceInfo.lanInfo.AnonymousID.itemEnabled;
                     if (DeviceInfo.lanInfo.AnonymousID.itemEnabled == false)
                     {
-                        this.ipAddressTextBox.Text = "";
+                        this.anonymousIdTextBox.Text = "";
                     }
-                    this.securityTypeComboBox.Enabled = DeviceInfo.lanInfo.typeWEP.itemEnabled;
-                    this.baudLabel.Enabled = DeviceInfo.lanInfo.typeWEP.itemEnabled;
+                    this.wepTypeComboBox.Enabled = DeviceInfo.lanInfo.typeWEP.itemEnabled;
+                    this.wepTypeLabel.Enabled = DeviceInfo.lanInfo.typeWEP.itemEnabled;
                     if (DeviceInfo.lanInfo.typeWEP.itemEnabled == false)
                     {
-                        this.securityTypeComboBox.DataSource = null;
+                        this.wepTypeComboBox.DataSource = null;
                     }
                     this.EncryptionTypeComboBox.Enabled = DeviceInfo.lanInfo.typeEncord.itemEnabled;
-                    this.stopBitsLabel.Enabled = DeviceInfo.lanInfo.typeEncord.itemEnabled;
+                    this.encryptionTypeLabel.Enabled = DeviceInfo.lanInfo.typeEncord.itemEnabled;
                     if (DeviceInfo.lanInfo.typeEncord.itemEnabled == false)
                     {
                         this.EncryptionTypeComboBox.DataSource = null;
                     }
                     this.WepKeyIndexComboBox.Enabled = DeviceInfo.lanInfo.WEPKeyIndex.itemEnabled;
-                    this.parityLabel.Enabled = DeviceInfo.lanInfo.WEPKeyIndex.itemEnabled;
+                    this.wepKeyIndexLabel.Enabled = DeviceInfo.lanInfo.WEPKeyIndex.itemEnabled;
                     if (DeviceInfo.lanInfo.WEPKeyIndex.itemEnabled == false)
                     {
                         this.WepKeyIndexComboBox.DataSource = null;
                     }
-                    this.dnsTextBox.Enabled = DeviceInfo.lanInfo.WEPKey.itemEnabled;
-                    this.dataBitsLabel.Enabled = DeviceInfo.lanInfo.WEPKey.itemEnabled;
+                    this.wepKeyTextBox.Enabled = DeviceInfo.lanInfo.WEPKey.itemEnabled;
+                    this.wepKeyLabel.Enabled = DeviceInfo.lanInfo.WEPKey.itemEnabled;
                     if (DeviceInfo.lanInfo.WEPKey.itemEnabled == false)
                     {
-                        this.dnsTextBox.Text = "";
+                        this.wepKeyTextBox.Text = "";
                     }
                     this.DhcpModeComboBox.Enabled = DeviceInfo.lanInfo.DHCP.itemEnabled;
-                    this.securityTypeLabel.Enabled = DeviceInfo.lanInfo.DHCP.itemEnabled;
+                    this.dhcpModeLabel.Enabled = DeviceInfo.lanInfo.DHCP.itemEnabled;
                     if (DeviceInfo.lanInfo.DHCP.itemEnabled == false)
                     {
                         this.DhcpModeComboBox.DataSource = null;
@@ -299,78 +299,78 @@ namespace BelreNia
 
                     this.OperationModeComboBox.Enabled = false;
                     this.OperationModeComboBox.Hide();
-                    this.logLabel.Enabled = false;
-                    this.logLabel.Hide();
+                    this.operationModeLabel.Enabled = false;
+                    this.operationModeLabel.Hide();
                     this.OperationModeComboBox.DataSource = null;
-                    this.networkNameTextBox.Enabled = false;
-                    this.networkNameTextBox.Hide();
-                    this.passphraseLabel.Enabled = false;
-                    this.passphraseLabel.Hide();
-                    this.networkNameTextBox.Text = "";
+                    this.ssidTextBox.Enabled = false;
+                    this.ssidTextBox.Hide();
+                    this.ssidLabel.Enabled = false;
+                    this.ssidLabel.Hide();
+                    this.ssidTextBox.Text = "";
                     this.GhzChannelComboBox.Enabled = false;
                     this.GhzChannelComboBox.Hide();
-                    this.accessKeyLabel.Enabled = false;
-                    this.accessKeyLabel.Hide();
+                    this.ghzChannelLabel.Enabled = false;
+                    this.ghzChannelLabel.Hide();
                     this.GhzChannelComboBox.DataSource = null;
                     this.SecurityProtocolComboBox.Enabled = false;
                     this.SecurityProtocolComboBox.Hide();
-                    this.networkNameLabel.Enabled = false;
-                    this.networkNameLabel.Hide();
+                    this.securityProtocolLabel.Enabled = false;
+                    this.securityProtocolLabel.Hide();
                     this.SecurityProtocolComboBox.DataSource = null;
-                    this.optionCombo.Enabled = false;
-                    this.optionCombo.Hide();
-                    this.optionLabel.Enabled = false;
-                    this.optionLabel.Hide();
-                    this.optionCombo.DataSource = null;
-                    this.ConfigValueBox.Enabled = false;
-                    this.ConfigValueBox.Hide();
-                    this.configValueLabel.Enabled = false;
-                    this.configValueLabel.Hide();
-                    this.ConfigValueBox.Text = "";
+                    this.cipherTypeComboBox.Enabled = false;
+                    this.cipherTypeComboBox.Hide();
+                    this.cipherTypeLabel.Enabled = false;
+                    this.cipherTypeLabel.Hide();
+                    this.cipherTypeComboBox.DataSource = null;
+                    this.NetworkKeyTextBox.Enabled = false;
+                    this.NetworkKeyTextBox.Hide();
+                    this.networkKeyLabel.Enabled = false;
+                    this.networkKeyLabel.Hide();
+                    this.NetworkKeyTextBox.Text = "";
                     this.AuthenticationComboBox.Enabled = false;
                     this.AuthenticationComboBox.Hide();
-                    this.portFieldLabel.Enabled = false;
-                    this.portFieldLabel.Hide();
+                    this.authenticationLabel.Enabled = false;
+                    this.authenticationLabel.Hide();
                     this.AuthenticationComboBox.DataSource = null;
-                    this.gatewayTextBox.Enabled = false;
-                    this.gatewayTextBox.Hide();
-                    this.dnsFieldLabel.Enabled = false;
-                    this.dnsFieldLabel.Hide();
-                    this.gatewayTextBox.Text = "";
-                    this.netmaskTextBox.Enabled = false;
-                    this.netmaskTextBox.Hide();
-                    this.gatewayFieldLabel.Enabled = false;
-                    this.gatewayFieldLabel.Hide();
-                    this.netmaskTextBox.Text = "";
-                    this.ipAddressTextBox.Enabled = false;
-                    this.ipAddressTextBox.Hide();
-                    this.ipAddressLabel.Enabled = false;
-                    this.ipAddressLabel.Hide();
-                    this.ipAddressTextBox.Text = "";
-                    this.securityTypeComboBox.Enabled = false;
-                    this.securityTypeComboBox.Hide();
-                    this.baudLabel.Enabled = false;
-                    this.baudLabel.Hide();
-                    this.securityTypeComboBox.DataSource = null;
+                    this.userTextBox.Enabled = false;
+                    this.userTextBox.Hide();
+                    this.userLabel.Enabled = false;
+                    this.userLabel.Hide();
+                    this.userTextBox.Text = "";
+                    this.passwordTextBox.Enabled = false;
+                    this.passwordTextBox.Hide();
+                    this.passwordLabel.Enabled = false;
+                    this.passwordLabel.Hide();
+                    this.passwordTextBox.Text = "";
+                    this.anonymousIdTextBox.Enabled = false;
+                    this.anonymousIdTextBox.Hide();
+                    this.anonymousIdLabel.Enabled = false;
+                    this.anonymousIdLabel.Hide();
+                    this.anonymousIdTextBox.Text = "";
+                    this.wepTypeComboBox.Enabled = false;
+                    this.wepTypeComboBox.Hide();
+                    this.wepTypeLabel.Enabled = false;
+                    this.wepTypeLabel.Hide();
+                    this.wepTypeComboBox.DataSource = null;
                     this.EncryptionTypeComboBox.Enabled = false;
                     this.EncryptionTypeComboBox.Hide();
-                    this.stopBitsLabel.Enabled = false;
-                    this.stopBitsLabel.Hide();
+                    this.encryptionTypeLabel.Enabled = false;
+                    this.encryptionTypeLabel.Hide();
                     this.EncryptionTypeComboBox.DataSource = null;
                     this.WepKeyIndexComboBox.Enabled = false;
                     this.WepKeyIndexComboBox.Hide();
-                    this.parityLabel.Enabled = false;
-                    this.parityLabel.Hide();
+                    this.wepKeyIndexLabel.Enabled = false;
+                    this.wepKeyIndexLabel.Hide();
                     this.WepKeyIndexComboBox.DataSource = null;
-                    this.dnsTextBox.Enabled = false;
-                    this.dnsTextBox.Hide();
-                    this.dataBitsLabel.Enabled = false;
-                    this.dataBitsLabel.Hide();
-                    this.dnsTextBox.Text = "";
+                    this.wepKeyTextBox.Enabled = false;
+                    this.wepKeyTextBox.Hide();
+                    this.wepKeyLabel.Enabled = false;
+                    this.wepKeyLabel.Hide();
+                    this.wepKeyTextBox.Text = "";
                     this.DhcpModeComboBox.Enabled = false;
                     this.DhcpModeComboBox.Hide();
-                    this.securityTypeLabel.Enabled = false;
-                    this.securityTypeLabel.Hide();
+                    this.dhcpModeLabel.Enabled = false;
+                    this.dhcpModeLabel.Hide();
                     this.DhcpModeComboBox.DataSource = null;
                     this.versionFieldLabel.Enabled = false;
                     this.countryFieldLabel.Enabled = false;
@@ -454,12 +454,12 @@ namespace BelreNia
                 {
                     this.BaudRateComboBox.SelectedIndex = -1;
                 }
-                this.DataLengthComboBox.Enabled = DeviceInfo.serialInfo.parity.itemEnabled;
-                this.parityLabel2.Enabled = DeviceInfo.serialInfo.parity.itemEnabled;
+                this.ParityComboBox.Enabled = DeviceInfo.serialInfo.parity.itemEnabled;
+                this.parityLabel.Enabled = DeviceInfo.serialInfo.parity.itemEnabled;
                 if ((DeviceInfo.serialInfo.parity.itemEnabled == false)
                     || ((DeviceInfo.serialInfo.parity.itemEnabled == false) && (DeviceInfo.serialInfo.parity.items.Count == 0)))
                 {
-                    this.DataLengthComboBox.SelectedIndex = -1;
+                    this.ParityComboBox.SelectedIndex = -1;
                 }
                 this.BusyConditionsComboBox.Enabled = DeviceInfo.serialInfo.busyConditions.itemEnabled;
                 this.busyConditionsLabel.Enabled = DeviceInfo.serialInfo.busyConditions.itemEnabled;
@@ -480,13 +480,13 @@ namespace BelreNia
                     this.PrinterBusyComboBox.SelectedIndex = -1;
                 }
                 this.HostBusyComboBox.Enabled = DeviceInfo.serialInfo.hostBusy.itemEnabled;
-                this.breakLabel.Enabled = DeviceInfo.serialInfo.hostBusy.itemEnabled;
+                this.hostBusyLabel.Enabled = DeviceInfo.serialInfo.hostBusy.itemEnabled;
                 if (DeviceInfo.serialInfo.hostBusy.itemEnabled == false)
                 {
                     this.HostBusyComboBox.SelectedIndex = -1;
                 }
                 this.BreakComboBox.Enabled = DeviceInfo.serialInfo.Break.itemEnabled;
-                this.bandLabel.Enabled = DeviceInfo.serialInfo.Break.itemEnabled;
+                this.breakLabel.Enabled = DeviceInfo.serialInfo.Break.itemEnabled;
                 if (DeviceInfo.serialInfo.Break.itemEnabled == false)
                 {
                     this.BreakComboBox.SelectedIndex = -1;

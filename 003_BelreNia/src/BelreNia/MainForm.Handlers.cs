@@ -91,7 +91,7 @@ namespace BelreNia
                 }
 
                 BaseInfo.infoList[] items = SerialItems();
-                ComboBox[] combos = { BaudRateComboBox, DataLengthComboBox, BusyConditionsComboBox, FlowControlComboBox,
+                ComboBox[] combos = { BaudRateComboBox, ParityComboBox, BusyConditionsComboBox, FlowControlComboBox,
                                       PrinterBusyComboBox, HostBusyComboBox, BreakComboBox, BusyThresholdComboBox };
                 byte[][] fields = { FileCommandData.baudRate, FileCommandData.parity, FileCommandData.busyControl, FileCommandData.flowControl,
                                     FileCommandData.printerBusy, FileCommandData.hostBusy, FileCommandData.Break, FileCommandData.busyThreshold };
@@ -308,7 +308,7 @@ namespace BelreNia
             firstSelection = true;
         }
 
-        private void DataLengthChanged(object sender, EventArgs e)
+        private void ParityChanged(object sender, EventArgs e)
         {
             firstSelection = true;
         }

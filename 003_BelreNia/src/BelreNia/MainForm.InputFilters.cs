@@ -8,9 +8,9 @@ namespace BelreNia
     {
         private void SelectAllOnEnter(Object sender, EventArgs e)
         {
-            if (ConfigValueBox.Text == "192.168.XXX.XXX")
+            if (NetworkKeyTextBox.Text == "192.168.XXX.XXX")
             {
-                ConfigValueBox.SelectAll();
+                NetworkKeyTextBox.SelectAll();
             }
         }
 

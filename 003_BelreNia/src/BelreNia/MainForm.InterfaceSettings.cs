@@ -47,7 +47,7 @@ namespace BelreNia
                 {
                     bool flg = (receivedData.receiveTimeout != "");
                     receiveTimeoutTextBox.Enabled = flg;
-                    channelLabel.Enabled = flg;
+                    receiveTimeoutLabel.Enabled = flg;
                     receiveTimeoutTextBox.Text = receivedData.receiveTimeout;
                 }
 
@@ -109,11 +109,11 @@ namespace BelreNia
                     // received.
                     if (receivedData.SSID == null)
                     {
-                        networkNameTextBox.Text = DeviceInfo.lanInfo.SSID.defaultVal;
+                        ssidTextBox.Text = DeviceInfo.lanInfo.SSID.defaultVal;
                     }
                     else
                     {
-                        networkNameTextBox.Text = receivedData.SSID;
+                        ssidTextBox.Text = receivedData.SSID;
                     }
                 }
 
@@ -131,38 +131,38 @@ namespace BelreNia
                         if (str == CommandStr.WLAN_SEC_PROT_0)
                         {
                             SecurityProtocolComboBox.SelectedIndex = 0;
-                            ConfigValueBox.Text = "";
+                            NetworkKeyTextBox.Text = "";
                         }
                         else if (str == CommandStr.WLAN_SEC_PROT_9)
                         {
                             // Protocols 9 to 12 fill the key index box from its default and not
                             // from received data.
                             SecurityProtocolComboBox.SelectedIndex = 1;
-                            optionCombo.SelectedIndex = 0;
-                            ConfigValueBox.Text = DeviceInfo.lanInfo.WEPKeyIndex.defaultVal;
+                            cipherTypeComboBox.SelectedIndex = 0;
+                            NetworkKeyTextBox.Text = DeviceInfo.lanInfo.WEPKeyIndex.defaultVal;
                         }
                         else if (str == CommandStr.WLAN_SEC_PROT_10)
                         {
                             SecurityProtocolComboBox.SelectedIndex = 1;
-                            optionCombo.SelectedIndex = 1;
-                            ConfigValueBox.Text = DeviceInfo.lanInfo.WEPKeyIndex.defaultVal;
+                            cipherTypeComboBox.SelectedIndex = 1;
+                            NetworkKeyTextBox.Text = DeviceInfo.lanInfo.WEPKeyIndex.defaultVal;
                         }
                         else if (str == CommandStr.WLAN_SEC_PROT_11)
                         {
                             SecurityProtocolComboBox.SelectedIndex = 2;
-                            optionCombo.SelectedIndex = 0;
-                            ConfigValueBox.Text = DeviceInfo.lanInfo.WEPKeyIndex.defaultVal;
+                            cipherTypeComboBox.SelectedIndex = 0;
+                            NetworkKeyTextBox.Text = DeviceInfo.lanInfo.WEPKeyIndex.defaultVal;
                         }
                         else if (str == CommandStr.WLAN_SEC_PROT_12)
                         {
                             SecurityProtocolComboBox.SelectedIndex = 2;
-                            optionCombo.SelectedIndex = 1;
-                            ConfigValueBox.Text = DeviceInfo.lanInfo.WEPKeyIndex.defaultVal;
+                            cipherTypeComboBox.SelectedIndex = 1;
+                            NetworkKeyTextBox.Text = DeviceInfo.lanInfo.WEPKeyIndex.defaultVal;
                         }
                         else
                         {
                             SecurityProtocolComboBox.SelectedIndex = 0;
-                            ConfigValueBox.Text = "";
+                            NetworkKeyTextBox.Text = "";
                         }
                     }
                     else if (SecurityProtocolComboBox.Items.Count == 6)
@@ -172,67 +172,67 @@ namespace BelreNia
                         if (str == CommandStr.WLAN_SEC_PROT_0)
                         {
                             SecurityProtocolComboBox.SelectedIndex = 0;
-                            ConfigValueBox.Text = "";
+                            NetworkKeyTextBox.Text = "";
                         }
                         else if (str == CommandStr.WLAN_SEC_PROT_8)
                         {
                             SecurityProtocolComboBox.SelectedIndex = 1;
-                            ConfigValueBox.Text = "";
+                            NetworkKeyTextBox.Text = "";
                         }
                         else if (str == CommandStr.WLAN_SEC_PROT_9)
                         {
                             SecurityProtocolComboBox.SelectedIndex = 2;
-                            optionCombo.SelectedIndex = 0;
-                            ConfigValueBox.Text = DeviceInfo.lanInfo.WEPKeyIndex.defaultVal;
+                            cipherTypeComboBox.SelectedIndex = 0;
+                            NetworkKeyTextBox.Text = DeviceInfo.lanInfo.WEPKeyIndex.defaultVal;
                         }
                         else if (str == CommandStr.WLAN_SEC_PROT_10)
                         {
                             SecurityProtocolComboBox.SelectedIndex = 2;
-                            optionCombo.SelectedIndex = 1;
-                            ConfigValueBox.Text = DeviceInfo.lanInfo.WEPKeyIndex.defaultVal;
+                            cipherTypeComboBox.SelectedIndex = 1;
+                            NetworkKeyTextBox.Text = DeviceInfo.lanInfo.WEPKeyIndex.defaultVal;
                         }
                         else if (str == CommandStr.WLAN_SEC_PROT_11)
                         {
                             SecurityProtocolComboBox.SelectedIndex = 3;
-                            optionCombo.SelectedIndex = 0;
-                            ConfigValueBox.Text = DeviceInfo.lanInfo.WEPKeyIndex.defaultVal;
+                            cipherTypeComboBox.SelectedIndex = 0;
+                            NetworkKeyTextBox.Text = DeviceInfo.lanInfo.WEPKeyIndex.defaultVal;
                         }
                         else if (str == CommandStr.WLAN_SEC_PROT_12)
                         {
                             SecurityProtocolComboBox.SelectedIndex = 3;
-                            optionCombo.SelectedIndex = 1;
-                            ConfigValueBox.Text = DeviceInfo.lanInfo.WEPKeyIndex.defaultVal;
+                            cipherTypeComboBox.SelectedIndex = 1;
+                            NetworkKeyTextBox.Text = DeviceInfo.lanInfo.WEPKeyIndex.defaultVal;
                         }
                         else if (str == CommandStr.WLAN_SEC_PROT_13)
                         {
                             // Protocols 13 to 16 set AuthenticationComboBox and leave
-                            // optionCombo as it was.
+                            // cipherTypeComboBox as it was.
                             SecurityProtocolComboBox.SelectedIndex = 4;
                             AuthenticationComboBox.SelectedIndex = 0;
-                            ConfigValueBox.Text = "";
+                            NetworkKeyTextBox.Text = "";
                         }
                         else if (str == CommandStr.WLAN_SEC_PROT_14)
                         {
                             SecurityProtocolComboBox.SelectedIndex = 4;
                             AuthenticationComboBox.SelectedIndex = 1;
-                            ConfigValueBox.Text = "";
+                            NetworkKeyTextBox.Text = "";
                         }
                         else if (str == CommandStr.WLAN_SEC_PROT_15)
                         {
                             SecurityProtocolComboBox.SelectedIndex = 5;
                             AuthenticationComboBox.SelectedIndex = 0;
-                            ConfigValueBox.Text = "";
+                            NetworkKeyTextBox.Text = "";
                         }
                         else if (str == CommandStr.WLAN_SEC_PROT_16)
                         {
                             SecurityProtocolComboBox.SelectedIndex = 5;
                             AuthenticationComboBox.SelectedIndex = 1;
-                            ConfigValueBox.Text = "";
+                            NetworkKeyTextBox.Text = "";
                         }
                         else
                         {
                             SecurityProtocolComboBox.SelectedIndex = 0;
-                            ConfigValueBox.Text = "";
+                            NetworkKeyTextBox.Text = "";
                         }
                     }
                     else
@@ -674,11 +674,11 @@ namespace BelreNia
 
                 if (DeviceInfo.serialInfo.parity.itemEnabled || (!DeviceInfo.serialInfo.parity.itemEnabled && DeviceInfo.serialInfo.parity.items.Count != 0))
                 {
-                    foreach (KeyValuePair<Int32, String> pair in DataLengthComboBox.Items)
+                    foreach (KeyValuePair<Int32, String> pair in ParityComboBox.Items)
                     {
                         if (pair.Key.ToString() == receivedData.parity)
                         {
-                            DataLengthComboBox.SelectedIndex = DataLengthComboBox.FindStringExact(pair.Value);
+                            ParityComboBox.SelectedIndex = ParityComboBox.FindStringExact(pair.Value);
                         }
                     }
                 }

@@ -223,7 +223,7 @@ namespace BelreNia
                 {
                     bool receiveTimeoutEnabled = (DeviceInfo.lanInfo.receiveTimeout.defaultVal != "");
                     receiveTimeoutTextBox.Enabled = receiveTimeoutEnabled;
-                    channelLabel.Enabled = receiveTimeoutEnabled;
+                    receiveTimeoutLabel.Enabled = receiveTimeoutEnabled;
                     receiveTimeoutTextBox.Text = DeviceInfo.lanInfo.receiveTimeout.defaultVal;
                 }
 
@@ -267,7 +267,7 @@ namespace BelreNia
                 // SSID
                 if (DeviceInfo.lanInfo.SSID.itemEnabled)
                 {
-                    networkNameTextBox.Text = DeviceInfo.lanInfo.SSID.defaultVal;
+                    ssidTextBox.Text = DeviceInfo.lanInfo.SSID.defaultVal;
                 }
 
                 // Security Protocol
@@ -286,19 +286,19 @@ namespace BelreNia
                                 break;
                             case "10":
                                 SecurityProtocolComboBox.SelectedIndex = 1;
-                                optionCombo.SelectedIndex = 0;
+                                cipherTypeComboBox.SelectedIndex = 0;
                                 break;
                             case "10:1":
                                 SecurityProtocolComboBox.SelectedIndex = 1;
-                                optionCombo.SelectedIndex = 1;
+                                cipherTypeComboBox.SelectedIndex = 1;
                                 break;
                             case "11":
                                 SecurityProtocolComboBox.SelectedIndex = 2;
-                                optionCombo.SelectedIndex = 0;
+                                cipherTypeComboBox.SelectedIndex = 0;
                                 break;
                             case "11:1":
                                 SecurityProtocolComboBox.SelectedIndex = 2;
-                                optionCombo.SelectedIndex = 1;
+                                cipherTypeComboBox.SelectedIndex = 1;
                                 break;
                             default:
                                 // An unknown code falls back to the first protocol and leaves the
@@ -319,19 +319,19 @@ namespace BelreNia
                                 break;
                             case "9":
                                 SecurityProtocolComboBox.SelectedIndex = 2;
-                                optionCombo.SelectedIndex = 0;
+                                cipherTypeComboBox.SelectedIndex = 0;
                                 break;
                             case "10":
                                 SecurityProtocolComboBox.SelectedIndex = 2;
-                                optionCombo.SelectedIndex = 1;
+                                cipherTypeComboBox.SelectedIndex = 1;
                                 break;
                             case "10:1":
                                 SecurityProtocolComboBox.SelectedIndex = 3;
-                                optionCombo.SelectedIndex = 0;
+                                cipherTypeComboBox.SelectedIndex = 0;
                                 break;
                             case "10:2":
                                 SecurityProtocolComboBox.SelectedIndex = 3;
-                                optionCombo.SelectedIndex = 1;
+                                cipherTypeComboBox.SelectedIndex = 1;
                                 break;
                             case "10:3":
                                 SecurityProtocolComboBox.SelectedIndex = 4;
@@ -433,7 +433,7 @@ namespace BelreNia
                 // Networkkey
                 if (DeviceInfo.lanInfo.NetworkKey.itemEnabled)
                 {
-                    ConfigValueBox.Text = DeviceInfo.lanInfo.NetworkKey.defaultVal;
+                    NetworkKeyTextBox.Text = DeviceInfo.lanInfo.NetworkKey.defaultVal;
                 }
 
                 // WEP transmit key number
@@ -458,19 +458,19 @@ namespace BelreNia
                     // The WEP key, user and password defaults go into the text boxes named below.
                     // The control names do not match the fields they show, so the assignments are
                     // the reference for which box holds which value.
-                    dnsTextBox.Text = DeviceInfo.lanInfo.WEPKey.defaultVal;
+                    wepKeyTextBox.Text = DeviceInfo.lanInfo.WEPKey.defaultVal;
                 }
 
                 // User
                 if (DeviceInfo.lanInfo.User.itemEnabled)
                 {
-                    gatewayTextBox.Text = DeviceInfo.lanInfo.User.defaultVal;
+                    userTextBox.Text = DeviceInfo.lanInfo.User.defaultVal;
                 }
 
                 // Password
                 if (DeviceInfo.lanInfo.Password.itemEnabled)
                 {
-                    netmaskTextBox.Text = DeviceInfo.lanInfo.Password.defaultVal;
+                    passwordTextBox.Text = DeviceInfo.lanInfo.Password.defaultVal;
                 }
 
                 return true;
@@ -621,7 +621,7 @@ namespace BelreNia
                                 if (DeviceInfo.serialInfo.parity.items.TryGetValue(Convert.ToInt32(DeviceInfo.serialInfo.parity.defaultVal), out value))
                     {
                         // Display value corresponding to the key value specified in the combo box
-                        DataLengthComboBox.SelectedIndex = DataLengthComboBox.FindStringExact(value);
+                        ParityComboBox.SelectedIndex = ParityComboBox.FindStringExact(value);
                     }
                 }
 

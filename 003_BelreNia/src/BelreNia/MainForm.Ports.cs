@@ -69,13 +69,13 @@ namespace BelreNia
                 //Cipher type
                 if (DeviceInfo.lanInfo.Cliphertype.itemEnabled)
                 {
-                    optionCombo.DataSource = new BindingSource(DeviceInfo.lanInfo.Cliphertype.items, null);
-                    optionCombo.DisplayMember = "Value";
-                    optionCombo.SelectedIndex = 0;
+                    cipherTypeComboBox.DataSource = new BindingSource(DeviceInfo.lanInfo.Cliphertype.items, null);
+                    cipherTypeComboBox.DisplayMember = "Value";
+                    cipherTypeComboBox.SelectedIndex = 0;
                 }
                 else
                 {
-                    optionCombo.DataSource = null;
+                    cipherTypeComboBox.DataSource = null;
                 }
                 //Authentication
                 if (DeviceInfo.lanInfo.Authentication.itemEnabled)
@@ -91,13 +91,13 @@ namespace BelreNia
                 //typeWEP
                 if (DeviceInfo.lanInfo.typeWEP.itemEnabled)
                 {
-                    securityTypeComboBox.DataSource = new BindingSource(DeviceInfo.lanInfo.typeWEP.items, null);
-                    securityTypeComboBox.DisplayMember = "Value";
-                    securityTypeComboBox.SelectedIndex = 0;
+                    wepTypeComboBox.DataSource = new BindingSource(DeviceInfo.lanInfo.typeWEP.items, null);
+                    wepTypeComboBox.DisplayMember = "Value";
+                    wepTypeComboBox.SelectedIndex = 0;
                 }
                 else
                 {
-                    securityTypeComboBox.DataSource = null;
+                    wepTypeComboBox.DataSource = null;
                 }
                 //typeEncord
                 if (DeviceInfo.lanInfo.typeEncord.itemEnabled)
@@ -157,13 +157,13 @@ namespace BelreNia
 
                 if (DeviceInfo.serialInfo.parity.itemEnabled || (!DeviceInfo.serialInfo.parity.itemEnabled && DeviceInfo.serialInfo.parity.items.Count > 0))
                 {
-                    DataLengthComboBox.DataSource = new BindingSource(DeviceInfo.serialInfo.parity.items, null);
-                    DataLengthComboBox.DisplayMember = "Value";
-                    DataLengthComboBox.SelectedIndex = 0;
+                    ParityComboBox.DataSource = new BindingSource(DeviceInfo.serialInfo.parity.items, null);
+                    ParityComboBox.DisplayMember = "Value";
+                    ParityComboBox.SelectedIndex = 0;
                 }
                 else
                 {
-                    DataLengthComboBox.DataSource = null;
+                    ParityComboBox.DataSource = null;
                 }
 
                 if (DeviceInfo.serialInfo.busyConditions.itemEnabled)

@@ -460,7 +460,7 @@ namespace BelreNia
                     if (this.securityModeCombo.DataSource == null || this.securityModeCombo.SelectedIndex < 0)
                     {
                         target = this.securityModeCombo;
-                        item = this.keyIndexLabel.Text;
+                        item = this.securityModeLabel.Text;
 
                         return false;
                     }
@@ -480,7 +480,7 @@ namespace BelreNia
                     if (this.profileModeCombo.DataSource == null || this.profileModeCombo.SelectedIndex < 0)
                     {
                         target = this.profileModeCombo;
-                        item = this.hostLabel.Text;
+                        item = this.profileModeLabel.Text;
 
                         return false;
                     }
@@ -512,7 +512,7 @@ namespace BelreNia
                 if (this.SaveDhcpComboBox.DataSource == null || this.SaveDhcpComboBox.SelectedIndex < 0)
                 {
                     target = this.SaveDhcpComboBox;
-                    item = this.dhcpLabel.Text;
+                    item = this.saveDhcpLabel.Text;
 
                     return false;
                 }
@@ -536,10 +536,10 @@ namespace BelreNia
                 if (DeviceInfo.serialInfo.parity.itemEnabled ||
                     (!DeviceInfo.serialInfo.parity.itemEnabled && DeviceInfo.serialInfo.parity.items.Count != 0))
                 {
-                    if (this.DataLengthComboBox.DataSource == null || this.DataLengthComboBox.SelectedIndex < 0)
+                    if (this.ParityComboBox.DataSource == null || this.ParityComboBox.SelectedIndex < 0)
                     {
-                        target = this.DataLengthComboBox;
-                        item = this.parityLabel2.Text;
+                        target = this.ParityComboBox;
+                        item = this.parityLabel.Text;
 
                         return false;
                     }
@@ -579,7 +579,7 @@ namespace BelreNia
                     if (this.HostBusyComboBox.DataSource == null || this.HostBusyComboBox.SelectedIndex < 0)
                     {
                         target = this.HostBusyComboBox;
-                        item = this.breakLabel.Text;
+                        item = this.hostBusyLabel.Text;
 
                         return false;
                     }
@@ -589,7 +589,7 @@ namespace BelreNia
                     if (this.BreakComboBox.DataSource == null || this.BreakComboBox.SelectedIndex < 0)
                     {
                         target = this.BreakComboBox;
-                        item = this.bandLabel.Text;
+                        item = this.breakLabel.Text;
 
                         return false;
                     }

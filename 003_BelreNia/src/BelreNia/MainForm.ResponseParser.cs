@@ -609,7 +609,7 @@ namespace BelreNia {
 					SecurityProtocolComboBox.DisplayMember = TextLookup.ResourceStrings.GetString(996);
 					SecurityProtocolComboBox.SelectedIndex = 0;
 				}
-				securityTypeLabel.Show();
+				dhcpModeLabel.Show();
 				DhcpModeComboBox.Show();
 				if (DhcpModeComboBox.SelectedIndex == 1) {
 					SetFirstGroupVisible(false);
@@ -641,7 +641,7 @@ namespace BelreNia {
 						SecurityProtocolComboBox.SelectedIndex = 0;
 					}
 				}
-				securityTypeLabel.Hide();
+				dhcpModeLabel.Hide();
 				DhcpModeComboBox.Hide();
 				SetFirstGroupVisible(true);
 				SetSecondGroupVisible(true);
@@ -668,30 +668,30 @@ namespace BelreNia {
 				// These indices refer to the full 6-entry list. Only the other entries show the
 				// value field.
 				if (protocol == 0 || protocol == 1 || protocol == 4 || protocol == 5) {
-					optionLabel.Hide();
-					optionCombo.Hide();
-					configValueLabel.Hide();
-					ConfigValueBox.Hide();
+					cipherTypeLabel.Hide();
+					cipherTypeComboBox.Hide();
+					networkKeyLabel.Hide();
+					NetworkKeyTextBox.Hide();
 				}
 				else {
-					optionLabel.Hide();
-					optionCombo.Hide();
-					configValueLabel.Show();
-					ConfigValueBox.Show();
+					cipherTypeLabel.Hide();
+					cipherTypeComboBox.Hide();
+					networkKeyLabel.Show();
+					NetworkKeyTextBox.Show();
 				}
 				break;
 			case 1:
 				if (SecurityProtocolComboBox.SelectedIndex == 0) {
-					optionLabel.Hide();
-					optionCombo.Hide();
-					configValueLabel.Hide();
-					ConfigValueBox.Hide();
+					cipherTypeLabel.Hide();
+					cipherTypeComboBox.Hide();
+					networkKeyLabel.Hide();
+					NetworkKeyTextBox.Hide();
 				}
 				else {
-					optionLabel.Show();
-					optionCombo.Show();
-					configValueLabel.Show();
-					ConfigValueBox.Show();
+					cipherTypeLabel.Show();
+					cipherTypeComboBox.Show();
+					networkKeyLabel.Show();
+					NetworkKeyTextBox.Show();
 				}
 				break;
 			default:

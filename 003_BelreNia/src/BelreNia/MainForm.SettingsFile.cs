@@ -842,40 +842,40 @@ namespace BelreNia
                 resetButton.Enabled = false;
                 resetButton.Visible = true;
                 OperationModeComboBox.Hide();
-                logLabel.Hide();
+                operationModeLabel.Hide();
 
-                networkNameTextBox.Hide();
-                passphraseLabel.Hide();
+                ssidTextBox.Hide();
+                ssidLabel.Hide();
 
                 GhzChannelComboBox.Hide();
 
-                accessKeyLabel.Hide();
+                ghzChannelLabel.Hide();
                 SecurityProtocolComboBox.Hide();
-                networkNameLabel.Hide();
-                optionCombo.Hide();
-                optionLabel.Hide();
+                securityProtocolLabel.Hide();
+                cipherTypeComboBox.Hide();
+                cipherTypeLabel.Hide();
 
 
-                ConfigValueBox.Hide();
-                configValueLabel.Hide();
+                NetworkKeyTextBox.Hide();
+                networkKeyLabel.Hide();
                 AuthenticationComboBox.Hide();
-                portFieldLabel.Hide();
-                gatewayTextBox.Hide();
-                dnsFieldLabel.Hide();
-                netmaskTextBox.Hide();
-                gatewayFieldLabel.Hide();
-                ipAddressTextBox.Hide();
-                ipAddressLabel.Hide();
-                securityTypeComboBox.Hide();
-                baudLabel.Hide();
+                authenticationLabel.Hide();
+                userTextBox.Hide();
+                userLabel.Hide();
+                passwordTextBox.Hide();
+                passwordLabel.Hide();
+                anonymousIdTextBox.Hide();
+                anonymousIdLabel.Hide();
+                wepTypeComboBox.Hide();
+                wepTypeLabel.Hide();
                 EncryptionTypeComboBox.Hide();
-                stopBitsLabel.Hide();
+                encryptionTypeLabel.Hide();
                 WepKeyIndexComboBox.Hide();
-                parityLabel.Hide();
-                dnsTextBox.Hide();
-                dataBitsLabel.Hide();
+                wepKeyIndexLabel.Hide();
+                wepKeyTextBox.Hide();
+                wepKeyLabel.Hide();
                 DhcpModeComboBox.Hide();
-                securityTypeLabel.Hide();
+                dhcpModeLabel.Hide();
                 SetFirstGroupVisible(false);
                 SetSecondGroupVisible(false);
                 SetThirdGroupVisible(false);

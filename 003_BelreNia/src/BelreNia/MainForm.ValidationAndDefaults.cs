@@ -92,7 +92,7 @@ namespace BelreNia
                     if(IsValidInput(1, receiveTimeoutTextBox.Text) == false)
                     {
                         textbox = receiveTimeoutTextBox;
-                        msg     = channelLabel.Text;
+                        msg     = receiveTimeoutLabel.Text;
                         return false;
                     }
                     if(receiveTimeoutTextBox.Text.Length != 0)
@@ -101,7 +101,7 @@ namespace BelreNia
                         if((tempval < DeviceInfo.ReceiveTimeoutValMin) || (tempval > DeviceInfo.ReceiveTimeoutValMax))
                         {
                             textbox = receiveTimeoutTextBox;
-                            msg     = channelLabel.Text;
+                            msg     = receiveTimeoutLabel.Text;
                             return false;
                         }
                     }
@@ -111,20 +111,20 @@ namespace BelreNia
                 {
                     if(DeviceInfo.lanInfo.SSID.itemEnabled)
                     {
-                        if(networkNameTextBox.Text.Length != 0)
+                        if(ssidTextBox.Text.Length != 0)
                         {
-                            if(IsValidInput(4, networkNameTextBox.Text) == false)
+                            if(IsValidInput(4, ssidTextBox.Text) == false)
                             {
-                                textbox = networkNameTextBox;
-                                msg     = passphraseLabel.Text;
+                                textbox = ssidTextBox;
+                                msg     = ssidLabel.Text;
                                 return false;
                             }
                             // Limits the SSID to between 1 and 32 characters. Empty text never
                             // reaches this point because of the enclosing length test.
-                            if((networkNameTextBox.Text.Length <= 0) || (networkNameTextBox.Text.Length >= 33))
+                            if((ssidTextBox.Text.Length <= 0) || (ssidTextBox.Text.Length >= 33))
                             {
-                                textbox = networkNameTextBox;
-                                msg     = passphraseLabel.Text;
+                                textbox = ssidTextBox;
+                                msg     = ssidLabel.Text;
                                 return false;
                             }
                         }
@@ -297,30 +297,30 @@ namespace BelreNia
                         }
                     }
 
-                    if((DeviceInfo.lanInfo.NetworkKey.itemEnabled) && ConfigValueBox.Visible)
+                    if((DeviceInfo.lanInfo.NetworkKey.itemEnabled) && NetworkKeyTextBox.Visible)
                     {
                         // A key of 8 to 63 characters skips this block and is treated as a
                         // passphrase below; a key of exactly 64 characters passes as a PSK. Any
                         // other length, including an empty box, is rejected. For example, lengths
                         // 7 and 65 fail, while 8, 63 and 64 pass on to the character check.
-                        if ((ConfigValueBox.Text.Length <= 7) || (ConfigValueBox.Text.Length >= 64))
+                        if ((NetworkKeyTextBox.Text.Length <= 7) || (NetworkKeyTextBox.Text.Length >= 64))
                         {
-                            if (ConfigValueBox.Text.Length != 64)   //PSK: 64 hex characters
+                            if (NetworkKeyTextBox.Text.Length != 64)   //PSK: 64 hex characters
                             {
-                                textbox = ConfigValueBox;
-                                msg     = configValueLabel.Text;
+                                textbox = NetworkKeyTextBox;
+                                msg     = networkKeyLabel.Text;
                                 return false;
                             }
                         }
 
                         // Exactly 64 characters are read as 32 hex pairs; each pair must parse as
                         // hex and decode to a printable ASCII byte (0x20 to 0x7E).
-                        if (ConfigValueBox.Text.Length == 64)   //PSK
+                        if (NetworkKeyTextBox.Text.Length == 64)   //PSK
                         {
-                            if(IsValidInput(7, ConfigValueBox.Text) == false)
+                            if(IsValidInput(7, NetworkKeyTextBox.Text) == false)
                             {
-                                textbox = ConfigValueBox;
-                                msg     = configValueLabel.Text;
+                                textbox = NetworkKeyTextBox;
+                                msg     = networkKeyLabel.Text;
                                 return false;
                             }
                         }
@@ -328,52 +328,52 @@ namespace BelreNia
                         {
                             // A passphrase must hold only printable ASCII, but the DEF_NETWORKKEY
                             // value is accepted even when it would fail that test.
-                            if ((IsValidInput(3, ConfigValueBox.Text) == false) && (ConfigValueBox.Text != DEF_NETWORKKEY))
+                            if ((IsValidInput(3, NetworkKeyTextBox.Text) == false) && (NetworkKeyTextBox.Text != DEF_NETWORKKEY))
                             {
-                                textbox = ConfigValueBox;
-                                msg     = configValueLabel.Text;
+                                textbox = NetworkKeyTextBox;
+                                msg     = networkKeyLabel.Text;
                                 return false;
                             }
                         }
                     }
 
-                    if((DeviceInfo.lanInfo.User.itemEnabled) && gatewayTextBox.Visible)
+                    if((DeviceInfo.lanInfo.User.itemEnabled) && userTextBox.Visible)
                     {
                         // The text may be at most 16 characters, all printable ASCII. An empty
                         // value passes.
-                        if (gatewayTextBox.Text.Length > 16)
+                        if (userTextBox.Text.Length > 16)
                         {
-                            textbox = gatewayTextBox;
-                            msg     = dnsFieldLabel.Text;
+                            textbox = userTextBox;
+                            msg     = userLabel.Text;
                             return false;
                         }
-                        if (IsValidInput(3, gatewayTextBox.Text) == false)
+                        if (IsValidInput(3, userTextBox.Text) == false)
                         {
-                            textbox = gatewayTextBox;
-                            msg     = dnsFieldLabel.Text;
+                            textbox = userTextBox;
+                            msg     = userLabel.Text;
                             return false;
                         }
                     }
 
-                    if((DeviceInfo.lanInfo.Password.itemEnabled) && netmaskTextBox.Visible)
+                    if((DeviceInfo.lanInfo.Password.itemEnabled) && passwordTextBox.Visible)
                     {
                         // The same 16-character, printable-ASCII limit applies here, and an empty
                         // value passes.
-                        if (netmaskTextBox.Text.Length > 16)
+                        if (passwordTextBox.Text.Length > 16)
                         {
-                            textbox = netmaskTextBox;
-                            msg     = gatewayFieldLabel.Text;
+                            textbox = passwordTextBox;
+                            msg     = passwordLabel.Text;
                             return false;
                         }
-                        if (IsValidInput(3, netmaskTextBox.Text) == false)
+                        if (IsValidInput(3, passwordTextBox.Text) == false)
                         {
-                            textbox = netmaskTextBox;
-                            msg     = gatewayFieldLabel.Text;
+                            textbox = passwordTextBox;
+                            msg     = passwordLabel.Text;
                             return false;
                         }
                     }
 
-                    if((DeviceInfo.lanInfo.WEPKey.itemEnabled) && securityTypeComboBox.Visible)
+                    if((DeviceInfo.lanInfo.WEPKey.itemEnabled) && wepTypeComboBox.Visible)
                     {
                         // The WEP key length depends on the encoding. Index 1 takes hex input, so
                         // the two key-length choices need 10 or 26 characters. These are the hex
@@ -383,20 +383,20 @@ namespace BelreNia
                             // The length is checked before IsValidInput(6) runs. That method reads
                             // the text in two-character steps and reports a pair that is not hex
                             // as invalid.
-                            if (((securityTypeComboBox.SelectedIndex == 0) && (dnsTextBox.Text.Length == 10)) ||
-                                ((securityTypeComboBox.SelectedIndex == 1) && (dnsTextBox.Text.Length == 26)))
+                            if (((wepTypeComboBox.SelectedIndex == 0) && (wepKeyTextBox.Text.Length == 10)) ||
+                                ((wepTypeComboBox.SelectedIndex == 1) && (wepKeyTextBox.Text.Length == 26)))
                             {
-                                if(IsValidInput(6, dnsTextBox.Text) == false)
+                                if(IsValidInput(6, wepKeyTextBox.Text) == false)
                                 {
-                                    textbox = dnsTextBox;
-                                    msg     = dataBitsLabel.Text;
+                                    textbox = wepKeyTextBox;
+                                    msg     = wepKeyLabel.Text;
                                     return false;
                                 }
                             }
                             else
                             {
-                                textbox = dnsTextBox;
-                                msg     = dataBitsLabel.Text;
+                                textbox = wepKeyTextBox;
+                                msg     = wepKeyLabel.Text;
                                 return false;
                             }
                         }
@@ -404,20 +404,20 @@ namespace BelreNia
                         {
                             // Text-form WEP keys must be exactly 5 or 13 characters, matching the
                             // selected key-length index 0 or 1. Any other index or length fails.
-                            if (((securityTypeComboBox.SelectedIndex == 0) && (dnsTextBox.Text.Length == 5)) ||
-                                ((securityTypeComboBox.SelectedIndex == 1) && (dnsTextBox.Text.Length == 13)))
+                            if (((wepTypeComboBox.SelectedIndex == 0) && (wepKeyTextBox.Text.Length == 5)) ||
+                                ((wepTypeComboBox.SelectedIndex == 1) && (wepKeyTextBox.Text.Length == 13)))
                             {
-                                if(IsValidInput(5, dnsTextBox.Text) == false)
+                                if(IsValidInput(5, wepKeyTextBox.Text) == false)
                                 {
-                                    textbox = dnsTextBox;
-                                    msg     = dataBitsLabel.Text;
+                                    textbox = wepKeyTextBox;
+                                    msg     = wepKeyLabel.Text;
                                     return false;
                                 }
                             }
                             else
                             {
-                                textbox = dnsTextBox;
-                                msg     = dataBitsLabel.Text;
+                                textbox = wepKeyTextBox;
+                                msg     = wepKeyLabel.Text;
                                 return false;
                             }
                         }
