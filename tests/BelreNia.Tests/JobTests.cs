@@ -43,7 +43,7 @@ public class JobTests
     [InlineData("8 | LAN001 | WLAN printer | 66 | 0 | 2.50 | A1B2C3D4 | ok | WL68=30 WL70=90", "Mpb30_WL", "receiveTimeoutTextBox", "90")]
     [InlineData("4 | BT001 | BT printer | 65 | 0 | 2.50 | A1B2C3D4 | ok | BT35=Lobby", "Mpb30_BT", "deviceNameBox", "Lobby")]
     [InlineData("0x10002 | COM1 | - | 67 | 64 | 1.10 | S0000001 | ok | SC1=1", "FullInterfaceDeviceInfo", "FlowControlComboBox", "Hardware (DTR/DSR)")]
-    [InlineData("0x10002 | COM1 | - | 64 | 64 | 1.10 | S0000001 | ok | SC8=132", "DefaultPrinterInfo", "errorLabel", "DIP switch: 19200 bps")]
+    [InlineData("0x10002 | COM1 | - | 64 | 64 | 1.10 | S0000001 | ok | SC8=132", "DefaultPrinterInfo", "dipBaudrateLabel", "DIP switch: 19200 bps")]
     public void ReadingAPrinterShowsWhatItAnsweredInItsModelsTabs(string port, string profile, string control, string shown)
     {
         using (FormHarness h = Read(port))

@@ -319,50 +319,36 @@ namespace BelreNia
 
         private void AddNotSupportLabels()
         {
-            LanNotSupportLabel = new Label
-            {
-                Text = Properties.Resources.NOT_SUPPORT_IF,
-                AutoSize = true
-            };
-            var sizeIFPanel = this.LanTab.Size;
-            var sizeIFObject = LanNotSupportLabel.PreferredSize;
-            // Centre the label in the tab. For example, a 400-wide tab with a 120-wide label gives
-            // x = 140. The size is read once here, so later resizes don't move the label.
-            int x = (sizeIFPanel.Width - sizeIFObject.Width) / 2;
-            int y = (sizeIFPanel.Height - sizeIFObject.Height) / 2;
-            LanNotSupportLabel.Location = new Point(x, y);
-            LanNotSupportLabel.TextAlign = ContentAlignment.TopLeft;
-            // The label is hidden here. It is shown only when the interface is unsupported.
-            LanNotSupportLabel.Visible = false;
-            this.LanTab.Controls.Add(LanNotSupportLabel);
-
-            SerialNotSupportLabel = new Label
-            {
-                Text = Properties.Resources.NOT_SUPPORT_IF,
-                AutoSize = true
-            };
-            sizeIFPanel = this.SerialTab.Size;
-            sizeIFObject = SerialNotSupportLabel.PreferredSize;
-            x = (sizeIFPanel.Width - sizeIFObject.Width) / 2;
-            y = (sizeIFPanel.Height - sizeIFObject.Height) / 2;
-            SerialNotSupportLabel.Location = new Point(x, y);
-            SerialNotSupportLabel.TextAlign = ContentAlignment.TopLeft;
-            SerialNotSupportLabel.Visible = false;
-            this.SerialTab.Controls.Add(SerialNotSupportLabel);
-
             BluetoothNotSupportLabel = new Label
             {
                 Text = Properties.Resources.NOT_SUPPORT_IF,
                 AutoSize = true
             };
-            sizeIFPanel = this.BluetoothTab.Size;
-            sizeIFObject = BluetoothNotSupportLabel.PreferredSize;
-            x = (sizeIFPanel.Width - sizeIFObject.Width) / 2;
-            y = (sizeIFPanel.Height - sizeIFObject.Height) / 2;
+            var sizeIFPanel = this.BluetoothTab.Size;
+            var sizeIFObject = BluetoothNotSupportLabel.PreferredSize;
+            // Centre the label in the tab. For example, a 400-wide tab with a 120-wide label gives
+            // x = 140. The size is read once here, so later resizes don't move the label.
+            int x = (sizeIFPanel.Width - sizeIFObject.Width) / 2;
+            int y = (sizeIFPanel.Height - sizeIFObject.Height) / 2;
             BluetoothNotSupportLabel.Location = new Point(x, y);
             BluetoothNotSupportLabel.TextAlign = ContentAlignment.TopLeft;
+            // The label is hidden here. It is shown only when the interface is unsupported.
             BluetoothNotSupportLabel.Visible = false;
             this.BluetoothTab.Controls.Add(BluetoothNotSupportLabel);
+
+            LanNotSupportLabel = new Label
+            {
+                Text = Properties.Resources.NOT_SUPPORT_IF,
+                AutoSize = true
+            };
+            sizeIFPanel = this.LanTab.Size;
+            sizeIFObject = LanNotSupportLabel.PreferredSize;
+            x = (sizeIFPanel.Width - sizeIFObject.Width) / 2;
+            y = (sizeIFPanel.Height - sizeIFObject.Height) / 2;
+            LanNotSupportLabel.Location = new Point(x, y);
+            LanNotSupportLabel.TextAlign = ContentAlignment.TopLeft;
+            LanNotSupportLabel.Visible = false;
+            this.LanTab.Controls.Add(LanNotSupportLabel);
 
             UsbNotSupportLabel = new Label
             {
@@ -377,6 +363,20 @@ namespace BelreNia
             UsbNotSupportLabel.TextAlign = ContentAlignment.TopLeft;
             UsbNotSupportLabel.Visible = false;
             this.UsbTab.Controls.Add(UsbNotSupportLabel);
+
+            SerialNotSupportLabel = new Label
+            {
+                Text = Properties.Resources.NOT_SUPPORT_IF,
+                AutoSize = true
+            };
+            sizeIFPanel = this.SerialTab.Size;
+            sizeIFObject = SerialNotSupportLabel.PreferredSize;
+            x = (sizeIFPanel.Width - sizeIFObject.Width) / 2;
+            y = (sizeIFPanel.Height - sizeIFObject.Height) / 2;
+            SerialNotSupportLabel.Location = new Point(x, y);
+            SerialNotSupportLabel.TextAlign = ContentAlignment.TopLeft;
+            SerialNotSupportLabel.Visible = false;
+            this.SerialTab.Controls.Add(SerialNotSupportLabel);
         }
 
         private bool ApplyControlFeature()

@@ -131,7 +131,7 @@ namespace BelreNia
             if (!DeviceInfo.btInfo.IFSupported)
             {
                 this.btPanel.Visible = false;
-                this.LanNotSupportLabel.Visible = true;
+                this.BluetoothNotSupportLabel.Visible = true;
             }
             else
             {
@@ -147,50 +147,50 @@ namespace BelreNia
                 else
                 {
                     this.btPanel.Visible = false;
-                    this.LanNotSupportLabel.Visible = true;
+                    this.BluetoothNotSupportLabel.Visible = true;
                 }
             }
 
             if (!DeviceInfo.lanInfo.IFSupported)
             {
-                this.settingsPanel.Visible = false;
-                this.SerialNotSupportLabel.Visible = true;
+                this.lanPanel.Visible = false;
+                this.LanNotSupportLabel.Visible = true;
             }
             else
             {
                 if ((DeviceInfo.hasOtherConnection) || (!DeviceInfo.hasOtherConnection && this.PortType == 1))
                 {
-                    this.settingsPanel.Visible = true;
+                    this.lanPanel.Visible = true;
                 }
                 else
                 {
-                    this.settingsPanel.Visible = false;
-                    this.SerialNotSupportLabel.Visible = true;
+                    this.lanPanel.Visible = false;
+                    this.LanNotSupportLabel.Visible = true;
                 }
             }
 
             if (!DeviceInfo.usbInfo.IFSupported)
             {
-                this.buttonPanel.Visible = false;
-                this.BluetoothNotSupportLabel.Visible = true;
+                this.usbPanel.Visible = false;
+                this.UsbNotSupportLabel.Visible = true;
             }
             else
             {
                 if ((DeviceInfo.hasOtherConnection) || (!DeviceInfo.hasOtherConnection && this.PortType == 2))
                 {
-                    this.buttonPanel.Visible = true;
+                    this.usbPanel.Visible = true;
                 }
                 else
                 {
-                    this.buttonPanel.Visible = false;
-                    this.BluetoothNotSupportLabel.Visible = true;
+                    this.usbPanel.Visible = false;
+                    this.UsbNotSupportLabel.Visible = true;
                 }
             }
 
             if (!DeviceInfo.serialInfo.IFSupported)
             {
                 this.serialPanel.Visible = false;
-                this.UsbNotSupportLabel.Visible = true;
+                this.SerialNotSupportLabel.Visible = true;
             }
             else
             {
@@ -201,7 +201,7 @@ namespace BelreNia
                 else
                 {
                     this.serialPanel.Visible = false;
-                    this.UsbNotSupportLabel.Visible = true;
+                    this.SerialNotSupportLabel.Visible = true;
                 }
             }
         }
@@ -1052,7 +1052,7 @@ namespace BelreNia
 
                 // A warning is added when the panel is shown and the current serial option is not
                 // chosen.
-                if (buttonPanel.Visible && currentSerialRadio.Checked != true)
+                if (usbPanel.Visible && currentSerialRadio.Checked != true)
                 {
                     message += BelreNia.Properties.Resources.WARN_MSG_APPLYCONTINUE_ISERIAL;
                 }
@@ -1074,8 +1074,8 @@ namespace BelreNia
                 }
                 ResetModifiedState();
                 this.AutoDetect = false;
-                this.errorLabel.Text = "";
-                this.passwordStatusLabel.Text = "";
+                this.dipBaudrateLabel.Text = "";
+                this.dipParityLabel.Text = "";
 
                 message = BelreNia.Properties.Resources.ERR_MSG_WRITESUCCESS;
                 this.ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);

@@ -306,7 +306,7 @@ namespace BelreNia {
 							// HWD設定のDIP SW値を表示する
 							Int32 dipBaudrate = Convert.ToInt32(receivedData.baudrate);
 							if (dipBaudrate > 128) {
-								errorLabel.Visible = true;
+								dipBaudrateLabel.Visible = true;
 								foreach (var pair in DeviceInfo.serialInfo.baudRate.items) {
 									if (pair.Value == Resources.BAUDRATE_HWDIP) {
 										// Selects the item whose text is the hardware-DIP entry.
@@ -316,13 +316,13 @@ namespace BelreNia {
 								}
 								foreach (var pair in DeviceInfo.serialInfo.HwdipBaudrate.items) {
 									if (pair.Key == dipBaudrate) {
-										errorLabel.Text = Resources.DIP_SWITCH + pair.Value;
+										dipBaudrateLabel.Text = Resources.DIP_SWITCH + pair.Value;
 									}
 								}
 							}
 							else {
-								errorLabel.Visible = false;
-								errorLabel.Text = "";
+								dipBaudrateLabel.Visible = false;
+								dipBaudrateLabel.Text = "";
 							}
 							break;
 						case CommandId.SerialParity:
@@ -332,7 +332,7 @@ namespace BelreNia {
 							// The parity threshold here is 127, while the baud-rate check above
 							// uses 128.
 							if (dipParity > 127) {
-								passwordStatusLabel.Visible = true;
+								dipParityLabel.Visible = true;
 								foreach (var pair in DeviceInfo.serialInfo.parity.items) {
 									if (pair.Value == Resources.BAUDRATE_HWDIP) {
 										receivedData.parity = pair.Key.ToString();
@@ -340,13 +340,13 @@ namespace BelreNia {
 								}
 								foreach (var pair in DeviceInfo.serialInfo.HwdipParity.items) {
 									if (pair.Key == dipParity) {
-										passwordStatusLabel.Text = Resources.DIP_SWITCH + pair.Value;
+										dipParityLabel.Text = Resources.DIP_SWITCH + pair.Value;
 									}
 								}
 							}
 							else {
-								passwordStatusLabel.Visible = false;
-								passwordStatusLabel.Text = "";
+								dipParityLabel.Visible = false;
+								dipParityLabel.Text = "";
 							}
 							break;
 						//setting information [Serial]

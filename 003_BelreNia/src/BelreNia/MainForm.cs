@@ -51,10 +51,10 @@ namespace BelreNia
 
         private readonly Dictionary<string, int> ItemCodes = new Dictionary<string, int>();
 
-        private Label LanNotSupportLabel;
-        private Label SerialNotSupportLabel;
         private Label BluetoothNotSupportLabel;
+        private Label LanNotSupportLabel;
         private Label UsbNotSupportLabel;
+        private Label SerialNotSupportLabel;
         private ReceivedData receivedData;
         private KeyValuePair<string, int> SelectedPort;
         private BaseInfo DeviceInfo;
@@ -93,9 +93,9 @@ namespace BelreNia
         private Label saveDhcpLabel;
         private RadioButton inputSerialRadio;
         private TabControl InterfaceTabControl;
-        private TabPage LanTab;
-        private TabPage SerialTab;
         private TabPage BluetoothTab;
+        private TabPage LanTab;
+        private TabPage UsbTab;
         private TextBox inputSerialTextBox;
         private TextBox dhcpTimeTextBox;
         private TextBox receiveTimeoutTextBox;
@@ -113,7 +113,7 @@ namespace BelreNia
         private Label keyLabel;
         private Label currentSerialLabel;
         private RadioButton clearSerialRadio;
-        private TabPage UsbTab;
+        private TabPage SerialTab;
         private Label baudRateLabel;
         private Label busyConditionsLabel;
         private ComboBox BreakComboBox;
@@ -139,15 +139,15 @@ namespace BelreNia
         private Label inquiryResponseLabel;
         private Label profileModeLabel;
         private Panel btPanel;
-        private Panel buttonPanel;
+        private Panel usbPanel;
         private Panel serialPanel;
         private Button ConnectButton;
         private ComboBox BusyThresholdComboBox;
         private Label busyThresholdLabel;
         private ComboBox associationModelCombo;
         private Label associationModelLabel;
-        private Label errorLabel;
-        private Label passwordStatusLabel;
+        private Label dipBaudrateLabel;
+        private Label dipParityLabel;
         private Panel logPanel;
         private Label operationModeLabel;
         private Label securityProtocolLabel;
@@ -204,7 +204,7 @@ namespace BelreNia
         private GroupBox optionsGroup;
         private TextBox passkeyTextBox;
         private Label settingLabel;
-        private Panel settingsPanel;
+        private Panel lanPanel;
         private ComboBox cipherTypeComboBox;
         private Label cipherTypeLabel;
         private Label networkKeyLabel;
@@ -382,10 +382,10 @@ namespace BelreNia
             try
             {
                 InterfaceTabControl.SelectedIndex = 0;
-                errorLabel.Visible = false;
-                errorLabel.Text = "";
-                passwordStatusLabel.Visible = false;
-                passwordStatusLabel.Text = "";
+                dipBaudrateLabel.Visible = false;
+                dipBaudrateLabel.Text = "";
+                dipParityLabel.Visible = false;
+                dipParityLabel.Text = "";
                 var args = Environment.GetCommandLineArgs();
                 // args[0] is the program path, so args[1] is the first real argument. It must
                 // match a port name with its suffix removed, as produced by TrimPortSuffix.
