@@ -39,7 +39,7 @@ public class JobTests
     // Printer IDs as the catalog rows of DeviceApi.LabelCatalog give them: 64 Default, 65 Mpb30_BT,
     // 66 Mpb30_WL, 67 Mpb30C_BT. The last field holds the printer stand-in's factory settings.
     [Theory]
-    [InlineData("1 | USB001 | USB printer port | 64 | 0 | 2.50 | A1B2C3D4 | ok", "DefaultPrinterInfo", "keyLabel", "A1B2C3D4")]
+    [InlineData("1 | USB001 | USB printer port | 64 | 0 | 2.50 | A1B2C3D4 | ok", "DefaultPrinterInfo", "printerSerialNumberLabel", "A1B2C3D4")]
     [InlineData("8 | LAN001 | WLAN printer | 66 | 0 | 2.50 | A1B2C3D4 | ok | WL68=30 WL70=90", "Mpb30_WL", "receiveTimeoutTextBox", "90")]
     [InlineData("4 | BT001 | BT printer | 65 | 0 | 2.50 | A1B2C3D4 | ok | BT35=Lobby", "Mpb30_BT", "deviceNameBox", "Lobby")]
     [InlineData("0x10002 | COM1 | - | 67 | 64 | 1.10 | S0000001 | ok | SC1=1", "FullInterfaceDeviceInfo", "FlowControlComboBox", "Hardware (DTR/DSR)")]

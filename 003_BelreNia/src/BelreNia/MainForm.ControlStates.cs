@@ -141,9 +141,9 @@ namespace BelreNia
                     // Each of the three octet groups is shown or hidden as a whole by its own
                     // helper. The Enabled and Text changes for the four boxes in each group follow
                     // further down.
-                    SetFirstGroupVisible(DeviceInfo.lanInfo.USBipAddress.itemEnabled);
-                    SetSecondGroupVisible(DeviceInfo.lanInfo.SubnetMask.itemEnabled);
-                    SetThirdGroupVisible(DeviceInfo.lanInfo.DefaultGateway.itemEnabled);
+                    SetIpAddressVisible(DeviceInfo.lanInfo.USBipAddress.itemEnabled);
+                    SetSubnetMaskVisible(DeviceInfo.lanInfo.SubnetMask.itemEnabled);
+                    SetDefaultGatewayVisible(DeviceInfo.lanInfo.DefaultGateway.itemEnabled);
 
                     // While the detailed network fields are active the reset button is both
                     // disabled and hidden. The else branch shows it again, so only one of the two
@@ -241,10 +241,10 @@ namespace BelreNia
                     {
                         this.DhcpModeComboBox.DataSource = null;
                     }
-                    this.versionFieldLabel.Enabled = DeviceInfo.lanInfo.USBipAddress.itemEnabled;
-                    this.countryFieldLabel.Enabled = DeviceInfo.lanInfo.USBipAddress.itemEnabled;
-                    this.regionFieldLabel.Enabled = DeviceInfo.lanInfo.USBipAddress.itemEnabled;
-                    this.rateFieldLabel.Enabled = DeviceInfo.lanInfo.USBipAddress.itemEnabled;
+                    this.ipAddressLabel.Enabled = DeviceInfo.lanInfo.USBipAddress.itemEnabled;
+                    this.ipAddressDotLabel1.Enabled = DeviceInfo.lanInfo.USBipAddress.itemEnabled;
+                    this.ipAddressDotLabel2.Enabled = DeviceInfo.lanInfo.USBipAddress.itemEnabled;
+                    this.subnetMaskDotLabel1.Enabled = DeviceInfo.lanInfo.USBipAddress.itemEnabled;
                     this.OctetBox1.Enabled = DeviceInfo.lanInfo.USBipAddress.itemEnabled;
                     this.OctetBox2.Enabled = DeviceInfo.lanInfo.USBipAddress.itemEnabled;
                     this.OctetBox3.Enabled = DeviceInfo.lanInfo.USBipAddress.itemEnabled;
@@ -256,12 +256,12 @@ namespace BelreNia
                         this.OctetBox3.Text = "";
                         this.OctetBox4.Text = "";
                     }
-                    this.bandFieldLabel.Enabled = DeviceInfo.lanInfo.SubnetMask.itemEnabled;
-                    // rateFieldLabel is also set by the USBipAddress flag above. Because this line
+                    this.subnetMaskLabel.Enabled = DeviceInfo.lanInfo.SubnetMask.itemEnabled;
+                    // subnetMaskDotLabel1 is also set by the USBipAddress flag above. Because this line
                     // runs later, the SubnetMask flag decides its final state.
-                    this.rateFieldLabel.Enabled = DeviceInfo.lanInfo.SubnetMask.itemEnabled;
-                    this.speedFieldLabel.Enabled = DeviceInfo.lanInfo.SubnetMask.itemEnabled;
-                    this.timeoutFieldLabel.Enabled = DeviceInfo.lanInfo.SubnetMask.itemEnabled;
+                    this.subnetMaskDotLabel1.Enabled = DeviceInfo.lanInfo.SubnetMask.itemEnabled;
+                    this.subnetMaskDotLabel3.Enabled = DeviceInfo.lanInfo.SubnetMask.itemEnabled;
+                    this.subnetMaskDotLabel2.Enabled = DeviceInfo.lanInfo.SubnetMask.itemEnabled;
                     this.OctetBox5.Enabled = DeviceInfo.lanInfo.SubnetMask.itemEnabled;
                     this.OctetBox6.Enabled = DeviceInfo.lanInfo.SubnetMask.itemEnabled;
                     this.OctetBox7.Enabled = DeviceInfo.lanInfo.SubnetMask.itemEnabled;
@@ -273,10 +273,10 @@ namespace BelreNia
                         this.OctetBox7.Text = "";
                         this.OctetBox8.Text = "";
                     }
-                    this.powerLabel.Enabled = DeviceInfo.lanInfo.DefaultGateway.itemEnabled;
-                    this.speedFieldLabel.Enabled = DeviceInfo.lanInfo.DefaultGateway.itemEnabled;
-                    this.pinFieldLabel.Enabled = DeviceInfo.lanInfo.DefaultGateway.itemEnabled;
-                    this.wepKeyFieldLabel.Enabled = DeviceInfo.lanInfo.DefaultGateway.itemEnabled;
+                    this.defaultGatewayLabel.Enabled = DeviceInfo.lanInfo.DefaultGateway.itemEnabled;
+                    this.subnetMaskDotLabel3.Enabled = DeviceInfo.lanInfo.DefaultGateway.itemEnabled;
+                    this.defaultGatewayDotLabel1.Enabled = DeviceInfo.lanInfo.DefaultGateway.itemEnabled;
+                    this.defaultGatewayDotLabel2.Enabled = DeviceInfo.lanInfo.DefaultGateway.itemEnabled;
                     this.OctetBox9.Enabled = DeviceInfo.lanInfo.DefaultGateway.itemEnabled;
                     this.OctetBox10.Enabled = DeviceInfo.lanInfo.DefaultGateway.itemEnabled;
                     this.OctetBox11.Enabled = DeviceInfo.lanInfo.DefaultGateway.itemEnabled;
@@ -372,10 +372,10 @@ namespace BelreNia
                     this.dhcpModeLabel.Enabled = false;
                     this.dhcpModeLabel.Hide();
                     this.DhcpModeComboBox.DataSource = null;
-                    this.versionFieldLabel.Enabled = false;
-                    this.countryFieldLabel.Enabled = false;
-                    this.regionFieldLabel.Enabled = false;
-                    this.rateFieldLabel.Enabled = false;
+                    this.ipAddressLabel.Enabled = false;
+                    this.ipAddressDotLabel1.Enabled = false;
+                    this.ipAddressDotLabel2.Enabled = false;
+                    this.subnetMaskDotLabel1.Enabled = false;
                     this.OctetBox1.Enabled = false;
                     this.OctetBox2.Enabled = false;
                     this.OctetBox3.Enabled = false;
@@ -386,11 +386,11 @@ namespace BelreNia
                     this.OctetBox4.Text = "";
                     // This hides the first octet group after its boxes have been disabled and
                     // cleared. The second and third groups follow the same pattern.
-                    this.SetFirstGroupVisible(false);
-                    this.bandFieldLabel.Enabled = false;
-                    this.rateFieldLabel.Enabled = false;
-                    this.speedFieldLabel.Enabled = false;
-                    this.timeoutFieldLabel.Enabled = false;
+                    this.SetIpAddressVisible(false);
+                    this.subnetMaskLabel.Enabled = false;
+                    this.subnetMaskDotLabel1.Enabled = false;
+                    this.subnetMaskDotLabel3.Enabled = false;
+                    this.subnetMaskDotLabel2.Enabled = false;
                     this.OctetBox5.Enabled = false;
                     this.OctetBox6.Enabled = false;
                     this.OctetBox7.Enabled = false;
@@ -399,11 +399,11 @@ namespace BelreNia
                     this.OctetBox6.Text = "";
                     this.OctetBox7.Text = "";
                     this.OctetBox8.Text = "";
-                    this.SetSecondGroupVisible(false);
-                    this.powerLabel.Enabled = false;
-                    this.speedFieldLabel.Enabled = false;
-                    this.pinFieldLabel.Enabled = false;
-                    this.wepKeyFieldLabel.Enabled = false;
+                    this.SetSubnetMaskVisible(false);
+                    this.defaultGatewayLabel.Enabled = false;
+                    this.subnetMaskDotLabel3.Enabled = false;
+                    this.defaultGatewayDotLabel1.Enabled = false;
+                    this.defaultGatewayDotLabel2.Enabled = false;
                     this.OctetBox9.Enabled = false;
                     this.OctetBox10.Enabled = false;
                     this.OctetBox11.Enabled = false;
@@ -412,7 +412,7 @@ namespace BelreNia
                     this.OctetBox10.Text = "";
                     this.OctetBox11.Text = "";
                     this.OctetBox12.Text = "";
-                    this.SetThirdGroupVisible(false);
+                    this.SetDefaultGatewayVisible(false);
                 }
 
             }
@@ -437,7 +437,7 @@ namespace BelreNia
             this.inputSerialRadio.Checked = false;
             this.printerSerialRadio.Checked = false;
             this.currentSerialLabel.Text = "";
-            this.keyLabel.Text = "";
+            this.printerSerialNumberLabel.Text = "";
 
             // The serial controls change only if the device has a serial interface. These combo
             // boxes are cleared through SelectedIndex rather than DataSource, so their item lists

@@ -591,7 +591,7 @@ namespace BelreNia
                     : receivedData.currentiSerialNumber;
                     // An empty printer serial number shows UNDEFINED only when the printer-serial
                     // option is enabled; otherwise it shows the empty str.
-                    keyLabel.Text = (receivedData.printerSerialNumber == "")
+                    printerSerialNumberLabel.Text = (receivedData.printerSerialNumber == "")
                     ? (DeviceInfo.usbInfo.settingUsePrinterSerialNum.itemEnabled) ? Resources.UNDEFINED : str
                     : receivedData.printerSerialNumber;
                     // If inputiSerialNumber is null, the text box is cleared, because setting

@@ -849,7 +849,7 @@ namespace BelreNia
             if (hasNoPrinterId)
             {
                 currentSerialLabel.Text = "";
-                keyLabel.Text = "";
+                printerSerialNumberLabel.Text = "";
             }
         }
 

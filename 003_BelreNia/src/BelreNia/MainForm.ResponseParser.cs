@@ -612,14 +612,14 @@ namespace BelreNia {
 				dhcpModeLabel.Show();
 				DhcpModeComboBox.Show();
 				if (DhcpModeComboBox.SelectedIndex == 1) {
-					SetFirstGroupVisible(false);
-					SetSecondGroupVisible(false);
-					SetThirdGroupVisible(false);
+					SetIpAddressVisible(false);
+					SetSubnetMaskVisible(false);
+					SetDefaultGatewayVisible(false);
 				}
 				else {
-					SetFirstGroupVisible(true);
-					SetSecondGroupVisible(true);
-					SetThirdGroupVisible(true);
+					SetIpAddressVisible(true);
+					SetSubnetMaskVisible(true);
+					SetDefaultGatewayVisible(true);
 				}
 				break;
 			case 1:
@@ -643,9 +643,9 @@ namespace BelreNia {
 				}
 				dhcpModeLabel.Hide();
 				DhcpModeComboBox.Hide();
-				SetFirstGroupVisible(true);
-				SetSecondGroupVisible(true);
-				SetThirdGroupVisible(true);
+				SetIpAddressVisible(true);
+				SetSubnetMaskVisible(true);
+				SetDefaultGatewayVisible(true);
 				break;
 			default:
 				break;
@@ -712,14 +712,14 @@ namespace BelreNia {
 			// Address groups are hidden only when DHCP (index 1) is chosen in mode 0. Mode 1
 			// always shows them.
 			if (DhcpModeComboBox.SelectedIndex == 1 && OperationModeComboBox.SelectedIndex != 1) {
-				SetFirstGroupVisible(false);
-				SetSecondGroupVisible(false);
-				SetThirdGroupVisible(false);
+				SetIpAddressVisible(false);
+				SetSubnetMaskVisible(false);
+				SetDefaultGatewayVisible(false);
 			}
 			else {
-				SetFirstGroupVisible(true);
-				SetSecondGroupVisible(true);
-				SetThirdGroupVisible(true);
+				SetIpAddressVisible(true);
+				SetSubnetMaskVisible(true);
+				SetDefaultGatewayVisible(true);
 			}
 		}
 
@@ -727,26 +727,26 @@ namespace BelreNia {
 		/// 1つ目の入力グループの表示切替
 		/// </summary>
 		/// <param name="visible">表示する場合はtrue</param>
-		private void SetFirstGroupVisible(Boolean visible) {
+		private void SetIpAddressVisible(Boolean visible) {
 			if (visible) {
-				versionFieldLabel.Show();
+				ipAddressLabel.Show();
 				OctetBox1.Show();
 				OctetBox2.Show();
 				OctetBox3.Show();
 				OctetBox4.Show();
-				countryFieldLabel.Show();
-				regionFieldLabel.Show();
-				modeFieldLabel.Show();
+				ipAddressDotLabel1.Show();
+				ipAddressDotLabel2.Show();
+				ipAddressDotLabel3.Show();
 			}
 			else {
-				versionFieldLabel.Hide();
+				ipAddressLabel.Hide();
 				OctetBox1.Hide();
 				OctetBox2.Hide();
 				OctetBox3.Hide();
 				OctetBox4.Hide();
-				countryFieldLabel.Hide();
-				regionFieldLabel.Hide();
-				modeFieldLabel.Hide();
+				ipAddressDotLabel1.Hide();
+				ipAddressDotLabel2.Hide();
+				ipAddressDotLabel3.Hide();
 			}
 		}
 
@@ -754,26 +754,26 @@ namespace BelreNia {
 		/// 2つ目の入力グループの表示切替
 		/// </summary>
 		/// <param name="visible">表示する場合はtrue</param>
-		private void SetSecondGroupVisible(Boolean visible) {
+		private void SetSubnetMaskVisible(Boolean visible) {
 			if (visible) {
-				bandFieldLabel.Show();
+				subnetMaskLabel.Show();
 				OctetBox5.Show();
 				OctetBox6.Show();
 				OctetBox7.Show();
 				OctetBox8.Show();
-				rateFieldLabel.Show();
-				timeoutFieldLabel.Show();
-				speedFieldLabel.Show();
+				subnetMaskDotLabel1.Show();
+				subnetMaskDotLabel2.Show();
+				subnetMaskDotLabel3.Show();
 			}
 			else {
-				bandFieldLabel.Hide();
+				subnetMaskLabel.Hide();
 				OctetBox5.Hide();
 				OctetBox6.Hide();
 				OctetBox7.Hide();
 				OctetBox8.Hide();
-				rateFieldLabel.Hide();
-				timeoutFieldLabel.Hide();
-				speedFieldLabel.Hide();
+				subnetMaskDotLabel1.Hide();
+				subnetMaskDotLabel2.Hide();
+				subnetMaskDotLabel3.Hide();
 			}
 		}
 
@@ -781,26 +781,26 @@ namespace BelreNia {
 		/// 3つ目の入力グループの表示切替
 		/// </summary>
 		/// <param name="visible">表示する場合はtrue</param>
-		private void SetThirdGroupVisible(Boolean visible) {
+		private void SetDefaultGatewayVisible(Boolean visible) {
 			if (visible) {
-				powerLabel.Show();
+				defaultGatewayLabel.Show();
 				OctetBox9.Show();
 				OctetBox10.Show();
 				OctetBox11.Show();
 				OctetBox12.Show();
-				pinFieldLabel.Show();
-				wepKeyFieldLabel.Show();
-				channelFieldLabel.Show();
+				defaultGatewayDotLabel1.Show();
+				defaultGatewayDotLabel2.Show();
+				defaultGatewayDotLabel3.Show();
 			}
 			else {
-				powerLabel.Hide();
+				defaultGatewayLabel.Hide();
 				OctetBox9.Hide();
 				OctetBox10.Hide();
 				OctetBox11.Hide();
 				OctetBox12.Hide();
-				pinFieldLabel.Hide();
-				wepKeyFieldLabel.Hide();
-				channelFieldLabel.Hide();
+				defaultGatewayDotLabel1.Hide();
+				defaultGatewayDotLabel2.Hide();
+				defaultGatewayDotLabel3.Hide();
 			}
 		}
 	}

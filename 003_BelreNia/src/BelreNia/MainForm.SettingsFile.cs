@@ -831,7 +831,7 @@ namespace BelreNia
                 }
 
                 this.ApplyInterfaceMode(InterfaceMode.Config);
-                keyLabel.Text = "";
+                printerSerialNumberLabel.Text = "";
                 currentSerialLabel.Text = "";
                 dipBaudrateLabel.Visible = false;
                 dipBaudrateLabel.Text = "";
@@ -876,9 +876,9 @@ namespace BelreNia
                 wepKeyLabel.Hide();
                 DhcpModeComboBox.Hide();
                 dhcpModeLabel.Hide();
-                SetFirstGroupVisible(false);
-                SetSecondGroupVisible(false);
-                SetThirdGroupVisible(false);
+                SetIpAddressVisible(false);
+                SetSubnetMaskVisible(false);
+                SetDefaultGatewayVisible(false);
                 this.receivedData.InitSettings();
                 return true;
             }
@@ -911,7 +911,7 @@ namespace BelreNia
                 }
 
                 this.ApplyInterfaceMode(InterfaceMode.Config);
-                keyLabel.Text = "";
+                printerSerialNumberLabel.Text = "";
                 currentSerialLabel.Text = "";
                 dipBaudrateLabel.Visible = false;
                 dipBaudrateLabel.Text = "";

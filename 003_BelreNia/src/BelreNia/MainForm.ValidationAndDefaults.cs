@@ -141,7 +141,7 @@ namespace BelreNia
                             (IsValidInput(1, OctetBox4.Text) == false))
                         {
                             textbox = OctetBox1;
-                            msg     = versionFieldLabel.Text;
+                            msg     = ipAddressLabel.Text;
                             return false;
                         }
                         // Each non-empty octet must be between 0 and 255. Empty octets are not
@@ -152,7 +152,7 @@ namespace BelreNia
                             if((tempval < 0) || (tempval > 255))
                             {
                                 textbox = OctetBox1;
-                                msg     = versionFieldLabel.Text;
+                                msg     = ipAddressLabel.Text;
                                 return false;
                             }
                         }
@@ -162,7 +162,7 @@ namespace BelreNia
                             if((tempval < 0) || (tempval > 255))
                             {
                                 textbox = OctetBox2;
-                                msg     = versionFieldLabel.Text;
+                                msg     = ipAddressLabel.Text;
                                 return false;
                             }
                         }
@@ -172,7 +172,7 @@ namespace BelreNia
                             if((tempval < 0) || (tempval > 255))
                             {
                                 textbox = OctetBox3;
-                                msg     = versionFieldLabel.Text;
+                                msg     = ipAddressLabel.Text;
                                 return false;
                             }
                         }
@@ -182,7 +182,7 @@ namespace BelreNia
                             if((tempval < 0) || (tempval > 255))
                             {
                                 textbox = OctetBox4;
-                                msg     = versionFieldLabel.Text;
+                                msg     = ipAddressLabel.Text;
                                 return false;
                             }
                         }
@@ -198,7 +198,7 @@ namespace BelreNia
                             (IsValidInput(1, OctetBox8.Text) == false))
                         {
                             textbox = OctetBox5;
-                            msg     = bandFieldLabel.Text;
+                            msg     = subnetMaskLabel.Text;
                             return false;
                         }
                         if(OctetBox5.Text.Length != 0)
@@ -207,7 +207,7 @@ namespace BelreNia
                             if((tempval < 0) || (tempval > 255))
                             {
                                 textbox = OctetBox5;
-                                msg     = bandFieldLabel.Text;
+                                msg     = subnetMaskLabel.Text;
                                 return false;
                             }
                         }
@@ -217,7 +217,7 @@ namespace BelreNia
                             if((tempval < 0) || (tempval > 255))
                             {
                                 textbox = OctetBox6;
-                                msg     = bandFieldLabel.Text;
+                                msg     = subnetMaskLabel.Text;
                                 return false;
                             }
                         }
@@ -227,7 +227,7 @@ namespace BelreNia
                             if((tempval < 0) || (tempval > 255))
                             {
                                 textbox = OctetBox7;
-                                msg     = bandFieldLabel.Text;
+                                msg     = subnetMaskLabel.Text;
                                 return false;
                             }
                         }
@@ -237,7 +237,7 @@ namespace BelreNia
                             if((tempval < 0) || (tempval > 255))
                             {
                                 textbox = OctetBox8;
-                                msg     = bandFieldLabel.Text;
+                                msg     = subnetMaskLabel.Text;
                                 return false;
                             }
                         }
@@ -252,7 +252,7 @@ namespace BelreNia
                             (IsValidInput(1, OctetBox12.Text) == false))
                         {
                             textbox = OctetBox9;
-                            msg     = powerLabel.Text;
+                            msg     = defaultGatewayLabel.Text;
                             return false;
                         }
                         if(OctetBox9.Text.Length != 0)
@@ -261,7 +261,7 @@ namespace BelreNia
                             if((tempval < 0) || (tempval > 255))
                             {
                                 textbox = OctetBox9;
-                                msg     = powerLabel.Text;
+                                msg     = defaultGatewayLabel.Text;
                                 return false;
                             }
                         }
@@ -271,7 +271,7 @@ namespace BelreNia
                             if((tempval < 0) || (tempval > 255))
                             {
                                 textbox = OctetBox10;
-                                msg     = powerLabel.Text;
+                                msg     = defaultGatewayLabel.Text;
                                 return false;
                             }
                         }
@@ -281,7 +281,7 @@ namespace BelreNia
                             if((tempval < 0) || (tempval > 255))
                             {
                                 textbox = OctetBox11;
-                                msg     = powerLabel.Text;
+                                msg     = defaultGatewayLabel.Text;
                                 return false;
                             }
                         }
@@ -291,7 +291,7 @@ namespace BelreNia
                             if((tempval < 0) || (tempval > 255))
                             {
                                 textbox = OctetBox12;
-                                msg     = powerLabel.Text;
+                                msg     = defaultGatewayLabel.Text;
                                 return false;
                             }
                         }
