@@ -79,26 +79,26 @@ namespace DeviceApi
       /// <summary>
       /// Stores the arguments unchanged; a null label or an undefined enum value is kept as given.
       /// </summary>
-      public LabelEntry(string e, EntryKind o, EntrySlot ad) {
-        Text = e;
-        Kind = o;
-        Slot = ad;
+      public LabelEntry(string text, EntryKind kind, EntrySlot slot) {
+        Text = text;
+        Kind = kind;
+        Slot = slot;
       }
     }
 
     /// <summary>
     ///   Define struct instance.
     /// </summary>
-    /// <param name="e">e (string)</param>
-    /// <param name="o">o (EntryKind)</param>
-    /// <param name="ad">ad (EntrySlot)</param>
+    /// <param name="text">the display label</param>
+    /// <param name="kind">the entry kind</param>
+    /// <param name="slot">the entry slot</param>
     /// <returns>struct instance.</returns>
-    private static LabelCatalog.LabelEntry SetScratchEntry(string e, EntryKind o, EntrySlot ad) {
+    private static LabelCatalog.LabelEntry SetScratchEntry(string text, EntryKind kind, EntrySlot slot) {
       // Writes into the shared static ScratchEntry, so each call overwrites the values left by the
       // previous one and is not safe to use from several threads at once.
-      ScratchEntry.Text = e;
-      ScratchEntry.Kind = o;
-      ScratchEntry.Slot = ad;
+      ScratchEntry.Text = text;
+      ScratchEntry.Kind = kind;
+      ScratchEntry.Slot = slot;
       // LabelEntry is a struct, so the caller gets a copy; changing the returned value does not
       // change ScratchEntry.
       return ScratchEntry;
