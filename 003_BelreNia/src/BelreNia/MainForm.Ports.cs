@@ -250,7 +250,7 @@ namespace BelreNia
                 KeyValuePair<string, int> selected = (KeyValuePair<string, int>)ItemSelector.SelectedItem;
                 // The port name is the text before the first '('. For example, "COM3(USB Serial)"
                 // gives "COM3". A key with no '(' is used whole.
-                string[] parts = selected.Key.ToString().Split(new char[] { '(' });
+                string[] parts = selected.Key.Split(new char[] { '(' });
                 context.portName = parts[0];
             }
             context.portFound = AutoDetect;
@@ -287,7 +287,7 @@ namespace BelreNia
             string selectedName = "";
             if (ItemSelector.DataSource != null)
             {
-                selectedName = ((KeyValuePair<string, int>)ItemSelector.SelectedItem).Key.ToString().Split(new char[] { '(' })[0];
+                selectedName = ((KeyValuePair<string, int>)ItemSelector.SelectedItem).Key.Split(new char[] { '(' })[0];
             }
             // The list is not rebound while the drop-down is open, so its items don't change under
             // the user. ItemCodes still collects every port, and the next rebind shows them all.

@@ -931,7 +931,7 @@ namespace BelreNia
                 if (this.PortType == 1)
                 {
                     KeyValuePair<string, int> selectedItem = (KeyValuePair<string, int>)this.ItemSelector.SelectedItem;
-                    deviceName = QueryWmiProperty(this.TrimPortSuffix(selectedItem.Key.ToString()));
+                    deviceName = QueryWmiProperty(this.TrimPortSuffix(selectedItem.Key));
                 }
                 else
                 {
@@ -1005,7 +1005,7 @@ namespace BelreNia
                 if (this.PortType == 1)
                 {
                     KeyValuePair<string, int> selectedItem = (KeyValuePair<string, int>)this.ItemSelector.SelectedItem;
-                    deviceName = QueryWmiProperty(this.TrimPortSuffix(selectedItem.Key.ToString()));
+                    deviceName = QueryWmiProperty(this.TrimPortSuffix(selectedItem.Key));
                 }
                 else
                 {

@@ -402,7 +402,7 @@ namespace BelreNia
                         // makes the cast above throw, and the catch below then exits the process.
                         if(TrimPortSuffix(item.Key) == args[1])
                         {
-                            ItemSelector.SelectedIndex = ItemSelector.FindStringExact(item.Key.ToString());
+                            ItemSelector.SelectedIndex = ItemSelector.FindStringExact(item.Key);
                             // When a port is given on the command line, the selector is locked so
                             // the user cannot switch to another printer.
                             ItemSelector.Enabled = false; //ユーザーの任意によるアクティブ表示湖の変更を許容しない
@@ -470,20 +470,20 @@ namespace BelreNia
                 string rValue = null;
 
                 //キーが存在しない場合は作成する
-                var sisub = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(SUB_KEY);
+                var subKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(SUB_KEY);
                 // A null filePath means read only; the registry value is left as it is.
                 if (filePath == null)
                 {
-                    rValue = (string)sisub.GetValue(_currentPath);
+                    rValue = (string)subKey.GetValue(_currentPath);
                 }
                 else
                 {
-                    rValue = (string)sisub.GetValue(_currentPath);
-                    sisub.SetValue(_currentPath, filePath);
+                    rValue = (string)subKey.GetValue(_currentPath);
+                    subKey.SetValue(_currentPath, filePath);
                 }
                 // The key is closed only on the success path; if an exception other than
                 // NullReferenceException is thrown, it leaves the method before Close runs.
-                sisub.Close();
+                subKey.Close();
                 return rValue;
             }
             catch (NullReferenceException)
