@@ -7,9 +7,6 @@ using System.Timers;
 using System.Windows.Forms;
 using Sps.Net.Port.Win32Sdk;
 using PortInterop;
-
-using Conv = System.Convert;
-using TimerClass = System.Timers.Timer;
 using Catalog = DeviceApi.LabelCatalog;
 
 namespace BelreNia
@@ -272,7 +269,7 @@ namespace BelreNia
 
             // AutoReset is false, so the timer fires once per scan. Each call to StartPortScan
             // creates a new timer for its own context.
-            context.ScanTimer = new TimerClass((double)_scanInterval) { AutoReset = false };
+            context.ScanTimer = new System.Timers.Timer(_scanInterval) { AutoReset = false };
             context.ScanTimer.Elapsed += new ElapsedEventHandler(context.OnScanTimerElapsed);
             // Discovery starts before the timer. Ports found before the timer elapses reach
             // DeviceFound and then AddPortToList.
@@ -466,9 +463,9 @@ namespace BelreNia
             try
             {
                 string error = "";
-                string pVid = "";
-                string pTid = "";
-                string pFV = "";
+                string printerId = "";
+                string typeId = "";
+                string firmwareVersion = "";
                 // Command.GET_PRINTER_ID gives a new array on each read, so one copy is kept and
                 // byte 2 picks the query (1, 2, then 65).
                 byte[] getPrinterId = Command.GET_PRINTER_ID;
@@ -524,14 +521,14 @@ namespace BelreNia
                 }
 
                 ParseReceivedBuffer();
-                pVid = receivedData.printerID;
-                pTid = receivedData.typeID;
-                pFV = receivedData.FWVersion;
+                printerId = receivedData.printerID;
+                typeId = receivedData.typeID;
+                firmwareVersion = receivedData.FWVersion;
                 // Convert.ToInt32 throws on a non-numeric ID. The catch below reports that as an
                 // unknown error.
-                if (!TrySelectModel(Conv.ToInt32(pVid), Conv.ToInt32(pTid)))
+                if (!TrySelectModel(Convert.ToInt32(printerId), Convert.ToInt32(typeId)))
                 {
-                    error = string.Format(TextLookup.ResourceStrings.GetString(1280), Properties.Resources.ERR_MSG_MODELID, pVid, pTid);
+                    error = string.Format(TextLookup.ResourceStrings.GetString(1280), Properties.Resources.ERR_MSG_MODELID, printerId, typeId);
                     ShowMessage(error, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
                     return false;
                 }
@@ -591,9 +588,9 @@ namespace BelreNia
 
                 // These fields are updated only when every step above has succeeded. After a
                 // failure they keep the previous printer's values.
-                PrinterId = pVid;
-                SavedLabel = pTid;
-                CurrentVersion = pFV;
+                PrinterId = printerId;
+                SavedLabel = typeId;
+                CurrentVersion = firmwareVersion;
                 return true;
             }
             catch
