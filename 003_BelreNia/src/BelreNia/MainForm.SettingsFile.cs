@@ -22,11 +22,11 @@ namespace BelreNia
 
                 defaultFileName = defaultFileName.ToLower();
 
-                defaultFileName = defaultFileName.Replace(TextLookup.ResourceStrings.PZA07nmjjw(1592), "");
+                defaultFileName = defaultFileName.Replace(TextLookup.ResourceStrings.GetString(1592), "");
 
-                defaultFileName = defaultFileName.Replace(TextLookup.ResourceStrings.PZA07nmjjw(1598), "");
+                defaultFileName = defaultFileName.Replace(TextLookup.ResourceStrings.GetString(1598), "");
 
-                string defaultFileNameEx = string.Format(TextLookup.ResourceStrings.PZA07nmjjw(1604), TextLookup.ResourceStrings.PZA07nmjjw(1624), defaultFileName);
+                string defaultFileNameEx = string.Format(TextLookup.ResourceStrings.GetString(1604), TextLookup.ResourceStrings.GetString(1624), defaultFileName);
 
                 if (DeviceInfo.hasOtherConnection == true)
                 {
@@ -43,7 +43,7 @@ namespace BelreNia
 
                 if (DeviceInfo.LegacyCommandPrinter)
                 {
-                    saveFileDialog.Filter = TextLookup.ResourceStrings.PZA07nmjjw(1640);
+                    saveFileDialog.Filter = TextLookup.ResourceStrings.GetString(1640);
                     saveFileDialog.OverwritePrompt = true;
 
 
@@ -71,7 +71,7 @@ namespace BelreNia
                 }
                 else if (!DeviceInfo.SLPCommandPrinter)
                 {
-                    saveFileDialog.Filter = TextLookup.ResourceStrings.PZA07nmjjw(1680);
+                    saveFileDialog.Filter = TextLookup.ResourceStrings.GetString(1680);
                     saveFileDialog.OverwritePrompt = true;
 
 
@@ -94,7 +94,7 @@ namespace BelreNia
             }
             catch (System.Exception)
             {
-                string strErrMessage = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + TextLookup.ResourceStrings.PZA07nmjjw(1718));
+                string strErrMessage = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + TextLookup.ResourceStrings.GetString(1718));
 
                 this.ShowMessage(strErrMessage, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
             }
@@ -297,7 +297,7 @@ namespace BelreNia
                     if (DeviceInfo == null)
                     {
                         
-                        string strMessage = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + TextLookup.ResourceStrings.PZA07nmjjw(1762));
+                        string strMessage = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + TextLookup.ResourceStrings.GetString(1762));
                         
                         this.ShowMessage(strMessage, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
                         
@@ -388,7 +388,7 @@ namespace BelreNia
                         CharInt = CharInt + 1;
                     }
 
-                    this.receivedData.deviceName = System.Text.Encoding.GetEncoding(TextLookup.ResourceStrings.PZA07nmjjw(1806)).GetString(strDataTemp.ToArray());
+                    this.receivedData.deviceName = System.Text.Encoding.GetEncoding(TextLookup.ResourceStrings.GetString(1806)).GetString(strDataTemp.ToArray());
                 }
 
                 // Single-value settings are taken from the last byte of each field's array.
@@ -418,7 +418,7 @@ namespace BelreNia
                         strDataTemp.Add(fIOData.DHCPTimeout[CharInt]);
                         CharInt = CharInt + 1;
                     }
-                    this.receivedData.DHCPTimeout = BitConverter.ToUInt16(strDataTemp.ToArray(), 0).ToString(TextLookup.ResourceStrings.PZA07nmjjw(1828));
+                    this.receivedData.DHCPTimeout = BitConverter.ToUInt16(strDataTemp.ToArray(), 0).ToString(TextLookup.ResourceStrings.GetString(1828));
                 }
                 dataLength = Convert.ToInt32(fIOData.receiveTimeout[6] - 2);
                 if (dataLength > 0)
@@ -430,7 +430,7 @@ namespace BelreNia
                         strDataTemp.Add(fIOData.receiveTimeout[CharInt]);
                         CharInt = CharInt + 1;
                     }
-                    this.receivedData.receiveTimeout = BitConverter.ToUInt16(strDataTemp.ToArray(), 0).ToString(TextLookup.ResourceStrings.PZA07nmjjw(1828));
+                    this.receivedData.receiveTimeout = BitConverter.ToUInt16(strDataTemp.ToArray(), 0).ToString(TextLookup.ResourceStrings.GetString(1828));
                 }
 
                 // iSerialNumber decides the USB option. If byte 0 is 0, the option is 0.
@@ -466,9 +466,9 @@ namespace BelreNia
                             strDataTemp.Add(fIOData.iSerialNumber[i]);
                         }
 
-                        string str = System.Text.Encoding.GetEncoding(TextLookup.ResourceStrings.PZA07nmjjw(1806)).GetString(strDataTemp.ToArray());
+                        string str = System.Text.Encoding.GetEncoding(TextLookup.ResourceStrings.GetString(1806)).GetString(strDataTemp.ToArray());
 
-                        this.receivedData.inputiSerialNumber = str.Replace(TextLookup.ResourceStrings.PZA07nmjjw(1834), "");
+                        this.receivedData.inputiSerialNumber = str.Replace(TextLookup.ResourceStrings.GetString(1834), "");
                     }
                 }
                 else
@@ -492,7 +492,7 @@ namespace BelreNia
             }
             catch
             {
-                string strErrMessage = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + TextLookup.ResourceStrings.PZA07nmjjw(1840));
+                string strErrMessage = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + TextLookup.ResourceStrings.GetString(1840));
 
                 this.ShowMessage(strErrMessage, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 
@@ -541,7 +541,7 @@ namespace BelreNia
 
                     if (DeviceInfo == null)
                     {
-                        string strMessage = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + TextLookup.ResourceStrings.PZA07nmjjw(1762));
+                        string strMessage = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + TextLookup.ResourceStrings.GetString(1762));
 
                         this.ShowMessage(strMessage, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 
@@ -622,7 +622,7 @@ namespace BelreNia
                     CharInt = CharInt + 1;
                 }
                 
-                this.receivedData.deviceName = System.Text.Encoding.GetEncoding(TextLookup.ResourceStrings.PZA07nmjjw(1806)).GetString(strDataTemp.ToArray());
+                this.receivedData.deviceName = System.Text.Encoding.GetEncoding(TextLookup.ResourceStrings.GetString(1806)).GetString(strDataTemp.ToArray());
                 
 
                 // Byte 3 of LegacyFunction is a bit field. Bits 0x01, 0x02 and 0x04 map to iOS
@@ -632,37 +632,37 @@ namespace BelreNia
 
                 if ((fIOData.LegacyFunction[3] & 0x01) == 0x01)
                 {
-                    this.receivedData.iOSAutoConnect = TextLookup.ResourceStrings.PZA07nmjjw(408);
+                    this.receivedData.iOSAutoConnect = TextLookup.ResourceStrings.GetString(408);
 
 
                 }
                 else
                 {
-                    this.receivedData.iOSAutoConnect = TextLookup.ResourceStrings.PZA07nmjjw(446);
+                    this.receivedData.iOSAutoConnect = TextLookup.ResourceStrings.GetString(446);
 
 
                 }
                 if ((fIOData.LegacyFunction[3] & 0x02) == 0x02)
                 {
-                    this.receivedData.securityMode = TextLookup.ResourceStrings.PZA07nmjjw(408);
+                    this.receivedData.securityMode = TextLookup.ResourceStrings.GetString(408);
 
 
                 }
                 else
                 {
-                    this.receivedData.securityMode = TextLookup.ResourceStrings.PZA07nmjjw(446);
+                    this.receivedData.securityMode = TextLookup.ResourceStrings.GetString(446);
 
 
                 }
                 if ((fIOData.LegacyFunction[3] & 0x04) == 0x04)
                 {
-                    this.receivedData.inquiryReponse = TextLookup.ResourceStrings.PZA07nmjjw(408);
+                    this.receivedData.inquiryReponse = TextLookup.ResourceStrings.GetString(408);
 
 
                 }
                 else
                 {
-                    this.receivedData.inquiryReponse = TextLookup.ResourceStrings.PZA07nmjjw(446);
+                    this.receivedData.inquiryReponse = TextLookup.ResourceStrings.GetString(446);
 
 
                 }
@@ -686,7 +686,7 @@ namespace BelreNia
 
                         CharInt = CharInt + 1;
                     }
-                    this.receivedData.DHCPTimeout = BitConverter.ToUInt16(strDataTemp.ToArray(), 0).ToString(TextLookup.ResourceStrings.PZA07nmjjw(1828));
+                    this.receivedData.DHCPTimeout = BitConverter.ToUInt16(strDataTemp.ToArray(), 0).ToString(TextLookup.ResourceStrings.GetString(1828));
                 }
 
                 dataLength = Convert.ToInt32(fIOData.receiveTimeout[6] - 2);
@@ -702,7 +702,7 @@ namespace BelreNia
                         CharInt = CharInt + 1;
                     }
 
-                    this.receivedData.receiveTimeout = BitConverter.ToUInt16(strDataTemp.ToArray(), 0).ToString(TextLookup.ResourceStrings.PZA07nmjjw(1828));
+                    this.receivedData.receiveTimeout = BitConverter.ToUInt16(strDataTemp.ToArray(), 0).ToString(TextLookup.ResourceStrings.GetString(1828));
                 }
 
                 if (fIOData.iSerialNumber[0] == 0)
@@ -732,9 +732,9 @@ namespace BelreNia
                             strDataTemp2.Add(fIOData.iSerialNumber[i]);
                         }
 
-                        string str = System.Text.Encoding.GetEncoding(TextLookup.ResourceStrings.PZA07nmjjw(1806)).GetString(strDataTemp2.ToArray());
+                        string str = System.Text.Encoding.GetEncoding(TextLookup.ResourceStrings.GetString(1806)).GetString(strDataTemp2.ToArray());
 
-                        this.receivedData.inputiSerialNumber = str.Replace(TextLookup.ResourceStrings.PZA07nmjjw(1834), "");
+                        this.receivedData.inputiSerialNumber = str.Replace(TextLookup.ResourceStrings.GetString(1834), "");
                     }
                 }
                 else
@@ -746,64 +746,64 @@ namespace BelreNia
 
 
                 // The legacy format stores no baud rate or parity, so both get fixed values.
-                this.receivedData.baudrate = TextLookup.ResourceStrings.PZA07nmjjw(408);
-                this.receivedData.parity = TextLookup.ResourceStrings.PZA07nmjjw(408);
+                this.receivedData.baudrate = TextLookup.ResourceStrings.GetString(408);
+                this.receivedData.parity = TextLookup.ResourceStrings.GetString(408);
                 if ((fIOData.LegacyFunction[3] & 0x04) == 0x04)
                 {
 
-                    this.receivedData.busyConditions = TextLookup.ResourceStrings.PZA07nmjjw(446);
+                    this.receivedData.busyConditions = TextLookup.ResourceStrings.GetString(446);
                 }
                 else
                 {
-                    this.receivedData.busyConditions = TextLookup.ResourceStrings.PZA07nmjjw(408);
+                    this.receivedData.busyConditions = TextLookup.ResourceStrings.GetString(408);
                 }
                 if ((fIOData.LegacyFunction[3] & 0x10) == 0x10)
                 {
-                    this.receivedData.flowControl = TextLookup.ResourceStrings.PZA07nmjjw(446);
+                    this.receivedData.flowControl = TextLookup.ResourceStrings.GetString(446);
                 }
                 else
                 {
-                    this.receivedData.flowControl = TextLookup.ResourceStrings.PZA07nmjjw(408);
+                    this.receivedData.flowControl = TextLookup.ResourceStrings.GetString(408);
                 }
                 if ((fIOData.LegacyFunction[3] & 0x20) == 0x20)
                 {
-                    this.receivedData.printerBusy = TextLookup.ResourceStrings.PZA07nmjjw(446);
+                    this.receivedData.printerBusy = TextLookup.ResourceStrings.GetString(446);
                 }
                 else
                 {
-                    this.receivedData.printerBusy = TextLookup.ResourceStrings.PZA07nmjjw(408);
+                    this.receivedData.printerBusy = TextLookup.ResourceStrings.GetString(408);
                 }
                 if ((fIOData.LegacyFunction[3] & 0x40) == 0x40)
                 {
-                    this.receivedData.hostBusy = TextLookup.ResourceStrings.PZA07nmjjw(446);
+                    this.receivedData.hostBusy = TextLookup.ResourceStrings.GetString(446);
                 }
                 else
                 {
-                    this.receivedData.hostBusy = TextLookup.ResourceStrings.PZA07nmjjw(408);
+                    this.receivedData.hostBusy = TextLookup.ResourceStrings.GetString(408);
                 }
                 if ((fIOData.LegacyFunction[3] & 0x80) == 0x80)
                 {
-                    this.receivedData.Break = TextLookup.ResourceStrings.PZA07nmjjw(446);
+                    this.receivedData.Break = TextLookup.ResourceStrings.GetString(446);
                 }
                 else
                 {
-                    this.receivedData.Break = TextLookup.ResourceStrings.PZA07nmjjw(408);
+                    this.receivedData.Break = TextLookup.ResourceStrings.GetString(408);
                 }
 
                 if ((fIOData.LegacyFunction[3] & 0x08) == 0x08)
                 {
-                    this.receivedData.busyThreshold = TextLookup.ResourceStrings.PZA07nmjjw(446);
+                    this.receivedData.busyThreshold = TextLookup.ResourceStrings.GetString(446);
                 }
                 else
                 {
-                    this.receivedData.busyThreshold = TextLookup.ResourceStrings.PZA07nmjjw(408);
+                    this.receivedData.busyThreshold = TextLookup.ResourceStrings.GetString(408);
                 }
 
                 return true;
             }
             catch
             {
-                string strErrMessage = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + TextLookup.ResourceStrings.PZA07nmjjw(1840));
+                string strErrMessage = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + TextLookup.ResourceStrings.GetString(1840));
 
                 this.ShowMessage(strErrMessage, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 
@@ -884,7 +884,7 @@ namespace BelreNia
             }
             catch (System.Exception)
             {
-                string strErrMessage = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + TextLookup.ResourceStrings.PZA07nmjjw(1884));
+                string strErrMessage = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + TextLookup.ResourceStrings.GetString(1884));
 
                 this.ShowMessage(strErrMessage, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 
@@ -924,7 +924,7 @@ namespace BelreNia
             }
             catch (System.Exception)
             {
-                string strErrMessage = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + TextLookup.ResourceStrings.PZA07nmjjw(1884));
+                string strErrMessage = string.Format(BelreNia.Properties.Resources.ERR_MSG_UNKNOWN + TextLookup.ResourceStrings.GetString(1884));
 
                 this.ShowMessage(strErrMessage, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 

@@ -11,10 +11,5 @@ namespace TextLookup
         {
             return id.ToString();
         }
-
-        public static string PZA07nmjjw(int id)
-        {
-            return id.ToString();
-        }
     }
 }
