@@ -534,7 +534,7 @@ namespace BelreNia
                 }
 
                 /* check boot program mode */
-                if (CurrentState == Catalog.EntrySlot.Unknown && PortType == 1)
+                if (PrinterModel == Catalog.EntrySlot.Unknown && PortType == 1)
                 {
                     List<byte> byteList = new List<byte>();
 
@@ -551,18 +551,18 @@ namespace BelreNia
                         // Only a reply equal to resource string 1360 marks boot mode.
                         if (LastResponse == TextLookup.ResourceStrings.GetString(1360))
                         {
-                            CurrentState = Catalog.EntrySlot.BootMode;
+                            PrinterModel = Catalog.EntrySlot.BootMode;
                         }
                     }
                 }
                 /* check boot program mode */
-                else if (CurrentState == Catalog.EntrySlot.Unknown && PortType == 0)
+                else if (PrinterModel == Catalog.EntrySlot.Unknown && PortType == 0)
                 {
                     // Port type 0 is taken to be in normal mode without asking the printer.
-                    CurrentState = Catalog.EntrySlot.NormalMode;
+                    PrinterModel = Catalog.EntrySlot.NormalMode;
                 }
                 /* check boot program mode */
-                else if (CurrentState == Catalog.EntrySlot.Unknown && PortType == 2)
+                else if (PrinterModel == Catalog.EntrySlot.Unknown && PortType == 2)
                 {
 
                     List<byte> byteList = new List<byte>();
@@ -579,17 +579,17 @@ namespace BelreNia
                         ParseReceivedBuffer();
                         if (LastResponse == TextLookup.ResourceStrings.GetString(1360))
                         {
-                            CurrentState = Catalog.EntrySlot.BootMode;
+                            PrinterModel = Catalog.EntrySlot.BootMode;
                         }
                         else
-                            CurrentState = Catalog.EntrySlot.NormalMode;
+                            PrinterModel = Catalog.EntrySlot.NormalMode;
                     }
                 }
 
                 // These fields are updated only when every step above has succeeded. After a
                 // failure they keep the previous printer's values.
                 PrinterId = printerId;
-                SavedLabel = typeId;
+                PrinterTypeId = typeId;
                 CurrentVersion = firmwareVersion;
                 return true;
             }

@@ -810,7 +810,7 @@ namespace BelreNia
             {
                 // Entries are matched on the key in lowercase hex without padding, such as 0x1A
                 // giving "1a". Bit 0x40 of profile selects between EndB and NotEndB entries, and
-                // entries of any other kind match either. The first match wins, and CurrentState
+                // entries of any other kind match either. The first match wins, and PrinterModel
                 // stays unchanged when nothing matches.
                 if (cmd.Text == key.ToString("x"))
                 {
@@ -831,7 +831,7 @@ namespace BelreNia
                         }
                     }
 
-                    this.CurrentState = cmd.Slot;
+                    this.PrinterModel = cmd.Slot;
                     result = true;
                     break;
                 }

@@ -37,7 +37,7 @@ namespace BelreNia
                 }
                 else
                 {
-                    defaultFileNameEx += this.GetConnectionName(ModeIndex);
+                    defaultFileNameEx += this.GetConnectionName(PreviousPortType);
                 }
                 saveFileDialog.FileName = defaultFileNameEx;
 
@@ -123,7 +123,7 @@ namespace BelreNia
                 WriteNibbles(272, ref LegacyCommandData.fileVer);
                 WriteNibbles(346, ref LegacyCommandData.fileSize);
                 WriteNibbles(Convert.ToByte(PrinterId), ref LegacyCommandData.printerId);
-                WriteNibbles(Convert.ToByte(SavedLabel), ref LegacyCommandData.typeId);
+                WriteNibbles(Convert.ToByte(PrinterTypeId), ref LegacyCommandData.typeId);
                 // Only the first byte of connectType is written. This is the same byte the parsers
                 // read as the interface number.
                 var bytes = new List<byte> { (byte)PortType };
@@ -134,14 +134,14 @@ namespace BelreNia
                 WriteNibbles(16, ref FileCommandData.fileVer);
                 WriteNibbles(390, ref FileCommandData.fileSize);
                 WriteNibbles(Convert.ToByte(PrinterId), ref FileCommandData.printerId);
-                WriteNibbles(Convert.ToByte(SavedLabel), ref FileCommandData.typeId);
+                WriteNibbles(Convert.ToByte(PrinterTypeId), ref FileCommandData.typeId);
                 var bytes = new List<byte> { (byte)PortType };
                 bytes.CopyTo(FileCommandData.connectType);
             }
         }
         /// <summary>
-        /// Returns true when DeviceInfo exists, CurrentState matches SavedPrinterModel, and the
-        /// interface PortType equals ModeIndex or is listed in availableConnections for models
+        /// Returns true when DeviceInfo exists, PrinterModel matches PreviousPrinterModel, and the
+        /// interface PortType equals PreviousPortType or is listed in availableConnections for models
         /// with several connections. A null DeviceInfo returns false, so the caller rebuilds it.
         /// </summary>
         private bool IsSameConnection()
@@ -152,12 +152,12 @@ namespace BelreNia
             {
                 return false;
             }
-            if (CurrentState != SavedPrinterModel)
+            if (PrinterModel != PreviousPrinterModel)
             {
                 return false;
             }
 
-            if (PortType != ModeIndex)
+            if (PortType != PreviousPortType)
             {
                 if (DeviceInfo.hasOtherConnection == true)
                 {
@@ -210,11 +210,11 @@ namespace BelreNia
 
                     return false;
                 }
-                // Files for this model family may refine CurrentState from the stored connection
+                // Files for this model family may refine PrinterModel from the stored connection
                 // type before the model's device info is rebuilt. Connection type 1 with an
                 // all-zero receiveTimeout becomes the DHCP LAN variant. Type 0, or type 2 with any
                 // nonzero iOSAutConnection byte, becomes the wireless variant.
-                if (CurrentState == DeviceApi.LabelCatalog.EntrySlot.isSLP)
+                if (PrinterModel == DeviceApi.LabelCatalog.EntrySlot.isSLP)
                 {
 
                     if (NibblesToInt(fIOData.connectType) == 1)
@@ -237,7 +237,7 @@ namespace BelreNia
                         if (bConnectType == true)
                         {
 
-                            CurrentState = DeviceApi.LabelCatalog.EntrySlot.isSLP_LAN_DHCP;
+                            PrinterModel = DeviceApi.LabelCatalog.EntrySlot.isSLP_LAN_DHCP;
 
 
                         }
@@ -246,7 +246,7 @@ namespace BelreNia
                     if (NibblesToInt(fIOData.connectType) == 0)
                     {
 
-                        CurrentState = DeviceApi.LabelCatalog.EntrySlot.isSLP_Wireless;
+                        PrinterModel = DeviceApi.LabelCatalog.EntrySlot.isSLP_Wireless;
 
 
                     }
@@ -271,7 +271,7 @@ namespace BelreNia
                         {
 
 
-                            CurrentState = DeviceApi.LabelCatalog.EntrySlot.isSLP_Wireless;
+                            PrinterModel = DeviceApi.LabelCatalog.EntrySlot.isSLP_Wireless;
 
 
                         }
@@ -279,12 +279,12 @@ namespace BelreNia
                 }
 
 
-                // PrinterId and SavedLabel must be set before IsSameConnection, because
+                // PrinterId and PrinterTypeId must be set before IsSameConnection, because
                 // CreatePrinterInfo below may rebuild DeviceInfo for the model chosen from the
                 // file.
                 PrinterId = driverId.ToString();
 
-                SavedLabel = typeId.ToString();
+                PrinterTypeId = typeId.ToString();
 
                 // DeviceInfo is recreated only when the model or interface differs from the
                 // current one. This keeps an existing DeviceInfo when the file matches, and it
@@ -292,7 +292,7 @@ namespace BelreNia
                 if (this.IsSameConnection() == false)
                 {
                     AutoDetect = false;
-                    DeviceInfo = CreatePrinterInfo(CurrentState);
+                    DeviceInfo = CreatePrinterInfo(PrinterModel);
 
                     if (DeviceInfo == null)
                     {
@@ -361,13 +361,13 @@ namespace BelreNia
 
                 // Form state is committed only after every check has passed, so a rejected file
                 // leaves the previous model and interface selection as it was.
-                PreviousVersionText = PrinterId;
+                PreviousPrinterId = PrinterId;
 
-                PreviousLabel = SavedLabel;
+                PreviousPrinterTypeId = PrinterTypeId;
 
-                ModeIndex = nsMasterIfType;
+                PreviousPortType = nsMasterIfType;
 
-                SavedPrinterModel = CurrentState;
+                PreviousPrinterModel = PrinterModel;
                 this.receivedData.connectType = nsMasterIfType;
 
                 PortType = nsMasterIfType;
@@ -531,13 +531,13 @@ namespace BelreNia
 
                 PrinterId = driverId.ToString();
 
-                SavedLabel = typeId.ToString();
+                PrinterTypeId = typeId.ToString();
 
                 if (this.IsSameConnection() == false)
                 {
 
                     AutoDetect = false;
-                    DeviceInfo = CreatePrinterInfo(CurrentState);
+                    DeviceInfo = CreatePrinterInfo(PrinterModel);
 
                     if (DeviceInfo == null)
                     {
@@ -598,10 +598,10 @@ namespace BelreNia
                     this.ShowMessage(strMessage, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                     return false;
                 }
-                PreviousVersionText = PrinterId;
-                PreviousLabel = SavedLabel;
-                ModeIndex = nsMasterIfType;
-                SavedPrinterModel = CurrentState;
+                PreviousPrinterId = PrinterId;
+                PreviousPrinterTypeId = PrinterTypeId;
+                PreviousPortType = nsMasterIfType;
+                PreviousPrinterModel = PrinterModel;
                 this.receivedData.connectType = nsMasterIfType;
                 PortType = nsMasterIfType;
 

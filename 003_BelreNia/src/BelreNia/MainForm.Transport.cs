@@ -49,10 +49,10 @@ namespace BelreNia
                     // printer.
                     if (mode == ExecuteMode.Write)
                     {
-                        PortType = ModeIndex;
-                        PrinterId = PreviousVersionText;
-                        SavedLabel = PreviousLabel;
-                        CurrentState = SavedPrinterModel;
+                        PortType = PreviousPortType;
+                        PrinterId = PreviousPrinterId;
+                        PrinterTypeId = PreviousPrinterTypeId;
+                        PrinterModel = PreviousPrinterModel;
                         CurrentVersion = PreviousVersion;
                     }
                     #endregion
@@ -67,10 +67,10 @@ namespace BelreNia
                     // first, and the error is shown here.
                     if (mode == ExecuteMode.Write)
                     {
-                        PortType = ModeIndex;
-                        PrinterId = PreviousVersionText;
-                        SavedLabel = PreviousLabel;
-                        CurrentState = SavedPrinterModel;
+                        PortType = PreviousPortType;
+                        PrinterId = PreviousPrinterId;
+                        PrinterTypeId = PreviousPrinterTypeId;
+                        PrinterModel = PreviousPrinterModel;
                         CurrentVersion = PreviousVersion;
                         string errMsg = string.Format(Properties.Resources.ERR_MSG_CANNOT_APPLY);
                         ShowMessage(errMsg, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
@@ -78,7 +78,7 @@ namespace BelreNia
                     }
                     #endregion
                     AutoDetect = false;
-                    DeviceInfo = CreatePrinterInfo(CurrentState);
+                    DeviceInfo = CreatePrinterInfo(PrinterModel);
                     if (null == DeviceInfo)
                     {
                         string errMsg = string.Format(Properties.Resources.ERR_MSG_UNKNOWN + 26);
@@ -88,11 +88,11 @@ namespace BelreNia
 
                     // CompareVersionString returns -1 when the first version is lower, so "!= -1"
                     // means the firmware is at least 2.50.
-                    if ((EntrySlot.SLP009 == CurrentState) && (CompareVersionString(CurrentVersion, "2.50") != -1/*>=*/))
+                    if ((EntrySlot.SLP009 == PrinterModel) && (CompareVersionString(CurrentVersion, "2.50") != -1/*>=*/))
                     {
                         this.DeviceInfo.btInfo.associationModel.itemEnabled = true;
                     }
-                    else if ((EntrySlot.SLP009_3090 == CurrentState) && (CompareVersionString(CurrentVersion, "2.01") != -1/*>=*/))
+                    else if ((EntrySlot.SLP009_3090 == PrinterModel) && (CompareVersionString(CurrentVersion, "2.01") != -1/*>=*/))
                     {
                         this.DeviceInfo.btInfo.profileMode.itemEnabled = false;
                     }
@@ -101,10 +101,10 @@ namespace BelreNia
                 #region MS
                 // This snapshot is taken only after the printer info was read and matched or
                 // rebuilt. The rollback blocks above restore from it.
-                PreviousVersionText = PrinterId;
-                PreviousLabel = SavedLabel;
-                ModeIndex = PortType;
-                SavedPrinterModel = CurrentState;
+                PreviousPrinterId = PrinterId;
+                PreviousPrinterTypeId = PrinterTypeId;
+                PreviousPortType = PortType;
+                PreviousPrinterModel = PrinterModel;
                 PreviousVersion = CurrentVersion;
 
                 ClosePort();
@@ -182,7 +182,7 @@ namespace BelreNia
                             // In mode 3 the struct bytes go out directly without a GET_PRINTER_ID
                             // request. Because QueueCommand is not called, CommandCount does not
                             // grow and no reply frame is counted for it.
-                            if (ModeIndex == 3)
+                            if (PreviousPortType == 3)
                             {
                                 OutgoingBuffer.AddRange(cmd.ToArray());
                             }
@@ -278,7 +278,7 @@ namespace BelreNia
 
                     // After a reset on an SLP009_6611 with PortType at 0, PrinterSelection
                     // follows the association combo: index 1 gives 1, any other index gives 0.
-                    if (EntrySlot.SLP009_6611 == CurrentState && 0 == PortType)
+                    if (EntrySlot.SLP009_6611 == PrinterModel && 0 == PortType)
                     {
                         if (true == KPthavoE5i)
                         {

@@ -15,17 +15,17 @@ namespace BelreNia
         #region Member Variable
         private string deviceName = "";
         private string PrinterId = "";
-        private string SavedLabel = "";
+        private string PrinterTypeId = "";
         private string CurrentVersion = "";
-        private LabelCatalog.EntrySlot CurrentState;
-        private string PreviousVersionText = "";
-        private string PreviousLabel = "";
+        private LabelCatalog.EntrySlot PrinterModel;
+        private string PreviousPrinterId = "";
+        private string PreviousPrinterTypeId = "";
         private string PreviousVersion = "";
         /// <summary>
-        /// 99 is used as the starting value for ModeIndex before any mode has been chosen.
+        /// 99 is used as the starting value for PreviousPortType before any printer has been read.
         /// </summary>
-        private int ModeIndex = 99;
-        private LabelCatalog.EntrySlot SavedPrinterModel;
+        private int PreviousPortType = 99;
+        private LabelCatalog.EntrySlot PreviousPrinterModel;
         private uint PrinterHandle;
         private bool firstSelection;
         private bool AutoDetect;

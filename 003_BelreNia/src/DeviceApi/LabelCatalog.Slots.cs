@@ -2,7 +2,7 @@ namespace DeviceApi
 {
   internal static partial class LabelCatalog
   {
-    /// <summary>Model slot of a catalog entry; also the printer model that CurrentState holds.</summary>
+    /// <summary>Model slot of a catalog entry; also the type of MainForm.PrinterModel.</summary>
     public enum EntrySlot
     {
       Unknown,
