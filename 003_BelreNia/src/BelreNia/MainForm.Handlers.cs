@@ -275,72 +275,72 @@ namespace BelreNia
         // A changed choice marks the settings modified (IsSettingsModified).
         private void AssociationModelChanged(object sender, EventArgs e)
         {
-            firstSelection = true;
+            settingsModified = true;
         }
 
         private void SecurityModeChanged(object sender, EventArgs e)
         {
-            firstSelection = true;
+            settingsModified = true;
         }
 
         private void ProfileModeChanged(object sender, EventArgs e)
         {
-            firstSelection = true;
+            settingsModified = true;
         }
 
         private void IosAutoConnectChanged(object sender, EventArgs e)
         {
-            firstSelection = true;
+            settingsModified = true;
         }
 
         private void InquiryResponseChanged(object sender, EventArgs e)
         {
-            firstSelection = true;
+            settingsModified = true;
         }
 
         private void SaveDhcpChanged(object sender, EventArgs e)
         {
-            firstSelection = true;
+            settingsModified = true;
         }
 
         private void BaudRateChanged(object sender, EventArgs e)
         {
-            firstSelection = true;
+            settingsModified = true;
         }
 
         private void ParityChanged(object sender, EventArgs e)
         {
-            firstSelection = true;
+            settingsModified = true;
         }
 
         private void BusyConditionsChanged(object sender, EventArgs e)
         {
-            firstSelection = true;
+            settingsModified = true;
         }
 
         private void FlowControlChanged(object sender, EventArgs e)
         {
-            firstSelection = true;
+            settingsModified = true;
         }
 
         private void PrinterBusyChanged(object sender, EventArgs e)
         {
-            firstSelection = true;
+            settingsModified = true;
         }
 
         private void HostBusyChanged(object sender, EventArgs e)
         {
-            firstSelection = true;
+            settingsModified = true;
         }
 
         private void BreakChanged(object sender, EventArgs e)
         {
-            firstSelection = true;
+            settingsModified = true;
         }
 
         private void BusyThresholdChanged(object sender, EventArgs e)
         {
-            firstSelection = true;
+            settingsModified = true;
         }
         #endregion
     }

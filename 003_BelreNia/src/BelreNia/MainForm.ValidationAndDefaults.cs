@@ -447,21 +447,21 @@ namespace BelreNia
         }
 
         /// <summary>
-        /// Folds the current edit state of the text boxes into firstSelection before reading it.
+        /// Folds the current edit state of the text boxes into settingsModified before reading it.
         /// Once set, the flag stays true until ResetModifiedState clears it, even if the boxes' own
         /// Modified flags are cleared earlier.
         /// </summary>
         private bool IsSettingsModified()
         {
             UpdateModifiedFlag();
-            if (firstSelection)
+            if (settingsModified)
             {
                 return true;
             }
             return false;
         }
         /// <summary>
-        /// Only ever sets firstSelection and never clears it, so a recorded edit is not lost when
+        /// Only ever sets settingsModified and never clears it, so a recorded edit is not lost when
         /// the box flags are reset separately.
         /// </summary>
         private void UpdateModifiedFlag()
@@ -470,11 +470,11 @@ namespace BelreNia
                 dhcpTimeTextBox.Modified    ||   receiveTimeoutTextBox.Modified ||
                 inputSerialTextBox.Modified)
             {
-                firstSelection = true;
+                settingsModified = true;
             }
         }
         /// <summary>
-        /// Resets only the per-box Modified flags and leaves firstSelection as it is. Use
+        /// Resets only the per-box Modified flags and leaves settingsModified as it is. Use
         /// ResetModifiedState to clear both.
         /// </summary>
         private void ClearModifiedFlags()
@@ -487,12 +487,12 @@ namespace BelreNia
         }
         /// <summary>
         /// The box flags are cleared first so that a later UpdateModifiedFlag call cannot set
-        /// firstSelection again from stale edits.
+        /// settingsModified again from stale edits.
         /// </summary>
         private void ResetModifiedState()
         {
             ClearModifiedFlags();
-            firstSelection = false;
+            settingsModified = false;
         }
 
         /// <summary>

@@ -27,7 +27,7 @@ namespace BelreNia
         private int PreviousPortType = 99;
         private LabelCatalog.EntrySlot PreviousPrinterModel;
         private uint PrinterHandle;
-        private bool firstSelection;
+        private bool settingsModified;
         private bool AutoDetect;
         private readonly string baseTitle = "";
         private string messagePrefix = "";
@@ -407,9 +407,9 @@ namespace BelreNia
                             // the user cannot switch to another printer.
                             ItemSelector.Enabled = false; //ユーザーの任意によるアクティブ表示湖の変更を許容しない
                             ReadSettings();
-                            // firstSelection is cleared only after settings have been read for an
+                            // settingsModified is cleared only after settings have been read for an
                             // automatically chosen printer.
-                            firstSelection = false;
+                            settingsModified = false;
                             return;
                         }
                     }
@@ -420,7 +420,7 @@ namespace BelreNia
                 if (ItemSelector.Items.Count == 1)
                 {
                     ReadSettings();
-                    firstSelection = false;
+                    settingsModified = false;
                 }
 
                 this.ActiveControl = ItemSelector;
